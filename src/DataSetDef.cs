@@ -1533,6 +1533,17 @@ public class DataSetDef {
 			, "停止攻撃"
 	};
     /// <summary>
+    /// The ailments as indexes into STR_TAGAILMENT.
+    /// </summary>
+    public enum TagAilment
+    {
+        愚者の嘘状態, 毒化状態, 麻痺状態, 呪い状態, 魅了状態, 封印状態, 除去状態, 攻撃削減状態, 防御削減状態, 速度削減状態, 知力削減状態, 凍結状態, 停止状態
+    }
+    public enum DIVISION_TIMING
+    {
+        BEGINNING = 0, END
+    }
+    /// <summary>
     /// Maps an ailment display name to its skill id. STR_TAGAILMENTNAME and STR_TAGAILMENT must
     /// stay in the same order and hold at least 13 entries. A duplicate name throws while the class
     /// is being initialized.
@@ -1932,7 +1943,8 @@ public class DataSetDef {
     }
     public enum ENUM_BATTLE_SIDE
     {
-        無し = -1, プレイヤー側, 敵側
+        無し = -1, プレイヤー側, 敵側,
+        PLAYER_SIDE = プレイヤー側, ENEMY_SIDE = 敵側
     }
     public enum ENUM_BATTLE_SIDE_ATTDEF
     {
@@ -2121,7 +2133,10 @@ public class DataSetDef {
         未所属中立 = -1,
         自軍勢力,
         敵軍勢力,
-        敵軍勢力最大 = 99
+        敵軍勢力最大 = 99,
+        PLAYER_SIDE = 自軍勢力, ENEMY_SIDE = 敵軍勢力,
+        // Battle slots below LAST (0..2) are the player side's.
+        LAST = 3
     }
     public enum ENUM_DOMINIONS_NAME
     {
