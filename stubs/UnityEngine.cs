@@ -200,7 +200,11 @@ namespace UnityEngine
 		public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
 	}
 
-	public class YieldInstruction { }
+	public class YieldInstruction
+	{
+		/// <summary>True while a coroutine that yielded this must wait (tweens' WaitForCompletion).</summary>
+		protected internal virtual bool KeepWaiting => false;
+	}
 
 	public class WaitForSeconds : YieldInstruction
 	{
@@ -246,6 +250,7 @@ namespace UnityEngine
 		internal bool done;
 		float resumeAt = -1;
 		Coroutine waitFor;
+		YieldInstruction waitYield;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; Root = routine; stack.Push(routine); }
 
@@ -255,6 +260,7 @@ namespace UnityEngine
 			if (owner.destroyed || !owner.gameObject.activeInHierarchy) { done = true; return; }
 			if (resumeAt >= 0) { if (Time.time < resumeAt) return; resumeAt = -1; }
 			if (waitFor != null) { if (!waitFor.done) return; waitFor = null; }
+			if (waitYield != null) { if (waitYield.KeepWaiting) return; waitYield = null; }
 			while (stack.Count > 0 && !done)
 			{
 				var top = stack.Peek();
@@ -265,6 +271,7 @@ namespace UnityEngine
 					case WaitForSeconds w: resumeAt = Time.time + w.seconds; return;
 					case Coroutine c: waitFor = c; if (!c.done) return; waitFor = null; break;
 					case IEnumerator e: stack.Push(e); break;
+					case YieldInstruction yi: waitYield = yi; if (yi.KeepWaiting) return; waitYield = null; break;
 					default: return;
 				}
 			}
