@@ -48,12 +48,14 @@ namespace UnityEngine
 			TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { AddSerializedFields } },
 		};
 
-		// Unity serializes private fields marked [SerializeField]; properties are not serialized.
+		// Unity serializes private fields marked [SerializeField]; properties are not serialized;
+		// a null string is written as "".
 		static void AddSerializedFields(JsonTypeInfo info)
 		{
 			if (info.Kind != JsonTypeInfoKind.Object) return;
 			for (int i = info.Properties.Count - 1; i >= 0; i--)
 				if (info.Properties[i].AttributeProvider is PropertyInfo) info.Properties.RemoveAt(i);
+				else if (info.Properties[i].PropertyType == typeof(string)) { var get = info.Properties[i].Get; info.Properties[i].Get = o => get(o) ?? ""; }
 			for (var t = info.Type; t != null && t != typeof(object); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{

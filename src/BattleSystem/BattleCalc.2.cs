@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using DOUBLE = CalcConvert.DOUBLE;
 using UnityEngine;
 using static DataSetDef;
 using static MyExtension.MyTMPWithSprite;

@@ -4,13 +4,14 @@ using SkillConfig;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DOUBLE = CalcConvert.DOUBLE;
 
 using UnityEngine;
 using UnityEngine.UI;
 
 using BattleSystem;
 using CoreSystem;
-using UserDataSet;
+using static UserDataSet;
 
 using Text = UnityEngine.UI.Text;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
+using DOUBLE = CalcConvert.DOUBLE;
 using UnityEngine;
 
 namespace BattleSystem

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
+using DOUBLE = CalcConvert.DOUBLE;
 using DG.Tweening;
 using CoreSystem;
 

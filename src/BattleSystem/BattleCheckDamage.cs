@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 using BattleSystem;
 using CoreSystem;
-using UserDataSet;
+using static UserDataSet;
 
 using Text = UnityEngine.UI.Text;
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using FLOAT = CalcConvert.FLOAT;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -72,10 +72,10 @@ namespace BattleSystem {
         public bool isStandbyAreaMove;
 
         /// <summary>
-        /// One ailment holder per slot, 36 entries, set up at field initialisation.
+        /// One ailment holder of its own per slot (the new() form), 36 entries, set up at field initialisation.
         /// </summary>
         [HideInInspector]
-        public List<AilmentObject> ailment = DataSetDef.SetInitialize(36, new AilmentObject());
+        public List<AilmentObject> ailment = DataSetDef.SetInitialize<AilmentObject>(36);
 
         /// <summary>
         /// Maps an ailment code to its index; codes not listed here have no index.
@@ -185,7 +185,7 @@ namespace BattleSystem {
                 // stageStatus is set at once, without waiting for the slide to finish.
                 ctrl.stageStatus = true;
             } else {
-                SoundManager.SoundManager5.Instance.PlaySound("", "effectaudio/" + DataSetDef.STR_BATTLE_SOUNDS[0], 0f);
+                CoreSystem.SoundManager.SoundManager5.Instance.PlaySound("", "effectaudio/" + DataSetDef.STR_BATTLE_SOUNDS[0], 0f);
                 for (int i = 0; i < 2; i++) {
                     var n = StandbyDrawArea[i].transform.DOMoveX(0, 0.25f).SetEase(Ease.OutBack)
                         .OnComplete(() => {

@@ -29,7 +29,7 @@ namespace BattleSystem {
                     );
             }
             if (se) {
-                SoundManager.SoundManager5.Instance.PlaySound("", "effectaudio/SE0589_metalic.03", 0f);
+                CoreSystem.SoundManager.SoundManager5.Instance.PlaySound("", "effectaudio/SE0589_metalic.03", 0f);
                 effect.GetComponent<ParticleSystem>().Play();
             }
         }
