@@ -1,6 +1,8 @@
 namespace SkillConfig {
 	/// <summary>
-	/// One skill of a unit. The members that the skill engine runs come with the battle.
+	/// One skill of a unit: its master record's id, name, timing, hierarchy, type and category
+	/// (ENUM_PASSIVEDATASET_TYPE), and its battle state: power, value, count (rounds or uses left)
+	/// and whether it may still run (active).
 	/// </summary>
 	public class SkillBase {
 		// Count given to an ailment that lasts until it is removed.
@@ -14,6 +16,25 @@ namespace SkillConfig {
 		}
 		public enum SkillHierarchy {
 			Passive1, Passive2
+		}
+
+		public string id;
+		public string name;
+		public SkillTiming timing;
+		public SkillHierarchy hierarchy;
+		public SkillType type;
+		public int category;
+		public int power;
+		public int value;
+		public int count;
+		public bool active = true;
+
+		public void SetCount(int cnt) {
+			count = cnt;
+		}
+		// Used up for this battle: SetExecActiveAll makes it runnable again.
+		public void LockExecActive() {
+			active = false;
 		}
 	}
 }
