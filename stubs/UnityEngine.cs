@@ -56,8 +56,18 @@ namespace UnityEngine
 		public Transform transform { get; private set; }
 
 		public GameObject() : this("New Game Object") { }
+		internal static readonly List<GameObject> all = new List<GameObject>();
+
+		/// <summary>The first active object of that name in the scene, or null.</summary>
+		public static GameObject Find(string name)
+		{
+			all.RemoveAll(g => g.destroyed);
+			return all.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+		}
+
 		public GameObject(string name)
 		{
+			all.Add(this);
 			this.name = name;
 			transform = new RectTransform();
 			transform.gameObject = this;
@@ -288,10 +298,11 @@ namespace UnityEngine
 		/// <summary>Called once a frame after the behaviours' Update and coroutines (tweens hook in here).</summary>
 		public static event Action LateFrame;
 
-		/// <summary>Forgets every behaviour and restarts the clock (a new scene).</summary>
+		/// <summary>Forgets every object and behaviour and restarts the clock (a new scene).</summary>
 		public static void Reset()
 		{
 			behaviours.Clear();
+			GameObject.all.Clear();
 			LateFrame = null;
 			Time.frameCount = 0;
 			Time.time = 0;
