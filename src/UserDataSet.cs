@@ -8,6 +8,14 @@ public static class UserDataSet
 	public static SaveData Save = NewGame();
 
 	public static LDMissionDataSet missionDataSet = LDLoader.Load<LDMissionDataSet, MissionDataSet>( "missions" );
+	public static LDUnitDataSet unitDataSet { get { return LDUnitDataSet.Instance; } }
+	public static LDTitleDataSet titleDataSet { get { return LDTitleDataSet.Instance; } }
+	public static LDTacticsDataSet tacticsDataSet { get { return LDTacticsDataSet.Instance; } }
+	public static LDPassiveDataSet passiveDataSet { get { return LDPassiveDataSet.Instance; } }
+	public static LDGeographDataSet geographDataSet { get { return LDGeographDataSet.Instance; } }
+	public static LDMedalDataSet medalDataSet = LDMedalDataSet.Instance;
+	/// <summary>The enemy-division templates; Save.enemyDivisions reads and writes this one.</summary>
+	public static LDDivisionDataSet enemyDivisions = LDDivisionDataSet.Instance;
 
 	/// <summary>A new game's save (Resources/newgame).</summary>
 	public static SaveData NewGame()

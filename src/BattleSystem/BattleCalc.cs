@@ -315,7 +315,7 @@ namespace BattleSystem
 				targetList[1] = Pair[1];
 			}
 			else if(btl_Div[targetList[0]] == null || targetList[1] == DataSetDef.NONINDEX || btl_Div[targetList[0]].unit[targetList[1]] == null || ((btl_Div[targetList[0]].unit[targetList[1]].DEATH))){
-				targetList[1] = BTL_Player[0].GetTargetDEFHP(btl_Div[targetList[0]].leader);
+				targetList[1] = btl_Div[targetList[0]].GetTargetDEFHP(btl_Div[targetList[0]].leader);
 			}
 			return;
 		}

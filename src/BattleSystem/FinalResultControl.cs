@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace BattleSystem {
+	/// <summary>The final results: one row per battle of gameData.finalViewList.</summary>
+	public class FinalResultControl : MonoBehaviour {
+		public GameObject rowPrefab;
+		public Transform rows;
+
+		public void View() {
+			foreach( var tag in UserDataSet.Save.gameData.finalViewList ) {
+				var row = Instantiate(rowPrefab, rows);
+				row.SetActive(true);
+				row.GetComponent<VsDivisionDataControl>().Init(this, (FinalResultBattleCode)TagCode.Decode(tag));
+			}
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using TMPro;
+using UnityEngine;
+
+namespace BattleSystem {
+	/// <summary>The tooltip of a unit's status, shown at the pointer.</summary>
+	public class TooltipControl : MonoBehaviour {
+		public TextMeshProUGUI text;
+
+		public void SetPostion(Vector3 pos) {
+			GetComponent<RectTransform>().position = pos;
+		}
+	}
+}
