@@ -123,7 +123,7 @@ namespace UnityEngine
 				cc.gameObject = copy;
 				copy.components.Add(cc);
 				map[c] = cc;
-				if (c == transform) { copy.transform = (Transform)cc; copy.transform.children.Clear(); copy.transform.parent = null; }
+				if (c == transform) { copy.transform = (Transform)cc; copy.transform.children = new List<Transform>(); copy.transform.parent_ = null; }
 			}
 			foreach (var child in transform.children)
 				child.gameObject.CloneTree(map).transform.SetParent(copy.transform);
@@ -170,7 +170,7 @@ namespace UnityEngine
 	public class Transform : Component, IEnumerable
 	{
 		internal Transform parent_;
-		internal readonly List<Transform> children = new List<Transform>();
+		internal List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
 		public Vector3 localEulerAngles;

@@ -51,7 +51,7 @@ namespace BattleSystem {
 					var ud = dd.unit[u];
 					tags.Add(new UnitSpriteCode {
 						num = d * 6 + u, dominion = dd.DOMINIONS, scenery = BattleCalc.GetUnitImage(ud.unitDatas.image1[0], "bf"),
-						icon = BattleCalc.GetUnitImage(ud.unitDatas.image1[0], "ic"), name = ud.unique, job = 0,
+						icon = BattleCalc.GetUnitImage(ud.unitDatas.image1[0], "ic"), name = ud.unique, job = ud.unitDatas.job,
 						hp = new List<int> { ud.HP, ud.MAXHPBATTLE }, status = Status(ud), divine = new List<int> { Divine(ud, 0), Divine(ud, 1) },
 						leader = dd.leader == u,
 					}.Encode());
@@ -134,12 +134,12 @@ namespace BattleSystem {
 			return new List<string> { UnitTag(d, ud, cutin).Encode(), DiviTag(d, new List<int> { ud.location }, cutin).Encode() };
 		}
 
-		/// <summary>The status of every unit of the divisions and of the divisions themselves.</summary>
+		/// <summary>The status of every unit of the divisions and of the divisions themselves (also of a wiped-out one).</summary>
 		public List<string> TagDefensAll(List<DivisionData> divisions, bool cutin) {
 			var tags = new List<string>();
 			foreach( var dd in divisions ) {
 				int d = battleDivision.IndexOf(dd);
-				if( d < 0 || !dd.ENABLE ) { continue; }
+				if( d < 0 || dd.CheckUnit() == 0 ) { continue; }
 				for( int u = 0 ; u < dd.unit.Count ; u++ ) { if( dd.CheckUnit(u) ) { tags.Add(UnitTag(d, dd.unit[u], cutin).Encode()); } }
 				tags.Add(DiviTag(d, new List<int>(), cutin).Encode());
 			}
@@ -160,7 +160,7 @@ namespace BattleSystem {
 					var dd = battleDivision[d];
 					if( !dd.ENABLE || !dd.ALIVEASSISTUNIT ) { continue; }
 					var ud = dd.unit[dd.assistUnitPosition[0]];
-					if( ud.unitDatas.assist.Count == 0 ) { continue; }
+					if( ud.unitDatas.assist.Count == 0 || ud.unitDatas.assist[0].name.IsEmpty() ) { continue; }
 					code.unit.Add(ud.location);
 					code.image.Add(ud.unitDatas.image1[0]);
 					code.voice.Add("");
@@ -182,7 +182,7 @@ namespace BattleSystem {
 			var pair = new List<int> { k, k + 3 };
 			foreach( int d in pair ) {
 				var dd = battleDivision[d];
-				if( !dd.ENABLE ) { continue; }
+				if( dd.CheckUnit() == 0 ) { continue; }
 				var hit = new List<int>();
 				for( int u = 0 ; u < dd.unit.Count ; u++ ) {
 					if( !dd.CheckUnit(u) || (dd.unit[u].work.BattleDamages == 0 && dd.unit[u].work.Recoverys == 0) ) { continue; }
@@ -190,7 +190,7 @@ namespace BattleSystem {
 					hit.Add(u);
 					tags.Add(new ActionCode {
 						type = 1, locate = (d < 3 ? 0 : 6) + u, division = d, num = d * 6 + u, image = ud.unitDatas.image1[0],
-						mode = "Hit", value = ud.work.BattleDamages.ToString(), target = new List<int>(), hp = new List<int> { ud.HP, ud.MAXHPBATTLE },
+						mode = ud.work.BattleDamages > 0 ? "Hit" : "normal", value = ud.work.BattleDamages.ToString(), target = new List<int>(), hp = new List<int> { ud.HP, ud.MAXHPBATTLE },
 						life = ud.work.Recoverys > 0 ? "Recovery" : "", dawn = true,
 					}.Encode());
 					tags.Add(UnitTag(d, ud, false).Encode());
@@ -250,8 +250,8 @@ namespace BattleSystem {
 				field = UserDataSet.geographDataSet[gamedata.battleData.battleField].name,
 				invader = (gamedata.battleData.attacker == 0 ? calc.BTL_Player : calc.BTL_Enemy)[0].unique,
 				result = gamedata.battleData.result,
-				players = calc.BTL_Player.Where(a => a.ENABLE).Select(a => new FinalResultBattleCode.Divisions()).ToList(),
-				enemys = calc.BTL_Enemy.Where(a => a.ENABLE).Select(a => new FinalResultBattleCode.Divisions()).ToList(),
+				players = calc.BTL_Player.Where(a => a.CheckUnit() != 0).Select(a => new FinalResultBattleCode.Divisions()).ToList(),
+				enemys = calc.BTL_Enemy.Where(a => a.CheckUnit() != 0).Select(a => new FinalResultBattleCode.Divisions()).ToList(),
 			};
 			return code.Encode();
 		}

@@ -27,7 +27,7 @@ namespace BattleSystem {
 
 		/// <summary>Auto battle: from the next round on, command input is skipped.</summary>
 		public void OnAuto() {
-			view.isAuto = !view.isAuto;
+			view.isAuto = true;
 			commandMode = CommandMode.戦闘開始;
 		}
 

@@ -19,6 +19,7 @@ namespace BattleSystem {
 	public class BattleView : MonoBehaviour {
 		[SerializeField] BattleCalc calc;
 		[SerializeField] BattleControl ctrl;
+		[SerializeField] BattleExec exec;
 		[SerializeField] MainPanelControl main;
 		[SerializeField] FieldPanelControl field;
 		[SerializeField] EncountPanelControl encount;
@@ -218,7 +219,10 @@ namespace BattleSystem {
 					yield return Wait(0.5f);
 					break;
 				case "LastStatusUpdata":
+					// An encounter's rounds were not shown: the panels take the final state.
 					encount.View();
+					foreach( var t in exec.TagMake(false) ) { yield return Tag(t); }
+					yield return Tag(exec.SetFieldTag(null)[0]);
 					break;
 				case "encount":
 					encount.Init();
