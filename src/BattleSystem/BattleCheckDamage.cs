@@ -33,6 +33,7 @@ namespace BattleSystem
 			var flg = false;
 
 			if (!calc.IsNull ()) {
+                exec.InitBattleUnit ();
                 calc.GetInitiative ();
 				// Enemy entries are dropped so that initiativeList[0] is a player action.
 				RemoveInitiativeEnemy ();

@@ -1,0 +1,39 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using BattleSystem;
+using UnityEngine;
+
+/// <summary>
+/// The damage check scene: its BattleCalc, BattleExec and BattleCheckDamage on the object the
+/// skill engine finds by name, a new game's save with the battle on division 0 of each side (as the
+/// battle scene's direct launch sets it), then CreateDivisionData and CheckDamageCalc with the
+/// six numbers. The random draws start from a fixed seed, so a run repeats.
+/// </summary>
+static class Damage
+{
+	public static int Run( string[] args )
+	{
+		var n = args.Select( int.Parse ).ToArray();
+		UnityEngine.Random.InitState( 1 );
+		UserDataSet.Save = UserDataSet.NewGame();
+		UserDataSet.Save.gameData.battleData.player = new List<int> { 0 };
+		UserDataSet.Save.gameData.battleData.enemy = new List<int> { 0 };
+		var scene = new GameObject( DataSetDef.STR_BATTLECALC );
+		var check = scene.AddComponent<BattleCheckDamage>();
+		check.calc = scene.AddComponent<BattleCalc>();
+		check.exec = scene.AddComponent<BattleExec>();
+		Set( check.calc, "exec", check.exec );
+		Set( check.calc, "tagTestCtrl", scene.AddComponent<TagTestController>() );
+		Set( check.calc, "view", scene.AddComponent<BattleView>() );
+		Set( check.exec, "calc", check.calc );
+		check.CreateDivisionData( n[0], n[1], n[2], n[3], n[4], n[5] );
+		var result = check.CheckDamageCalc();
+		Console.WriteLine( "damage: " + result[0] + "  critical: " + result[1] );
+		return 0;
+	}
+
+	// What the scene file does: it fills the behaviours' serialized fields.
+	static void Set( object o, string field, object v ) => o.GetType().GetField( field, BindingFlags.NonPublic | BindingFlags.Instance ).SetValue( o, v );
+}
