@@ -45,15 +45,18 @@ namespace DataSet
 	}
 
 	/// <summary>
-	/// A battle: the divisions of each side (indices into the save's divisions, -1 empty), who
-	/// attacks (0 the player), the battlefield (LDGeographDataSet index), the result code, main
-	/// battle (true) or encounter, and the base fought over.
+	/// A battle: the divisions of each side (indices into the save's divisions, -1 empty; player
+	/// [-1]: none prepared), who attacks (0 the player), the battlefield (LDGeographDataSet index),
+	/// the result code, main battle (true) or encounter, and the base fought over. player and enemy
+	/// hand out copies: a battle's edits leave the prepared lists as they are.
 	/// </summary>
 	[Serializable]
 	public class BattleData
 	{
-		public List<int> player = new List<int> { -1 };
-		public List<int> enemy = new List<int> { -1 };
+		[UnityEngine.SerializeField] List<int> players = new List<int> { -1 };
+		[UnityEngine.SerializeField] List<int> enemys = new List<int> { -1 };
+		public List<int> player { get { return new List<int>( players ); } set { players = value; } }
+		public List<int> enemy { get { return new List<int>( enemys ); } set { enemys = value; } }
 		public int attacker;
 		public int battleField;
 		public int result;
