@@ -78,6 +78,7 @@ public class BattleScene
 		Button( ui.MENUs[ 3 ], ui.OnAuto );
 		Button( ui.MENUs[ 4 ], () => ui.OnCommand( (int)BattleUiHandler.CommandMode.勝利Skip ) );
 		Button( s.Get<ResultControl>().window, s.Get<ResultControl>().Close );
+		s.Get<WaitButtonControl>().gameObject.AddComponent<Button>().onClick.AddListener( s.ctrl.OnNext );
 		root.SetActive( true );
 		return s;
 	}
@@ -104,7 +105,7 @@ public class BattleScene
 
 	/// <summary>
 	/// Plays the battle as a player does: runs frames, presses 戦闘開始 each time the battle waits
-	/// for a command, and closes the result screen after reading it, until the battle is over
+	/// for a command, clicks on through a talk, and closes the result screen after reading it, until the battle is over
 	/// (counted in the turn). False if it is not over within maxFrames.
 	/// </summary>
 	public bool Play( int maxFrames = 100000 )
@@ -114,11 +115,13 @@ public class BattleScene
 		var ui = Get<BattleUiHandler>();
 		var start = ui.MENUs[ 0 ].GetComponent<Button>();
 		var result = Get<ResultControl>();
+		var wait = Get<WaitButtonControl>().gameObject;
 		return Engine.RunUntil( () => {
 			if ( ctrl.procWaitSwitch == 1 && ui.commandMode == BattleUiHandler.CommandMode.NULL && start.interactable ) {
 				Debug.Log( "== 戦闘開始" );
 				start.onClick.Invoke();
 			}
+			if ( wait.activeInHierarchy ) wait.GetComponent<Button>().onClick.Invoke();
 			if ( result.IsShow && ++shown == 60 ) result.window.GetComponent<Button>().onClick.Invoke();
 			return gd.countBattle > count;
 		}, maxFrames );

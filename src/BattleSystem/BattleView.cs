@@ -30,6 +30,7 @@ namespace BattleSystem {
 		[SerializeField] TacticsEffectControl tactics;
 		[SerializeField] ResultControl result;
 		[SerializeField] List<AssistCutinControl2> cutin;
+		[SerializeField] WaitButtonControl waitButton;
 
 		/// <summary>The animations' time scale (options).</summary>
 		public float xWait = 1f;
@@ -69,6 +70,7 @@ namespace BattleSystem {
 			InitializeEnd = openEnd = false;
 			isAction = 0;
 			motions = new UnitMotionControl[36];
+			waitButton.gameObject.SetActive(false);
 		}
 
 		/// <summary>Command input: the target cursors of both sides.</summary>
@@ -234,7 +236,9 @@ namespace BattleSystem {
 				case "talk":
 					Debug.Log("会話イベント：" + string.Join(" ", w.Skip(1)));
 					release = false;
+					waitButton.gameObject.SetActive(isClick && !isAuto);
 					yield return new WaitForSecondsSkipFunc(-1, () => isClick && !isAuto && !release);
+					waitButton.gameObject.SetActive(false);
 					break;
 				case "modal":
 					break;
