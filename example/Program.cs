@@ -12,6 +12,7 @@ static class Program
 			case "missions": return MissionScreen.Run( args.Skip( 1 ).ToArray() );
 			case "damage": return Damage.Run( args.Skip( 1 ).ToArray() );
 			case "battle": return Battle.Run( args.Skip( 1 ).ToArray() );
+			case "effecttest": case "tagtest": return EffectTest.Run( args[0], args.Skip( 1 ).ToArray() );
 		}
 		Console.WriteLine( "usage: adv <script file> | missions [last=<scene>] [open[=false]] [chapter=<n>] [seen=<scene>,...] [love=<advId>:<n>,...] [join=<slot>,...] [hlast=<advId>:<scene>,...] [debug=<n>]" );
 		return 1;
