@@ -24,12 +24,13 @@ public class BattleScene
 		typeof( MainPanelControl ), typeof( FieldPanelControl ), typeof( EncountPanelControl ), typeof( VersusPanelControl ),
 		typeof( ViewRoundControl ), typeof( UnitSpriteControl ), typeof( StageData ), typeof( TacticsEffectControl ),
 		typeof( ResultControl ), typeof( TagTestController ), typeof( EffectTestController ), typeof( UnitInformationCardControl ),
-		typeof( WaitButtonControl ), typeof( CameraFilterPack_3D_Snow ), typeof( CameraFilterPack_Atmosphere_Rain_Pro ), typeof( CameraFilterPack_Blizzard ),
+		typeof( WaitButtonControl ), typeof( StanceInterfaceControl ), typeof( TacticalInterfaceControl ), typeof( CameraFilterPack_3D_Snow ), typeof( CameraFilterPack_Atmosphere_Rain_Pro ), typeof( CameraFilterPack_Blizzard ),
 	};
 	static readonly Dictionary<string, Type> prefabs = new Dictionary<string, Type> {
 		{ "statusUnitPrefab", typeof( UnitStatusControl ) }, { "statusDiviPrefab", typeof( DivisionStatusController ) },
 		{ "diviNamePrefab", typeof( DivisionPlateControl ) }, { "toolTipPrefab", typeof( TooltipControl ) },
 		{ "panelPrefab", typeof( PlateView ) }, { "UnitStandbyPrefab", typeof( UnitMotionControl ) },
+		{ "stancePrefab", typeof( StanceDivisionControl ) }, { "rowPrefab", typeof( VsDivisionDataControl ) }, { "vsDivisionPlafab", typeof( VsDivisionPrefabControl ) },
 	};
 	/// <summary>List sizes by field name, or class and field name (lists not named are empty).</summary>
 	static readonly Dictionary<string, int> sizes = new Dictionary<string, int> {
@@ -45,6 +46,7 @@ public class BattleScene
 		{ "value", 10 }, { "counter", 3 }, { "StandbyDrawArea", 2 }, { "effects", 2 },
 		{ "jobImage", DataSetDef.STR_UNITDATASET_JOB.Count }, { "divineImage", DataSetDef.STR_DIVINE.Count }, { "divine", 2 }, { "target", 3 }, { "status", 4 },
 		{ "units", 6 }, { "leader", 6 }, { "hpGaugePersonal", 6 }, { "cursor", 6 },
+		{ "stancePrefab", 2 }, { "stanceParent", 2 }, { "icons", 6 }, { "icon", 2 }, { "lavel", 2 }, { "comment", 2 }, { "choices", 4 }, { "labels", 4 }, { "resultImage", 3 },
 	};
 	/// <summary>Empty slots for the panels made in play.</summary>
 	static readonly Dictionary<string, int> slots = new Dictionary<string, int> { { "statusUnitPanels", 36 }, { "statusDiviPanels", 6 }, { "divisionNamePanels", 6 } };
@@ -79,6 +81,22 @@ public class BattleScene
 		Button( ui.MENUs[ 4 ], () => ui.OnCommand( (int)BattleUiHandler.CommandMode.勝利Skip ) );
 		Button( s.Get<ResultControl>().window, s.Get<ResultControl>().Close );
 		s.Get<WaitButtonControl>().gameObject.AddComponent<Button>().onClick.AddListener( s.ctrl.OnNext );
+		// The field's division icons show a division's units; its stance icons open the stance window; the
+		// window is filled on its first opening; the view button switches units and divisions; the tactics choices; the selector's return button.
+		var field = s.Get<FieldPanelControl>();
+		var stance = s.Get<StanceInterfaceControl>();
+		for ( int i = 0 ; i < 6 ; i++ ) {
+			int d = i;
+			Button( field.diviIcon[ i ], () => s.Get<MainPanelControl>().DivisionSelect( d ) );
+			foreach ( var g in new[] { field.policy[ i ], field.alignment[ i ] } ) Button( g, () => { if ( stance.stanceParent[ 0 ].transform.childCount == 0 ) stance.CreateWindow(); stance.View(); } );
+			// Until the field shows a division there, its icons take no press.
+			foreach ( var g in new[] { field.diviIcon[ i ], field.policy[ i ], field.alignment[ i ] } ) g.GetComponent<Button>().interactable = false;
+		}
+		Child( root, "StatusViewButton" ).AddComponent<Button>().onClick.AddListener( s.Get<MainPanelControl>().statusViewSelect );
+		var tactical = s.Get<TacticalInterfaceControl>();
+		for ( int i = 0 ; i < tactical.choices.Count ; i++ ) { int c = i; Button( tactical.choices[ i ], () => tactical.Select( c ) ); }
+		Child( root, "ReturnButton" ).AddComponent<Button>().onClick.AddListener( () => s.ctrl.ReturnSelect( null ) );
+		tactical.window.SetActive( false );
 		root.SetActive( true );
 		return s;
 	}
@@ -86,9 +104,9 @@ public class BattleScene
 	/// <summary>
 	/// A main battle as the map prepares it before it loads the scene: the save's player divisions
 	/// (indices into its divisions, -1 an empty place), the enemy divisions drawn from the
-	/// enemy-division table into the save, the battlefield; the game's root has started.
+	/// enemy-division table into the save, the battlefield, a main battle or an encounter; the game's root has started.
 	/// </summary>
-	public static void MapBattle( List<int> player, List<int> enemy, int field )
+	public static void MapBattle( List<int> player, List<int> enemy, int field, bool main = true )
 	{
 		var save = UserDataSet.Save;
 		save.divisions.enemy = enemy.Select( i => UserDataSet.enemyDivisions[ i ] ).Select( e => new DivisionData {
@@ -99,7 +117,7 @@ public class BattleScene
 		bd.enemy = Enumerable.Range( 0, enemy.Count ).ToList();
 		bd.battleField = field;
 		bd.baseName = UserDataSet.geographDataSet[ field ].name;
-		bd.mode = true;
+		bd.mode = main;
 		CoreSystem.RootManager.RootManager.isStart = true;
 	}
 
@@ -125,6 +143,37 @@ public class BattleScene
 			if ( result.IsShow && ++shown == 60 ) result.window.GetComponent<Button>().onClick.Invoke();
 			return gd.countBattle > count;
 		}, maxFrames );
+	}
+
+	/// <summary>Runs on to the next command input (or the battle's result), clicking on through a talk.</summary>
+	public bool ToCommand()
+	{
+		var wait = Get<WaitButtonControl>().gameObject;
+		var start = Get<BattleUiHandler>().MENUs[ 0 ].GetComponent<Button>();
+		return Engine.RunUntil( () => {
+			if ( wait.activeInHierarchy ) wait.GetComponent<Button>().onClick.Invoke();
+			return ctrl.procWaitSwitch == 1 && start.interactable || UserDataSet.Save.gameData.battleData.result != 0;
+		}, 20000 );
+	}
+
+	/// <summary>A player's press: only on a shown, interactable button; false (and why) if not.</summary>
+	public static bool Press( GameObject g )
+	{
+		var b = g.GetComponent<Button>();
+		if ( !g.activeInHierarchy || !b.interactable ) { Debug.Log( $"== {g.name} cannot be pressed ({( g.activeInHierarchy ? "not interactable" : "hidden" )})" ); return false; }
+		Debug.Log( "== press " + g.name );
+		b.onClick.Invoke();
+		return true;
+	}
+
+	/// <summary>The final results screen (a scene of its own): one row per battle of the turn.</summary>
+	public FinalResultControl FinalResults()
+	{
+		var f = (FinalResultControl)Add( new GameObject( "FinalResult" ), typeof( FinalResultControl ) );
+		f.rows = Child( f.gameObject, "rows" ).transform;
+		Wire( f, false );
+		f.View();
+		return f;
 	}
 
 	static void Button( GameObject g, UnityEngine.Events.UnityAction a ) { g.GetComponent<Button>().onClick.AddListener( a ); }

@@ -14,12 +14,10 @@ namespace BattleSystem {
 
 		[SerializeField] BattleView view;
 		[SerializeField] BattleCalc calc;
-		[SerializeField] GameObject tactical;
+		[SerializeField] TacticalInterfaceControl tactical;
 
 		public List<GameObject> MENUs;
 		[HideInInspector] public CommandMode commandMode = CommandMode.NULL;
-		/// <summary>The division (local place) whose tactic is being chosen, -1 none.</summary>
-		[HideInInspector] public int tacticalDivision = -1;
 
 		public void OnCommand(int mode) {
 			commandMode = (CommandMode)mode;
@@ -38,11 +36,10 @@ namespace BattleSystem {
 			}
 		}
 
-		/// <summary>Opens the tactic selection for the player's division at local place d.</summary>
+		/// <summary>Opens the tactics choice for the player's division at local place d.</summary>
 		public void OpenTactical(int d) {
 			Debug.Log( "戦術選択：師団" + d + " " + calc.BTL_Player[d].unique );
-			tacticalDivision = d;
-			if( !tactical.IsNull() ) { tactical.SetActive( true ); }
+			tactical.Open( d );
 		}
 	}
 }
