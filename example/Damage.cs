@@ -11,12 +11,23 @@ using UnityEngine;
 /// battle scene's direct launch sets it), then CreateDivisionData and CheckDamageCalc with the
 /// six numbers. The random draws start from a fixed seed, so a run repeats.
 /// </summary>
-static class Damage
+public static class Damage
 {
 	public static int Run( string[] args )
 	{
 		var n = args.Select( int.Parse ).ToArray();
-		UnityEngine.Random.InitState( 1 );
+		var check = Load( 1 );
+		check.CreateDivisionData( n[0], n[1], n[2], n[3], n[4], n[5] );
+		var result = check.CheckDamageCalc();
+		Console.WriteLine( "damage: " + result[0] + "  critical: " + result[1] );
+		return 0;
+	}
+
+	/// <summary>Loads the damage check scene on a new game's save (also used by the tests).</summary>
+	public static BattleCheckDamage Load( int seed )
+	{
+		Engine.Reset();
+		UnityEngine.Random.InitState( seed );
 		UserDataSet.Save = UserDataSet.NewGame();
 		UserDataSet.Save.gameData.battleData.player = new List<int> { 0 };
 		UserDataSet.Save.gameData.battleData.enemy = new List<int> { 0 };
@@ -28,10 +39,7 @@ static class Damage
 		Set( check.calc, "tagTestCtrl", scene.AddComponent<TagTestController>() );
 		Set( check.calc, "view", scene.AddComponent<BattleView>() );
 		Set( check.exec, "calc", check.calc );
-		check.CreateDivisionData( n[0], n[1], n[2], n[3], n[4], n[5] );
-		var result = check.CheckDamageCalc();
-		Console.WriteLine( "damage: " + result[0] + "  critical: " + result[1] );
-		return 0;
+		return check;
 	}
 
 	// What the scene file does: it fills the behaviours' serialized fields.

@@ -14,25 +14,7 @@ public class BattleCheckDamageTests : System.IDisposable
 	// CreateDivisionData replaces the enemy-division table; the other tests read the master one.
 	public void Dispose() => UserDataSet.enemyDivisions = LDDivisionDataSet.Instance;
 
-	static BattleCheckDamage Scene()
-	{
-		for ( GameObject old ; ( old = GameObject.Find( STR_BATTLECALC ) ) != null ; ) Object.Destroy( old );
-		Engine.Reset();
-		Random.InitState( 5 );
-		UserDataSet.Save = UserDataSet.NewGame();
-		UserDataSet.Save.gameData.battleData.player = new List<int> { 0 };
-		UserDataSet.Save.gameData.battleData.enemy = new List<int> { 0 };
-		var scene = new GameObject( STR_BATTLECALC );
-		var chk = scene.AddComponent<BattleCheckDamage>();
-		chk.calc = scene.AddComponent<BattleCalc>();
-		chk.exec = scene.AddComponent<BattleExec>();
-		Set( chk.calc, "exec", chk.exec );
-		Set( chk.calc, "tagTestCtrl", scene.AddComponent<TagTestController>() );
-		Set( chk.calc, "view", scene.AddComponent<BattleView>() );
-		Set( chk.exec, "calc", chk.calc );
-		return chk;
-	}
-	static void Set( object o, string field, object v ) => o.GetType().GetField( field, BindingFlags.NonPublic | BindingFlags.Instance ).SetValue( o, v );
+	static BattleCheckDamage Scene() => Damage.Load( 5 );
 
 	[Fact]
 	public void Damage_ByTheGivenUnitsAndLevels()
