@@ -14,7 +14,7 @@ static class Program
 			case "battle": return Battle.Run( args.Skip( 1 ).ToArray() );
 			case "effecttest": case "tagtest": return EffectTest.Run( args[0], args.Skip( 1 ).ToArray() );
 		}
-		Console.WriteLine( "usage: adv <script file> | missions [last=<scene>] [open[=false]] [chapter=<n>] [seen=<scene>,...] [love=<advId>:<n>,...] [join=<slot>,...] [hlast=<advId>:<scene>,...] [debug=<n>]" );
+		Console.WriteLine( "usage: adv <script file> | missions [last=<scene>] [open[=false]] [chapter=<n>] [seen=<scene>,...] [love=<advId>:<n>,...] [join=<slot>,...] [hlast=<advId>:<scene>,...] [debug=<n>] | damage <pIdx> <pLv> <pHP%> <eIdx> <eLv> <eHP%> | battle [options] [<player divisions> <enemy divisions> <field>] | effecttest [...] | tagtest <mode>   (see README)" );
 		return 1;
 	}
 }
