@@ -78,6 +78,8 @@ static class Battle
 		if ( !scene.Play() ) { Console.WriteLine( "the battle did not end" ); return 1; }
 		var field = scene.Get<FieldPanelControl>();
 		Console.WriteLine( $"== result: {gd.battleData.result} {scene.Get<ResultControl>().banner.text} (battles this turn: {gd.countBattle})" );
+		Console.WriteLine( "result screen: " + scene.Get<ResultControl>().resultText.text.Replace( "\n", " / " ) );
+		Console.WriteLine( "items held: " + string.Join( ", ", UserDataSet.Save.itemData.Where( i => i.max > 0 ).Select( i => $"{i.name} {i.max}" ) ) );
 		foreach ( var u in Units( main ) )
 			Console.WriteLine( $"unit {u.name} {u.unique.text}: HP {u.hpText.text} 攻防速知 {Texts( u.status.Take( 4 ) )}{( u.unitImage.material != null ? " (dead)" : "" )}" );
 		foreach ( var d in main.statusDiviPanels.Where( x => x != null ).Select( x => x.GetComponent<DivisionStatusController>() ) )

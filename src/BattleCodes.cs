@@ -123,7 +123,12 @@ namespace BattleSystem {
 		public List<string> text = new List<string>();
 	}
 
+	/// <summary>The result screen: a won battle's drops (item ids), treasure hunt value and drop rates.</summary>
 	public class ResultCode : TagCode {
+		public List<string> material = new List<string>();
+		public List<string> equip = new List<string>();
+		public int trehun;
+		public List<int> rate = new List<int>();
 	}
 
 	public class FinalResultBattleCode : TagCode {

@@ -67,6 +67,7 @@ public class BattleCommandsTests
 		Assert.True( DialogControl.Answer( true ) );
 		Assert.True( scene.Play() );
 		Assert.Equal( 3, gd.battleData.result );
+		// No drops for a retreat.
 		Assert.Equal( Result( 3 ), scene.Get<ResultControl>().resultText.text );
 
 		Load( prepare: () => gd.difficulty = 2 );

@@ -30,7 +30,11 @@ public class BattleSceneTests
 		Assert.NotEqual( 0, gd.battleData.result );
 		Assert.Equal( new List<int> { 0, gd.battleData.result }, gd.resultBattle );
 		Assert.Single( gd.finalViewList );
-		Assert.Equal( Result( gd.battleData.result ), scene.Get<ResultControl>().resultText.text );
+		// A win: its drops are on the result screen, and the save holds them.
+		var lines = scene.Get<ResultControl>().resultText.text.Split( '\n' );
+		Assert.Equal( Result( -1 ), lines[ 0 ] );
+		Assert.NotEmpty( lines.Skip( 1 ) );
+		Assert.All( lines.Skip( 1 ), n => Assert.True( UserDataSet.Save.itemData.Find( i => i.name == n ).max > 0 ) );
 		Assert.False( scene.Get<ResultControl>().IsShow );
 		// Both sides lost HP, and the unit panels show it.
 		var panels = scene.Get<MainPanelControl>().statusUnitPanels.Where( a => a != null ).Select( a => a.GetComponent<UnitStatusControl>() ).ToList();

@@ -364,6 +364,7 @@ namespace BattleSystem
 				if (BTL_Enemy [i].CheckUnit () != 0) {
 					var flg = false;
 					var item = id.GetDrop (dd, BTL_Enemy [i], ref rate, ref flg);
+					ItemOpenAdd (new List<string> { item });
 
 					if (flg) {
 						equip.Add (item);

@@ -237,9 +237,12 @@ namespace BattleSystem {
 			return code.Encode();
 		}
 
-		/// <summary>The result screen.</summary>
+		/// <summary>The result screen; a won battle (-1, -2) draws its drops.</summary>
 		public List<string> CreateResultTag(ref ResultCode resultCode) {
 			resultCode = new ResultCode();
+			if( gamedata.battleData.result == -1 || gamedata.battleData.result == -2 ) {
+				calc.CreateDropItems(ref resultCode.material, ref resultCode.equip, ref resultCode.trehun, ref resultCode.rate);
+			}
 			return new List<string> { resultCode.Encode() };
 		}
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using CoreSystem;
@@ -21,6 +22,9 @@ namespace BattleSystem {
 
 		public void Open(ResultCode code) {
 			resultText.text = DataSetDef.STR_RESULT[UserDataSet.Save.gameData.battleData.result - DataSetDef.MIN_RESULT];
+			foreach( var id in code.equip.Concat(code.material) ) {
+				resultText.text += "\n" + (UserDataSet.Save.itemData.Find(a => a.id == id)?.name ?? id);
+			}
 			window.SetActive(true);
 			IsShow = true;
 			Debug.Log("戦闘結果：" + resultText.text);
