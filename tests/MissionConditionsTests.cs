@@ -102,6 +102,18 @@ public class MissionConditionsTests
 	}
 
 	[Fact]
+	public void LoveAndJoins_ChangeTheRowsOffered()
+	{
+		var c = Conditions( "s0102_0", true, "sSLG09", "sSLG14", "xc07_0", "s0603_1" );
+		UserDataSet.Save.gameData.chapter = 4;
+		string Offer() => string.Join( " ", UserDataSet.missionDataSet.Where( a => c.GetConditions( a ) ).Select( a => a.ident ) );
+		Assert.Equal( "M02 M03 M09 M13", Offer() );
+		UserDataSet.Save.heroineData[ 2 ].love = 9;
+		UserDataSet.Save.heroineData[ 2 ].joinedAdv = true;
+		Assert.Equal( "M02 M03 M09 M12 M15", Offer() );
+	}
+
+	[Fact]
 	public void SystemRows_OnlyTheSystemMenuUntilThePostEndingRoute()
 	{
 		var c = Conditions( "s0102_0" );
