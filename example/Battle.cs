@@ -39,7 +39,7 @@ static class Battle
 		string Opt( string name, int n ) { int i = a.IndexOf( name ); if ( i < 0 ) return null; var v = string.Join( " ", a.Skip( i + 1 ).Take( n ) ); a.RemoveRange( i, n + 1 ); return v; }
 		bool encounter = Opt( "--encounter", 0 ) != null, retreat = Opt( "--retreat", 0 ) != null, winskip = Opt( "--winskip", 0 ) != null, auto = Opt( "--auto", 0 ) != null;
 		bool views = Opt( "--views", 0 ) != null, stance = Opt( "--stance", 0 ) != null, collective = Opt( "--collective", 0 ) != null;
-		string dialog = Opt( "--dialog", 1 ), target = Opt( "--target", 2 ), hover = Opt( "--hover", 1 ), difficulty = Opt( "--difficulty", 1 );
+		string click = Opt( "--click", 1 ), dialog = Opt( "--dialog", 1 ), target = Opt( "--target", 2 ), hover = Opt( "--hover", 1 ), difficulty = Opt( "--difficulty", 1 );
 		Console.SetOut( new Tee() );
 		UnityEngine.Random.InitState( 1 );
 		UserDataSet.Save = UserDataSet.NewGame();
@@ -68,6 +68,7 @@ static class Battle
 			scene.ToCommand();
 			Console.WriteLine( "== HP at the first command input: " + string.Join( ", ", Units( main ).Select( u => $"{u.unique.text} {u.hpText.text.Trim()}" ) ) );
 		}
+		if ( click != null ) RoundOne( click == "yes" );
 		if ( retreat ) Command( 1, dialog );
 		if ( winskip ) Command( 4, dialog );
 		if ( auto ) Auto();
@@ -109,6 +110,17 @@ static class Battle
 		if ( answer == "yes" || answer == "no" ) DialogControl.Answer( answer == "yes" );
 		Engine.RunFrames( 60 );
 		Console.WriteLine( $"== then: {scene.ctrl.battleProc}, result {gd.battleData.result}, waiting for a command: {scene.ctrl.procWaitSwitch == 1}" );
+	}
+
+	/// <summary>Round 1 from 戦闘開始 to the next command input, with or without a click on the screen while its attacks play.</summary>
+	static void RoundOne( bool click )
+	{
+		int start = Time.frameCount, from = log.Count;
+		BattleScene.Press( scene.Get<BattleUiHandler>().MENUs[0] );
+		Engine.Step();
+		if ( click ) { Engine.RunUntil( () => log.Skip( from ).Any( s => s.StartsWith( "行動：" ) ) ); CoreModalControl.Instance.Click(); }
+		scene.ToCommand();
+		Console.WriteLine( $"== round 1 {( click ? "with a click" : "without a click" )}: {Time.frameCount - start} frames; HP: " + string.Join( ", ", Units( scene.Get<MainPanelControl>() ).Select( u => $"{u.unique.text} {u.hpText.text.Trim()}" ) ) );
 	}
 
 	/// <summary>Auto battle from the command input; a click on the screen cancels it when the round counter is at 3.</summary>

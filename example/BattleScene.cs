@@ -82,13 +82,13 @@ public class BattleScene
 		Button( s.Get<ResultControl>().window, s.Get<ResultControl>().Close );
 		s.Get<WaitButtonControl>().gameObject.AddComponent<Button>().onClick.AddListener( s.ctrl.OnNext );
 		// The field's division icons show a division's units; its stance icons open the stance window; the
-		// window is filled on its first opening; the view button switches units and divisions; the tactics choices; the selector's return button.
+		// view button switches units and divisions; the tactics choices; the selector's return button.
 		var field = s.Get<FieldPanelControl>();
 		var stance = s.Get<StanceInterfaceControl>();
 		for ( int i = 0 ; i < 6 ; i++ ) {
 			int d = i;
 			Button( field.diviIcon[ i ], () => s.Get<MainPanelControl>().DivisionSelect( d ) );
-			foreach ( var g in new[] { field.policy[ i ], field.alignment[ i ] } ) Button( g, () => { if ( stance.stanceParent[ 0 ].transform.childCount == 0 ) stance.CreateWindow(); stance.View(); } );
+			foreach ( var g in new[] { field.policy[ i ], field.alignment[ i ] } ) Button( g, stance.View );
 			// Until the field shows a division there, its icons take no press.
 			foreach ( var g in new[] { field.diviIcon[ i ], field.policy[ i ], field.alignment[ i ] } ) g.GetComponent<Button>().interactable = false;
 		}
@@ -172,7 +172,7 @@ public class BattleScene
 		var f = (FinalResultControl)Add( new GameObject( "FinalResult" ), typeof( FinalResultControl ) );
 		f.rows = Child( f.gameObject, "rows" ).transform;
 		Wire( f, false );
-		f.View();
+		Engine.Step();
 		return f;
 	}
 

@@ -102,6 +102,33 @@ public class BattleCommandsTests
 	}
 
 	[Fact]
+	public void AClickSkipsTheRoundsAnimations_WithTheSameHP_AHealShowsAsARecovery()
+	{
+		var frames = new List<int>();
+		var hp = new List<string>();
+		var log = new System.IO.StringWriter();
+		var console = System.Console.Out;
+		foreach ( bool click in new[] { false, true } ) {
+			Load();
+			int start = Time.frameCount;
+			Assert.True( Press( scene.Get<BattleUiHandler>().MENUs[ 0 ] ) );
+			Engine.Step();
+			if ( click ) {
+				Assert.True( Engine.RunUntil( () => scene.ctrl.battleView.isWarfare && scene.ctrl.battleProc == BattleControl.BattleProc.ラウンド戦闘 ) );
+				CoreModalControl.Instance.Click();
+			} else System.Console.SetOut( log );
+			Assert.True( scene.ToCommand() );
+			System.Console.SetOut( console );
+			frames.Add( Time.frameCount - start );
+			hp.Add( string.Join( " ", main.statusUnitPanels.Where( a => a != null ).Select( a => a.GetComponent<UnitStatusControl>().hp ) ) );
+		}
+		Assert.True( frames[ 1 ] < frames[ 0 ] );
+		Assert.Equal( hp[ 0 ], hp[ 1 ] );
+		// ベラ's heal (F001) among the round's continuing effects reached her panel as a recovery.
+		Assert.Contains( "ベラ ＋＋＋再生", log.ToString() );
+	}
+
+	[Fact]
 	public void Targeting_AnEnemyUnitOrItsDivisionPanel_AllDivisionsWhenCollective_TheRoundHitsIt()
 	{
 		UnityEngine.Random.InitState( 1 );
@@ -225,6 +252,8 @@ public class BattleCommandsTests
 		Assert.False( field.helpPanel.activeSelf );
 
 		var stance = scene.Get<StanceInterfaceControl>();
+		// The battle made the window's rows, once.
+		Assert.Equal( 2, stance.stanceParent.Sum( a => a.transform.childCount ) );
 		Assert.True( Press( field.policy[ 0 ] ) );
 		// A right click while it opens is ignored.
 		CoreModalControl.Instance.RightClick();
@@ -238,6 +267,8 @@ public class BattleCommandsTests
 		Engine.RunFrames( 30 );
 		Assert.False( stance.IsShow );
 		Assert.Same( scene.ctrl.gameObject, CoreModalControl.Instance.avtiveGameObject );
+		Assert.True( Press( field.alignment[ 3 ] ) );
+		Assert.Equal( 2, stance.stanceParent.Sum( a => a.transform.childCount ) );
 	}
 
 	[Fact]

@@ -53,6 +53,7 @@ public class BattleSceneTests
 		UserDataSet.Save.gameData.battleRound = 5;
 		scene = BattleScene.Load();
 		scene.ctrl.gameObject.SetActive( false );
+		Engine.Step();
 		Play( scene.Get<BattleExec>().InitBattleUnit().ToArray() );
 	}
 

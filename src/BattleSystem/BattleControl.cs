@@ -1049,7 +1049,8 @@ namespace BattleSystem {
 		}
 
 		/// <summary>
-		/// A click cancels auto battle, but only while a battle step is running.
+		/// A click cancels auto battle, but only while a battle step is running; with auto off,
+		/// while the view plays a phase's tags, it skips their animations.
 		/// </summary>
 		public override void OnClick() {
 			Debug.Log("BattleControl.OnClick()");
@@ -1058,6 +1059,8 @@ namespace BattleSystem {
 				_views.isAuto=false;
 				auto.SetActive(false);
 				Debug.Log("自動戦闘キャンセル");
+			} else if(!battleView.isAuto&&battleView.isWarfare){
+				OnNext();
 			}
 		}
 

@@ -108,14 +108,18 @@ namespace BattleSystem {
 			return new List<string> { f.Encode() };
 		}
 
-		UnitUpdateCode UnitTag(int d, UnitData ud, bool cutin) {
+		UnitUpdateCode UnitTag(int d, UnitData ud, bool cutin, bool heal = true) {
 			return new UnitUpdateCode {
 				num = d * 6 + ud.location, locate = (d < 3 ? 0 : 6) + ud.location, division = d,
 				hp = new List<int> { ud.HP, ud.MAXHPBATTLE }, status = Status(ud), life = ud.DEATH ? "Death" : "", cutin = cutin,
+				recovery = heal && Healed(ud) ? new List<int> { ud.HP, ud.MAXHPBATTLE } : new List<int>(),
 			};
 		}
 
-		DiviUpdateCode DiviTag(int d, List<int> def, bool cutin) {
+		/// <summary>The unit's last effect healed it (a negative damage) or revived it.</summary>
+		static bool Healed(UnitData ud) { return ud.work.BattleDamages < 0 || ud.work.Recoverys > 0; }
+
+		DiviUpdateCode DiviTag(int d, List<int> def, bool cutin, bool heal = true) {
 			var dd = battleDivision[d];
 			var code = new DiviUpdateCode { division = d, locate = def, def = def, cutin = cutin };
 			for( int u = 0 ; u < dd.unit.Count ; u++ ) {
@@ -123,6 +127,7 @@ namespace BattleSystem {
 				var ud = dd.unit[u];
 				code.hp[u] = new DiviUpdateCode.HP { loc = u, now = ud.HP, max = ud.MAXHPBATTLE };
 				code.life[u] = ud.DEATH ? "Death" : "";
+				if( heal && Healed(ud) ) { code.recovery.Add(new DiviUpdateCode.HP { loc = u, now = ud.HP, max = ud.MAXHPBATTLE }); }
 				var st = Status(ud);
 				for( int i = 0 ; i < 4 ; i++ ) { code.status[i] += st[i]; }
 			}
@@ -134,21 +139,21 @@ namespace BattleSystem {
 			return new List<string> { UnitTag(d, ud, cutin).Encode(), DiviTag(d, new List<int> { ud.location }, cutin).Encode() };
 		}
 
-		/// <summary>The status of every unit of the divisions and of the divisions themselves (also of a wiped-out one).</summary>
-		public List<string> TagDefensAll(List<DivisionData> divisions, bool cutin) {
+		/// <summary>The status of every unit of the divisions and of the divisions themselves (also of a wiped-out one); heal: a heal shows as a recovery.</summary>
+		public List<string> TagDefensAll(List<DivisionData> divisions, bool cutin, bool heal = true) {
 			var tags = new List<string>();
 			foreach( var dd in divisions ) {
 				int d = battleDivision.IndexOf(dd);
 				if( d < 0 || dd.CheckUnit() == 0 ) { continue; }
-				for( int u = 0 ; u < dd.unit.Count ; u++ ) { if( dd.CheckUnit(u) ) { tags.Add(UnitTag(d, dd.unit[u], cutin).Encode()); } }
-				tags.Add(DiviTag(d, new List<int>(), cutin).Encode());
+				for( int u = 0 ; u < dd.unit.Count ; u++ ) { if( dd.CheckUnit(u) ) { tags.Add(UnitTag(d, dd.unit[u], cutin, heal).Encode()); } }
+				tags.Add(DiviTag(d, new List<int>(), cutin, heal).Encode());
 			}
 			return tags;
 		}
 
-		/// <summary>Every division's status, at the end of a round.</summary>
+		/// <summary>Every division's status, at the end of a round (a heal already shown is not shown again).</summary>
 		public List<string> TagMake(bool cutin) {
-			return TagDefensAll(battleDivision.Distinct().ToList(), cutin);
+			return TagDefensAll(battleDivision.Distinct().ToList(), cutin, false);
 		}
 
 		/// <summary>Each side's assist cut-in: the assist unit of each of its divisions.</summary>
@@ -190,7 +195,7 @@ namespace BattleSystem {
 					hit.Add(u);
 					tags.Add(new ActionCode {
 						type = 1, locate = (d < 3 ? 0 : 6) + u, division = d, num = d * 6 + u, image = ud.unitDatas.image1[0],
-						mode = ud.work.BattleDamages > 0 ? "Hit" : "normal", value = ud.work.BattleDamages.ToString(), target = new List<int>(), hp = new List<int> { ud.HP, ud.MAXHPBATTLE },
+						mode = ud.work.BattleDamages > 0 ? "Hit" : "normal", value = ud.work.BattleDamages > 0 ? ud.work.BattleDamages.ToString() : "", target = new List<int>(), hp = new List<int> { ud.HP, ud.MAXHPBATTLE },
 						life = ud.work.Recoverys > 0 ? "Recovery" : "", dawn = true,
 					}.Encode());
 					tags.Add(UnitTag(d, ud, false).Encode());

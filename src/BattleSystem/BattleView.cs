@@ -31,6 +31,7 @@ namespace BattleSystem {
 		[SerializeField] ResultControl result;
 		[SerializeField] List<AssistCutinControl2> cutin;
 		[SerializeField] WaitButtonControl waitButton;
+		[SerializeField] StanceInterfaceControl stance;
 
 		/// <summary>The animations' time scale (options).</summary>
 		public float xWait = 1f;
@@ -265,6 +266,7 @@ namespace BattleSystem {
 			var legions = new List<List<Vector3>> { unitSprite.legion1, unitSprite.legion2, unitSprite.legion3 };
 			unitSprite.legionP = legions[Mathf.Clamp(unitSprite.legionCount[0], 1, 3) - 1];
 			unitSprite.legionE = legions[Mathf.Clamp(unitSprite.legionCount[1], 1, 3) - 1];
+			stance.CreateWindow();
 		}
 
 		/// <summary>A unit's sprite in its side's standby area, bound to its status panel.</summary>
