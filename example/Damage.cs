@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using BattleSystem;
@@ -7,9 +6,9 @@ using UnityEngine;
 
 /// <summary>
 /// The damage check scene: its BattleCalc, BattleExec and BattleCheckDamage on the object the
-/// skill engine finds by name, a new game's save with the battle on division 0 of each side (as the
-/// battle scene's direct launch sets it), then CreateDivisionData and CheckDamageCalc with the
-/// six numbers. The random draws start from a fixed seed, so a run repeats.
+/// skill engine finds by name, a new game's save, then CreateDivisionData (it puts the battle on
+/// division 0 of each side) and CheckDamageCalc with the six numbers. The random draws start
+/// from a fixed seed, so a run repeats.
 /// </summary>
 public static class Damage
 {
@@ -29,8 +28,6 @@ public static class Damage
 		Engine.Reset();
 		UnityEngine.Random.InitState( seed );
 		UserDataSet.Save = UserDataSet.NewGame();
-		UserDataSet.Save.gameData.battleData.player = new List<int> { 0 };
-		UserDataSet.Save.gameData.battleData.enemy = new List<int> { 0 };
 		var scene = new GameObject( DataSetDef.STR_BATTLECALC );
 		var check = scene.AddComponent<BattleCheckDamage>();
 		check.calc = scene.AddComponent<BattleCalc>();

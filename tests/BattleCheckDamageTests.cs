@@ -6,8 +6,8 @@ using UnityEngine;
 using Xunit;
 using static DataSetDef;
 
-// Issue 8: the damage check on its scene object (BattleCalc, BattleExec, BattleCheckDamage), the
-// battle on division 0 of each side as the direct launch sets it.
+// Issue 8: the damage check on its scene object (BattleCalc, BattleExec, BattleCheckDamage) on a
+// new game's save; CreateDivisionData points the battle at division 0 of each side.
 [Collection( "save" )]
 public class BattleCheckDamageTests : System.IDisposable
 {
@@ -19,16 +19,18 @@ public class BattleCheckDamageTests : System.IDisposable
 	[Fact]
 	public void Damage_ByTheGivenUnitsAndLevels()
 	{
-		// アル Lv1 (POW 60) on アル Lv5 (DEF 56): 60 x (100 + 4 / 2) / 100 = 61; it went in at 50%
-		// of 600 HP and takes the counter, 84 x 122% = 102.
+		// アル Lv1 (POW 60) at 50% of 600 HP on アル Lv5 (DEF 56, 840 HP): 60 x 300 / 600 x
+		// (100 + 4 / 2) / 100 = 30; it takes the counter, 84 x 810 / 840 x 122% = 98. The new
+		// game's save points the battle at no division; CreateDivisionData points it at its own.
 		var c = Scene();
+		Assert.Equal( new List<int> { -1 }, UserDataSet.Save.gameData.battleData.player );
 		c.CreateDivisionData( 0, 1, 50, 0, 5, 100 );
-		Assert.Equal( new List<int> { 61, 0 }, c.CheckDamageCalc() );
-		Assert.Equal( 300 - 102, c.calc.BTL_Player[ 0 ].unit[ 0 ].HP );
-		// Lv10: POW 114 x 129% = 147.
+		Assert.Equal( new List<int> { 30, 0 }, c.CheckDamageCalc() );
+		Assert.Equal( 300 - 98, c.calc.BTL_Player[ 0 ].unit[ 0 ].HP );
+		// At 100% HP it hits twice as hard: 60 x 102% = 61.
 		c = Scene();
-		c.CreateDivisionData( 0, 10, 50, 0, 5, 100 );
-		Assert.Equal( new List<int> { 147, 0 }, c.CheckDamageCalc() );
+		c.CreateDivisionData( 0, 1, 100, 0, 5, 100 );
+		Assert.Equal( new List<int> { 61, 0 }, c.CheckDamageCalc() );
 		// クオ Lv10 (POW 95, SPD 104) on アル Lv1 (DEF 40, SPD 30): 120, a critical +50%.
 		c = Scene();
 		c.CreateDivisionData( 4, 10, 100, 0, 1, 100 );

@@ -59,6 +59,7 @@ namespace BattleSystem
 		{
 			CreateDivisionData (0, pIndex, plvl, pHPPer);
 			CreateDivisionData (1, eIndex, elvl, eHPPer);
+			Save.gameData.battleData.player = Save.gameData.battleData.enemy = new List<int> (){ 0 };
 		}
 		void SetUnitData(int dom, int unitIndex, int lvl, int hpPer)
 		{

@@ -44,8 +44,9 @@ namespace SkillConfig {
 		/// The unit's normal attack on uTargets (the first is the one aimed at, the others are in
 		/// its range), in dvTargets[0]. No formula for it is in the fragment; this is the plainest
 		/// its names support, the one the opening skill damage uses (BattleCalc.SkillExecZ1Proc),
-		/// with the attacker's POW in place of its HP share: POW x clamp(100 + (POW - DEF) / 2,
-		/// MIN_COEFF_START, MAX_COEFF_START) / 100, at least 1. A critical (CheckCritical) adds
+		/// with the attacker's POW times its HP share in place of its HP: POW x HP / MAXHPBATTLE x
+		/// clamp(100 + (POW - DEF) / 2, MIN_COEFF_START, MAX_COEFF_START) / 100, at least 1, so a
+		/// unit at half its HP hits about half as hard. A critical (CheckCritical) adds
 		/// its bonus percent, a parry (CheckParring) or an evade (CheckEvade) stops the hit, a block
 		/// quarters it. The first defender, while it stands, strikes back the same way
 		/// (CheckCounter). HP goes through the division (SubHP, the barrier first; its share goes
@@ -103,7 +104,7 @@ namespace SkillConfig {
 		}
 		static int Damage(BattleCalc calc, UnitData a, UnitData d, string name) {
 			int coeff = Math.Min(DataSetDef.MAX_COEFF_START, Math.Max(DataSetDef.MIN_COEFF_START, 100 + (a.POW - d.DEF) / 2));
-			int dmg = Math.Max(1, a.POW * coeff / 100);
+			int dmg = Math.Max(1, a.POW * a.HP / Math.Max(1, a.MAXHPBATTLE) * coeff / 100);
 			if (calc.CheckCritical()) dmg = dmg * (100 + a.work.criticalDamageUP) / 100;
 			if (calc.CheckParring() | calc.CheckEvade(name, 0)) return 0;
 			if (d.BTL_CheckBlock(a.skills.skills.GetSkillIdActiveCount("I027"), 0)) {
