@@ -39,6 +39,6 @@ public static class Damage
 		return check;
 	}
 
-	// What the scene file does: it fills the behaviours' serialized fields.
-	static void Set( object o, string field, object v ) => o.GetType().GetField( field, BindingFlags.NonPublic | BindingFlags.Instance ).SetValue( o, v );
+	// What the scene file does: it fills the behaviours' serialized fields (also used by the tests).
+	public static void Set( object o, string field, object v ) => o.GetType().GetField( field, BindingFlags.NonPublic | BindingFlags.Instance ).SetValue( o, v );
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using BattleSystem;
 using DataSet;
 using UnityEngine;
@@ -9,8 +8,8 @@ using static DataSetDef;
 
 // Issue 5: BattleCalc's rules on the data model and the skill engine. A battle is set up with the
 // calls BattleExec.InitBattleUnit makes (divisions, status, targets, tactics): the new game's
-// division 0 against enemy template 16, on the scene's object named STR_BATTLECALC (the skill
-// engine finds BattleCalc by that name).
+// division 0 against enemy template 16, on the damage check's scene (Damage.Load: BattleCalc on
+// the object named STR_BATTLECALC, where the skill engine finds it).
 [Collection( "save" )]
 public class BattleCalcTests
 {
@@ -18,31 +17,21 @@ public class BattleCalcTests
 
 	static BattleCalc Battle( System.Action<SaveData> edit = null, int enemies = 1 )
 	{
-		for ( GameObject old ; ( old = GameObject.Find( STR_BATTLECALC ) ) != null ; ) Object.Destroy( old );
-		Engine.Reset();
-		UnityEngine.Random.InitState( 5 );
-		UserDataSet.Save = UserDataSet.NewGame();
+		var calc = Damage.Load( 5 ).calc;
+		// The tactics read the battle's controller too.
+		Damage.Set( calc, "ctrl", calc.gameObject.AddComponent<BattleControl>() );
 		Save.gameData.selecter = true;
 		Save.gameData.battleData.player = new List<int> { 0 };
 		Save.gameData.battleData.enemy = Enumerable.Range( 0, enemies ).ToList();
 		for ( int i = 0 ; i < enemies ; i++ ) Save.divisions.enemy.Add( new DivisionData { index = 16, dominion = 3 } );
 		Save.divisions.CreateEnemyUnits( Save.divisions.enemy, 0 );
 		edit?.Invoke( Save );
-		var scene = new GameObject( STR_BATTLECALC );
-		var calc = scene.AddComponent<BattleCalc>();
-		var exec = scene.AddComponent<BattleExec>();
-		Set( calc, "exec", exec );
-		Set( calc, "ctrl", scene.AddComponent<BattleControl>() );
-		Set( calc, "tagTestCtrl", scene.AddComponent<TagTestController>() );
-		Set( calc, "view", scene.AddComponent<BattleView>() );
-		Set( exec, "calc", calc );
 		calc.SetBattleData();
 		calc.InitStatusDivisionAll();
 		calc.CreateTargetList( calc.BTL_Player, calc.BTL_Enemy );
 		calc.InitTactics();
 		return calc;
 	}
-	static void Set( object o, string field, object v ) => o.GetType().GetField( field, BindingFlags.NonPublic | BindingFlags.Instance ).SetValue( o, v );
 	static DivisionData P( BattleCalc c ) => c.BTL_Player[ 0 ];
 	static DivisionData E( BattleCalc c ) => c.BTL_Enemy[ 0 ];
 	static List<string> Act( BattleCalc c, UnitData ud )

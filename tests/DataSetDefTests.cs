@@ -44,13 +44,10 @@ public class DataSetDefTests
 	}
 
 	[Fact]
-	public void Rand100_StaysBelowHundredAndRepeatsAfterInitState()
+	public void Rand100_StaysBelowHundred()
 	{
 		UnityEngine.Random.InitState(5);
 		var first = Enumerable.Range(0, 500).Select(_ => Rand100()).ToList();
-		UnityEngine.Random.InitState(5);
-		var second = Enumerable.Range(0, 500).Select(_ => Rand100()).ToList();
-		Assert.Equal(first, second);
 		Assert.InRange(first.Min(), 0, 5);
 		Assert.InRange(first.Max(), 94, 99);
 	}

@@ -6,7 +6,7 @@ namespace CoreSystem {
 	/// The modal windows (the battle, the stance window, ...): the one made active last takes the
 	/// input; RestorModal gives it back to the one before. A modal with a ControlBase is opened
 	/// (OnPreOpen with the modal it comes over, then OnOpen) and closed (OnClose) with it, and the
-	/// one given back is opened again. Click/RightClick/KeyUpdate pass the host's input to the
+	/// one given back is opened again. Click/RightClick pass the host's input to the
 	/// active modal while its input is unlocked.
 	/// </summary>
 	public class CoreModalControl {
@@ -45,7 +45,6 @@ namespace CoreSystem {
 		ControlBase Input => avtiveGameObject?.GetComponent<ControlBase>() is ControlBase cb && cb.IsInput ? cb : null;
 		public void Click() { Input?.OnClick(); }
 		public void RightClick() { Input?.OnRightClick(); }
-		public void KeyUpdate() { Input?.OnKeyUpdate(); }
 	}
 
 	/// <summary>Marks a modal whose start is delayed (BattleControl); nothing reads it yet.</summary>
