@@ -17,8 +17,8 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		/// <summary>The folder that Load reads: "Resources" beside the program unless set.</summary>
-		public static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
+		/// <summary>The folder that Load reads: "Resources" beside the program.</summary>
+		static readonly string root = Path.Combine(AppContext.BaseDirectory, "Resources");
 
 		/// <summary>A TextAsset from path plus .json, .txt or .csv (null if none); other assets are
 		/// blank placeholders named after the path.</summary>

@@ -7,17 +7,14 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f;
 		public bool loop;
 		public bool isPlaying { get; private set; }
 
-		public void Play() => PlayDelayed(0);
 		public void PlayDelayed(float delay)
 		{
 			isPlaying = clip;
 			Debug.Log("[audio] " + gameObject.name + " plays " + (clip ? clip.name : "nothing") + (delay > 0 ? " after " + delay + "s" : "") + (loop ? " (loop)" : ""));
 		}
-		public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) => Debug.Log("[audio] " + gameObject.name + " plays " + (oneShot ? oneShot.name : "nothing") + " once");
 		public void Stop()
 		{
 			if (isPlaying) Debug.Log("[audio] " + gameObject.name + " stops " + clip.name);

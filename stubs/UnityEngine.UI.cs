@@ -22,12 +22,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play()
-		{
-			isPlaying = true;
-			Debug.Log("[particles] " + gameObject.name + " plays");
-		}
+		public void Play() => Debug.Log("[particles] " + gameObject.name + " plays");
 	}
 }
 
@@ -49,10 +44,7 @@ namespace UnityEngine.UI
 		public float fillAmount = 1f;
 	}
 
-	public class Text : MaskableGraphic
-	{
-		public string text = "";
-	}
+	public class Text : MaskableGraphic { }
 
 	public class Selectable : UIBehaviour
 	{
