@@ -82,6 +82,10 @@ public class BattleCalcTests
 		c.SetEnemyTarget( 0, 3, 4 );
 		c.Set2Target( ENUM_BATTLE_SIDE.プレイヤー側, 0 );
 		Assert.Equal( new List<int> { 0, 4 }, c.Player2EnemyTarget );
+
+		// The enemy's shown division is read from the enemy cursor alone.
+		c.currentDivision = new List<int> { NONINDEX, 0 };
+		Assert.Equal( c.Enemy2PlayerTargetList[ 0 ], c.Enemy2PlayerCurrentDivision );
 	}
 
 	[Fact]
@@ -193,6 +197,59 @@ public class BattleCalcTests
 		int hp = al.HP;
 		c.EndSkillIgnition();
 		Assert.Equal( hp - hp * 10 / 100, al.HP );	// 毒化攻撃 10
+	}
+
+	[Fact]
+	public void Heal_Ailment_AndAbsorption_OnTheirTargetsAlone()
+	{
+		var c = Battle();
+		var al = P( c ).unit[ 0 ];
+		// A regression heal whose passive is not in the master still raises the unit to power %.
+		al.hp.now = 100;
+		c.RegressionHealing( al, al, 50, "なし" );
+		Assert.Equal( 100 - al.MAXHPBATTLE / 2, al.work.BattleDamages );
+
+		// 攻撃削減 lands on a ゴブリン but not on a unit of the 超 tribe.
+		var orc = E( c ).unit[ 0 ];
+		var goblin = E( c ).unit[ 1 ];
+		var master = orc.unitDatas;
+		string tribe = master.tribe;
+		master.tribe += "超";
+		al.work.CalcHStatus[ 0 ] = 10;
+		List<string> att = new List<string>(), def = new List<string>();
+		try {
+			foreach ( var ud in new[] { goblin, orc } ) c.SetAilmentBefore( SetInitialize( STR_TAGAILMENT.Count, "" ), 1, al, ud, E( c ), 0, ref att, ref def );
+		} finally { master.tribe = tribe; }
+		Assert.Equal( new[] { 1, 0 }, new[] { goblin, orc }.Select( a => a.skills.skills.GetSkillIdActiveCount( TAGAILMENTNAME[ "攻撃削減" ] ) ) );
+
+		// Two opening hits on a unit that absorbs: its division holds the sum once.
+		orc.work.CalcE008_2[ 0 ] = 50;
+		for ( int i = 0 ; i < 2 ; i++ ) c.SkillExecZ1Proc( P( c ), 0, SkillConfig.SkillBase.SkillTiming.開幕, al, "Z001", "", 20, false, E( c ), orc, new List<UnitData> { al } );
+		Assert.True( orc.work.Absorption > 0 );
+		Assert.Equal( orc.work.Absorption, E( c ).work.Absorption );
+	}
+
+	[Fact]
+	public void Drops_SellTheRationsOnce_AndAZeroCrushFoodGivesNone()
+	{
+		var c = Battle( null, 2 );
+		Save.itemData.FindAll( a => a.id.StartsWith( "ORE" ) ).ForEach( a => { a.equipType.id = 13; a.price = 400; } );
+		P( c ).work.CalcR004[ 0 ] = 10;
+		var funds = Save.forceData.resource[ 3 ];
+		int before = funds.now;
+		List<string> material = new List<string>(), equip = new List<string>();
+		int trehun = 0;
+		var rate = new List<int>();
+		c.CreateDropItems( ref material, ref equip, ref trehun, ref rate );
+		// Each of the two enemy divisions adds its rolls; the sale pays half of a quarter of each price once.
+		Assert.Equal( before + material.Count( a => a.StartsWith( "ORE" ) ) * 100 / 2, funds.now );
+		// A later sale pays for its own items only.
+		before = funds.now;
+		c.AutoSale( new List<string> { "ORE01" } );
+		Assert.Equal( before + 50, funds.now );
+
+		P( c ).unit[ 0 ].skills.AddSkillsId( STR_SKILL_CRUSHFOOD, 0 );
+		Assert.Empty( c.CheckFoodStuff1() );
 	}
 
 	[Fact]

@@ -269,6 +269,14 @@ public class BattleCommandsTests
 		Assert.Same( scene.ctrl.gameObject, CoreModalControl.Instance.avtiveGameObject );
 		Assert.True( Press( field.alignment[ 3 ] ) );
 		Assert.Equal( 2, stance.stanceParent.Sum( a => a.transform.childCount ) );
+		// Closed by Close, then opened again: a right click while it opens is still ignored.
+		Engine.RunFrames( 30 );
+		stance.Close();
+		Engine.RunFrames( 30 );
+		stance.View();
+		CoreModalControl.Instance.RightClick();
+		Engine.RunFrames( 30 );
+		Assert.True( stance.IsShow );
 	}
 
 	[Fact]

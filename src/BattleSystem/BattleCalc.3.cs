@@ -472,7 +472,7 @@ namespace BattleSystem
               // damage1 in turn, so 330 with E005_2 at 20 and the rest at 0 becomes 264.
               damage2 = (int)(damage1 * ((float)enemys[i].unit[j].work.CalcE007_2[0] / 100));
               enemys[i].unit[j].work.Absorption += (int)(damage1 * ((float)enemys[i].unit[j].work.CalcE008_2[0] / 100));
-              enemys[i].work.Absorption += enemys[i].unit[j].work.Absorption;
+              enemys[i].work.Absorption += (int)(damage1 * ((float)enemys[i].unit[j].work.CalcE008_2[0] / 100));
               damage1 = (int)(damage1 * (1 - (float)enemys[i].unit[j].work.CalcE005_2[0] / 100) * (1 - (float)enemys[i].unit[j].work.CalcE006_2[0] / 100) * (1 - (float)enemys[i].unit[j].work.CalcE007_2[0] / 100) * (1 - (float)enemys[i].unit[j].work.CalcE008_2[0] / 100));
             }
             else
@@ -481,7 +481,7 @@ namespace BattleSystem
               // E004_2 absorbing.
               damage2 = (int)(damage1 * ((float)enemys[i].unit[j].work.CalcE003_2[0] / 100));
               enemys[i].unit[j].work.Absorption += (int)(damage1 * ((float)enemys[i].unit[j].work.CalcE004_2[0] / 100));
-              enemys[i].work.Absorption += enemys[i].unit[j].work.Absorption;
+              enemys[i].work.Absorption += (int)(damage1 * ((float)enemys[i].unit[j].work.CalcE004_2[0] / 100));
               damage1 = (int)(damage1 * (1 - (float)enemys[i].unit[j].work.CalcE001_2[0] / 100) * (1 - (float)enemys[i].unit[j].work.CalcE002_2[0] / 100) * (1 - (float)enemys[i].unit[j].work.CalcE003_2[0] / 100) * (1 - (float)enemys[i].unit[j].work.CalcE004_2[0] / 100));
             }
           }
@@ -591,14 +591,14 @@ namespace BattleSystem
           {
             damage2 = (int)(damage1 * ((float)divTo.unit[i].work.CalcE007_2[0] / 100));
             divTo.unit[i].work.Absorption += (int)(damage1 * ((float)divTo.unit[i].work.CalcE008_2[0] / 100));
-            divTo.work.Absorption += divTo.unit[i].work.Absorption;
+            divTo.work.Absorption += (int)(damage1 * ((float)divTo.unit[i].work.CalcE008_2[0] / 100));
             damage1 = (int)(damage1 * (1 - (float)divTo.unit[i].work.CalcE005_2[0] / 100) * (1 - (float)divTo.unit[i].work.CalcE006_2[0] / 100) * (1 - (float)divTo.unit[i].work.CalcE007_2[0] / 100) * (1 - (float)divTo.unit[i].work.CalcE008_2[0] / 100));
           }
           else
           {
             damage2 = (int)(damage1 * ((float)divTo.unit[i].work.CalcE003_2[0] / 100));
             divTo.unit[i].work.Absorption += (int)(damage1 * ((float)divTo.unit[i].work.CalcE004_2[0] / 100));
-            divTo.work.Absorption += divTo.unit[i].work.Absorption;
+            divTo.work.Absorption += (int)(damage1 * ((float)divTo.unit[i].work.CalcE004_2[0] / 100));
             damage1 = (int)(damage1 * (1 - (float)divTo.unit[i].work.CalcE001_2[0] / 100) * (1 - (float)divTo.unit[i].work.CalcE002_2[0] / 100) * (1 - (float)divTo.unit[i].work.CalcE003_2[0] / 100) * (1 - (float)divTo.unit[i].work.CalcE004_2[0] / 100));
           }
         }

@@ -77,15 +77,15 @@ namespace BattleSystem
             List<DataSet.UnitData> targetED = divFrom.SetSelectTarget(BTL_FRIEND, BTL_ENEMY, DataSetDef.STR_EFFECT_TARGET[0],
                 div_loc0, div_idx1, div_loc1, div_idx2, timing)[0].
                 GetTargetUnitData(BTL_FRIEND, BTL_ENEMY, out DataSet.DivisionData tdd);
-            // Selection runs again with the sides swapped, starting from the hit unit's location,
-            // to find the unit that receives damage2.
-            List<DataSet.UnitData> targetEDcot = divFrom.SetSelectTarget(BTL_ENEMY, BTL_FRIEND, DataSetDef.STR_EFFECT_TARGET[0],
-                GetDivisionLocation(tdd), tdd.GetDivsIndex(targetED[0].index), div_loc2, div_idx3, timing)[0].
-                GetTargetUnitData(BTL_ENEMY, BTL_FRIEND, out DataSet.DivisionData tdd2);
-
             // Only the first selected unit takes the damage.
             if (targetED.Count > 0)
             {
+                // Selection runs again with the sides swapped, starting from the hit unit's
+                // location, to find the unit that receives damage2.
+                List<DataSet.UnitData> targetEDcot = divFrom.SetSelectTarget(BTL_ENEMY, BTL_FRIEND, DataSetDef.STR_EFFECT_TARGET[0],
+                    GetDivisionLocation(tdd), tdd.GetDivsIndex(targetED[0].index), div_loc2, div_idx3, timing)[0].
+                    GetTargetUnitData(BTL_ENEMY, BTL_FRIEND, out DataSet.DivisionData tdd2);
+
                 //種族が対象外の場合のみ発動
                 if (targetED[0].tribe.NTCompareStr(str))
                 {
@@ -280,7 +280,7 @@ namespace BattleSystem
             if (unitTo.hp.PER < power)
             {
                 DataSet.PassiveDataSet data = UserDataSet.passiveDataSet.Find(a => a.name == name);
-                if (unitFrom.work.PanelDef.FindIndex(a => a == data.id) == -1)
+                if (data != null && unitFrom.work.PanelDef.FindIndex(a => a == data.id) == -1)
                 {
                     unitFrom.work.PanelDef.Add(data.id);
                 }
@@ -983,6 +983,10 @@ namespace BattleSystem
             List<DataSet.UnitData> targetED = divFrom.SetSelectTarget(BTL_FRIEND, BTL_ENEMY, DataSetDef.STR_EFFECT_TARGET[0],
                 div_loc0, div_idx1, div_loc1, div_idx2, timing)[0].
                 GetTargetUnitData(BTL_FRIEND, BTL_ENEMY, out DataSet.DivisionData tdd);
+            if (targetED.Count == 0)
+            {
+                return;
+            }
             List<DataSet.UnitData> targetEDcot = divFrom.SetSelectTarget(BTL_ENEMY, BTL_FRIEND, DataSetDef.STR_EFFECT_TARGET[0],
                 GetDivisionLocation(tdd), tdd.GetDivsIndex(targetED[0].index), div_loc2, div_idx3, timing)[0].
                 GetTargetUnitData(BTL_ENEMY, BTL_FRIEND, out DataSet.DivisionData tdd2);
@@ -1056,7 +1060,7 @@ namespace BattleSystem
                         // reductions below are applied.
                         damage2 = (int)(damage * (tud.work.CalcE007_2[0] / 100f));
                         tud.work.Absorption += (int)(damage * (tud.work.CalcE008_2[0] / 100f));
-                        tdd.work.Absorption += tud.work.Absorption;
+                        tdd.work.Absorption += (int)(damage * (tud.work.CalcE008_2[0] / 100f));
                         damage = (int)(damage * (1 - tud.work.CalcE005_2[0] / 100f)
                                             * (1 - tud.work.CalcE006_2[0] / 100f)
                                             * (1 - tud.work.CalcE007_2[0] / 100f)
@@ -1066,7 +1070,7 @@ namespace BattleSystem
                     {
                         damage2 = (int)(damage * (tud.work.CalcE003_2[0] / 100f));
                         tud.work.Absorption += (int)(damage * (tud.work.CalcE004_2[0] / 100f));
-                        tdd.work.Absorption += tud.work.Absorption;
+                        tdd.work.Absorption += (int)(damage * (tud.work.CalcE004_2[0] / 100f));
                         // Unlike SkillExecEndDawnRadiation, this path also applies CalcE002_2.
                         damage = (int)(damage * (1 - tud.work.CalcE001_2[0] / 100f)
                                                 * (1 - tud.work.CalcE002_2[0] / 100f)

@@ -193,7 +193,7 @@ namespace BattleSystem
                 }
             }
             // ステータスデバフ「攻撃削減」
-            if (CheckAilment(unitFrom, unitTo, divTo, unitFrom.work.CalcHStatus[0], divTo.work.CalcG004[0], new string[] { "    超" }))
+            if (CheckAilment(unitFrom, unitTo, divTo, unitFrom.work.CalcHStatus[0], divTo.work.CalcG004[0], new string[] { "超" }))
             {
                 unitTo.skills.AddSkillsId(DataSetDef.TAGAILMENTNAME["攻撃削減"], unitFrom.work.CalcHStatus[0]);
                 if (panelAtt.FindIndex(a => a == "H009") == -1)
@@ -203,7 +203,7 @@ namespace BattleSystem
                 ret[(int)DataSetDef.TagAilment.攻撃削減状態] = DataSetDef.STR_TAGAILMENT[(int)DataSetDef.TagAilment.攻撃削減状態];
             }
             // ステータスデバフ「防御削減」
-            if (CheckAilment(unitFrom, unitTo, divTo, unitFrom.work.CalcHStatus[2], divTo.work.CalcG004[0], new string[] { "    超" }))
+            if (CheckAilment(unitFrom, unitTo, divTo, unitFrom.work.CalcHStatus[2], divTo.work.CalcG004[0], new string[] { "超" }))
             {
                 unitTo.skills.AddSkillsId(DataSetDef.TAGAILMENTNAME["防御削減"], unitFrom.work.CalcHStatus[2]);
                 if (panelAtt.FindIndex(a => a == "H010") == -1)
@@ -213,7 +213,7 @@ namespace BattleSystem
                 ret[(int)DataSetDef.TagAilment.防御削減状態] = DataSetDef.STR_TAGAILMENT[(int)DataSetDef.TagAilment.防御削減状態];
             }
             // ステータスデバフ「速度削減」
-            if (CheckAilment(unitFrom, unitTo, divTo, unitFrom.work.CalcHStatus[4], divTo.work.CalcG004[0], new string[] { "    超" }))
+            if (CheckAilment(unitFrom, unitTo, divTo, unitFrom.work.CalcHStatus[4], divTo.work.CalcG004[0], new string[] { "超" }))
             {
                 unitTo.skills.AddSkillsId(DataSetDef.TAGAILMENTNAME["速度削減"], unitFrom.work.CalcHStatus[4]);
                 if (panelAtt.FindIndex(a => a == "H011") == -1)
@@ -223,7 +223,7 @@ namespace BattleSystem
                 ret[(int)DataSetDef.TagAilment.速度削減状態] = DataSetDef.STR_TAGAILMENT[(int)DataSetDef.TagAilment.速度削減状態];
             }
             // ステータスデバフ「知力削減」
-            if (CheckAilment(unitFrom, unitTo, divTo, unitFrom.work.CalcHStatus[6], divTo.work.CalcG004[0], new string[] { "    超" }))
+            if (CheckAilment(unitFrom, unitTo, divTo, unitFrom.work.CalcHStatus[6], divTo.work.CalcG004[0], new string[] { "超" }))
             {
                 unitTo.skills.AddSkillsId(DataSetDef.TAGAILMENTNAME["知力削減"], unitFrom.work.CalcHStatus[6]);
                 if (panelAtt.FindIndex(a => a == "H012") == -1)

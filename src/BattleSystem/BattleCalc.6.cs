@@ -268,12 +268,12 @@ namespace BattleSystem
 			return reList;
 		}
 		/// <summary>
-		/// saleIngot is a field and is never reset here, so each call adds a quarter of the
-		/// equipType-13 prices to the previous total. The halved sum is then added to resource 3.
-		/// Repeated calls therefore pay out amounts carried over from earlier calls.
+		/// Each call sums a quarter of the equipType-13 prices in saleIngot, from zero. The halved
+		/// sum is then added to resource 3.
 		/// </summary>
 		public void AutoSale(List<string> retlst)
 		{
+			saleIngot = 0;
 			foreach (var id in retlst) {
 				if (itemDC.DicId.ContainsKey (id)) {
 					if (itemDC.DicId [id].equipType.id == 13)
@@ -372,15 +372,14 @@ namespace BattleSystem
 						material.Add (item);
 					}
 					// These rolls run once per surviving enemy division, not once per battle.
-					// AutoSale then sells from the whole material list gathered so far, which
-					// includes items already counted for earlier divisions.
+					// AutoSale then sells the whole material list once.
 					material.AddRange(CheckMedallion ());
 					material.AddRange(CheckCrushMoney ());
 					material.AddRange(CheckFoodStuff2 (BTL_Enemy [i]));
 					material.AddRange(CheckFoodStuff1 ());
-					AutoSale (material);
 				}
 			}
+			AutoSale (material);
 
 		}
 		#endregion
@@ -654,10 +653,11 @@ namespace BattleSystem
 				var ures = ud.skills.skills.GetSkillIdActive (DataSetDef.STR_SKILL_CRUSHFOOD);
 				foreach (var sb in ures) {
 					// The power is clamped to 0..LIMIT_FOODSTUFF_RATE and then reduced by one to
-					// get a slot. A power of 0 or less becomes -1, and the cf index throws.
+					// get a slot. A power of 0 or less gives no slot.
 					int rareno = sb.power <= 0 ? 0 : sb.power >= DataSetDef.LIMIT_FOODSTUFF_RATE ? DataSetDef.LIMIT_FOODSTUFF_RATE : sb.power;
 					rareno--;
-					cf [rareno]++;
+					if (rareno > -1)
+						cf [rareno]++;
 				}
 			}
 			for (var i = 0; i < DataSetDef.ITEM_RARE_COUNT; i++) {

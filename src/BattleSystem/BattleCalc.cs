@@ -389,9 +389,7 @@ namespace BattleSystem
 		public int Enemy2PlayerCurrentDivision{
 			get{
 				if(currentDivision[1]== DataSetDef.NONINDEX)return DataSetDef.NONINDEX;
-				// This indexes with currentDivision[0] even though the guard above checks
-				// currentDivision[1].
-				return (( Enemy2PlayerTargetList.Count == 0) ? DataSetDef.NONINDEX : Enemy2PlayerTargetList[currentDivision[0]]);
+				return (( Enemy2PlayerTargetList.Count == 0) ? DataSetDef.NONINDEX : Enemy2PlayerTargetList[currentDivision[1]]);
 			}
 		}
 

@@ -53,7 +53,7 @@ namespace BattleSystem
 
 		/// <summary>
 		/// Player units get level and HP set before the division is built. Enemy units come from
-		/// CreateEnemyUnits, using the player unit id at the same index.
+		/// CreateEnemyUnits, using the player unit id at the same index, and then get their HP.
 		/// </summary>
 		public void CreateDivisionData(int pIndex, int plvl, int pHPPer, int eIndex, int elvl, int eHPPer)
 		{
@@ -107,6 +107,7 @@ namespace BattleSystem
 				Save.divisions.enemy.Clear ();
 				Save.divisions.enemy.Add (dd);
 				Save.divisions.CreateEnemyUnits (dd, 0);
+				Save.unitData.enemy [dd.divs [0]].hp.SetMaxPer (hpPer);
 			}
 		}
 

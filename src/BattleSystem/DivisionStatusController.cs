@@ -243,9 +243,9 @@ namespace BattleSystem
 		{
 			Debug.Log("<b><color=blue>--再生演出終了待機(師団)--　" + divisiondata.unique + "</color></b>");
 
-			// Real-time wait, so the recovery pass starts after the stat tweens even if time scale
-			// changes.
-			yield return new WaitForSecondsRealtime(0.25f * view.xWait);
+			// Scaled-time wait, like the tweens, so the recovery pass starts after the stat tweens
+			// even if time scale changes.
+			yield return new WaitForSeconds(0.25f * view.xWait);
 
 			DiviUpdateCode.HP total = new DiviUpdateCode.HP();
 			for (int i = 0; i < hp.Count; i++)

@@ -432,6 +432,7 @@ namespace BattleSystem {
 			for(int i = 0 ; i < 2; i++) {
 				if(us.divine[i] > -1) {
 					ctrlUnitStatus.divine[i].sprite = ctrlUnitStatus.divineImage[us.divine[i]];
+					ctrlUnitStatus.divine[i].enabled = true;
 				} else {
 					ctrlUnitStatus.divine[i].enabled = false;
 				}
@@ -439,9 +440,7 @@ namespace BattleSystem {
 
 			ctrlUnitStatus.UpdataStatus(us.status);
 
-			if(!us.leader) {
-				ctrlUnitStatus.leader.enabled = false;
-			}
+			ctrlUnitStatus.leader.enabled = us.leader;
 			
 			if(!us.remake) {
 				for(int i = 0; i < ctrlUnitStatus.target.Count; i++) {

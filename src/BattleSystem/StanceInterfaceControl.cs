@@ -143,6 +143,7 @@ namespace BattleSystem
 
         public void Close()
         {
+            onSkip = false;
             StartCoroutine(HideMove());
             SoundManager5.Instance.PlaySystem("", cancel, 0);
         }
@@ -180,8 +181,8 @@ namespace BattleSystem
 
         public override void OnRightClick()
         {
-            // onSkip is set only when the show animation finishes and is cleared here, so a right
-            // click mid-animation, or a repeated one, is ignored.
+            // onSkip is set only when the show animation finishes and is cleared on closing, so a
+            // right click mid-animation, or a repeated one, is ignored.
             if (onSkip)
             {
                 onSkip = false;

@@ -73,12 +73,10 @@ namespace BattleSystem {
             for (int i = 0; i < 2; i++) {
                 job[i].sprite = jobSprite[info[i].job];
                 hpGauge[i].fillAmount = (float)info[i].hp[0] / (float)info[i].hp[1];
-                // The "####" format prints 0 as an empty string, and "###" on the stats does the
-                // same.
-                hpText[i].text = info[i].hp[0].ToString("####");
+                hpText[i].text = info[i].hp[0].ToString();
                 for (int j = 0; j < 4; j++) {
                     // Stats are laid out four per unit: unit 1's stats start at index 4.
-                    status[i * 4 + j].text = info[i].status[j].ToString("###");
+                    status[i * 4 + j].text = info[i].status[j].ToString();
                 }
                 unique[i].text = info[i].unique;
             }
