@@ -140,6 +140,9 @@ public class AdvEventUserTests
 		Assert.Equal( (int)UnitAvailability.Null, Unit( "U40" ).release );
 		for ( int i = 0; i < 6; i++ ) u.AddParam( "love_f1", 0, false );
 		u.changechara( "f1" );
+		Assert.Equal( (int)UnitAvailability.Null, Unit( "U40" ).release );	// love 7: f1 joins at 8
+		u.AddParam( "love_f1", 0, false );
+		u.changechara( "f1" );
 		Assert.Equal( (int)UnitAvailability.OtherUnit, Unit( "U05" ).release );
 		Assert.Equal( ( (int)UnitAvailability.Exist, 300, 0 ), ( Unit( "U40" ).release, Unit( "U40" ).levelData.exp, Unit( "U40" ).division ) );
 		Assert.Equal( new[] { 0, 2 }, Save.divisions.player[ 0 ].divs.Take( 2 ) );
@@ -202,6 +205,16 @@ public class AdvEventUserTests
 		u._Flg[ "clearChaos" ] = true;
 		u.SetNewTitleSelector( "f" );
 		Assert.Equal( "６．冥府の破壊者", node.select[ 5 ].text );
+
+		// A blank pair is skipped; the others stay paired, and the master list keeps its blank.
+		var k = LDHeroineDataSet.Instance.Find( a => a.advId == "k" );
+		var master = k.titleLists;
+		var titles = new TitleLists { prefix = new List<string> { "", "k001" }, suffix = new List<string> { "", "k051" } };
+		k.titleLists = titles;
+		u._cuts.cuts.Clear();
+		node = Show( u, "titleSelecter", 2 );
+		try { u.SetNewTitleSelector( "k" ); } finally { k.titleLists = master; }
+		Assert.Equal( ( 2, "１．小さな見張り" ), ( titles.prefix.Count, node.select[ 1 ].text ) );
 	}
 
 	[Fact]

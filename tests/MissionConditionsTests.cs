@@ -88,6 +88,17 @@ public class MissionConditionsTests
 	}
 
 	[Fact]
+	public void PostEndingScenes_AreOfferedUntilSeen_ByTheSameTermsOnBothRoutes()
+	{
+		foreach ( bool open in new[] { false, true } ) {
+			var c = Conditions( open ? "s0102_0" : "sendroot", open, "s0755_2", "xd54_0", "zc12h", "xl08_0", "xl09_0" );
+			Assert.True( Offered( c, "zd12h" ) && Offered( c, "zl05h" ) );
+			DefaultNodeEventClass.sceneLog.UnionWith( new[] { "zd12h", "zl05h" } );
+			Assert.False( Offered( c, "zd12h" ) || Offered( c, "zl05h" ) );
+		}
+	}
+
+	[Fact]
 	public void IndividualRows_ChapterWindowsAndSceneTerms()
 	{
 		var c = Conditions( "s0102_0", true, "sSLG05" );

@@ -825,9 +825,8 @@ namespace CoreSystem.AdvSystem
 		// 好感度がしかるべき値になったらユニットを解放する
 		public void changechara( string unitAdvId )
 		{
-			// Per-unit thresholds: 8 for f1, g1 and h1, and 6 for i1, j1, l1 and r1. The check
-			// after the switch runs for every id at love 7 or more. Example: "i1" at love 7 passes
-			// both checks, so AddSlgUnit runs twice.
+			// Per-unit thresholds: 8 for f1, g1 and h1, and 6 for i1, j1, l1 and r1; any other id
+			// joins at love 7 or more.
 			HeroineData hd = _userData.heroineData.Find( a => a.advId == unitAdvId );
 			switch ( unitAdvId )
 			{
@@ -866,9 +865,11 @@ namespace CoreSystem.AdvSystem
 				if ( 6 <= hd.love )
 				AddSlgUnit( unitAdvId );
 				break;
+				default:
+				if ( 7 <= hd.love )
+				AddSlgUnit( unitAdvId );
+				break;
 			}
-			if ( 7 <= hd.love )
-			AddSlgUnit( unitAdvId );
 
 		}
 
@@ -1191,9 +1192,9 @@ namespace CoreSystem.AdvSystem
 						a.exchange[a.status] == a.index &&
 						a.SetStatusData(0).advId == hds.advId
 				);
-				// fullTitle is the same list object as prefix, so removing empty strings here also
-				// changes hds.titleLists.prefix itself.
-				List<string> fullTitle = hds.titleLists.prefix;
+				// fullTitle is a copy of prefix, so removing empty strings here leaves
+				// hds.titleLists.prefix as it is.
+				List<string> fullTitle = new List<string>( hds.titleLists.prefix );
 				while ( fullTitle.Remove( "" ) ){}
 
 				// The route filtering applies only when at least six prefixes are non-empty;

@@ -166,7 +166,7 @@ namespace CoreSystem.Conditions
                                 return checkSceneLog("xd13_0") && (checkSceneLog("s0704_4") || checkSceneLog("s0706_0")) &&
                                        !checkSceneLog("zd07h") && !checkSceneLog("sendf");
                             case "zd12h":
-                                return checkSceneLog("xd54_0") && checkSceneLog("s0755_2") && !checkSceneLog("zc12h")
+                                return checkSceneLog("xd54_0") && checkSceneLog("s0755_2") && !checkSceneLog("zd12h")
                                        && !checkSceneLog("sendf");
                             case "ze07h":
                                 return checkSceneLog("xe13_0") && (checkSceneLog("s0704_4") || checkSceneLog("s0706_0")) &&
@@ -700,7 +700,7 @@ namespace CoreSystem.Conditions
                                    && checkSceneLog("xr02_3") && !checkSceneLog("xr03_0");
                         case "zr02h":
                             return _userData.gameData.chapter >= 4 && _userData.gameData.chapter <= 4
-                                   && checkSceneLog("sSLG20") && !checkSceneLog("sSLG22") && !checkSceneLog("xc51") &&
+                                   && checkSceneLog("sSLG20") && !checkSceneLog("sSLG22") && !checkSceneLog("xc51_0") &&
                                    checkSceneLog("zr01h") && !checkSceneLog("zr02h");
                         case "xr04_0":
                             return _userData.gameData.chapter == 7 && checkSceneLog("s0702_0") &&
@@ -787,7 +787,7 @@ namespace CoreSystem.Conditions
                             return checkSceneLog("xd13_0") && (checkSceneLog("s0704_4") || checkSceneLog("s0706_0"))
                                    && !checkSceneLog("zd07h") && !checkSceneLog("sendf");
                         case "zd12h":
-                            return checkSceneLog("xd54_0") && checkSceneLog("s0755_2") && !checkSceneLog("zc12h")
+                            return checkSceneLog("xd54_0") && checkSceneLog("s0755_2") && !checkSceneLog("zd12h")
                                    && !checkSceneLog("sendf");
                         case "ze07h":
                             return checkSceneLog("xe13_0") && (checkSceneLog("s0704_4") || checkSceneLog("s0706_0"))
@@ -807,7 +807,7 @@ namespace CoreSystem.Conditions
                         case "zl05h":
                             return (checkSceneLog("s0704_4") || checkSceneLog("s0706_0") ||
                                      checkSceneLog("s0755_2")) &&
-                                   !checkSceneLog("xl08_0") && !checkSceneLog("zl05h") && !checkSceneLog("sendf");
+                                   checkSceneLog("xl09_0") && !checkSceneLog("zl05h") && !checkSceneLog("sendf");
                         case "zr03h":
                             return checkSceneLog("s0704_4") && checkSceneLog("xr05_0") && !checkSceneLog("zr03h")
                                    && !checkSceneLog("sendf");
