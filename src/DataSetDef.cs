@@ -511,7 +511,7 @@ public class DataSetDef {
 	public static readonly int MAX_DIVISIONDATA_LEADER = MAX_DIVISIONDATASET_POSITION;
 	public static readonly int NON_DIVISIONDATA_POSITION = NON_DIVISIONDATASET_POSITION;
 	public static readonly int MIN_DIVISIONDATA_POSITION = MIN_DIVISIONDATASET_POSITION;
-	public static readonly int MAX_DIVISIONDATA_POSITION = NON_DIVISIONDATASET_POSITION;
+	public static readonly int MAX_DIVISIONDATA_POSITION = MAX_DIVISIONDATASET_POSITION;
 	public static readonly int MIN_DIVISIONDATA_REINFORCEMENTS = -1;
 	public static readonly int MAX_DIVISIONDATA_REINFORCEMENTS = 99;
 	public static readonly int MIN_DIVISIONDATA_FORCE = 0;
@@ -539,7 +539,7 @@ public class DataSetDef {
 	};
 	public static readonly int NON_TACTICALDATA_USER = NON_DIVISIONDATASET_POSITION;
 	public static readonly int MIN_TACTICALDATA_USER = MIN_DIVISIONDATASET_POSITION;
-	public static readonly int MAX_TACTICALDATA_USER = NON_DIVISIONDATASET_POSITION;
+	public static readonly int MAX_TACTICALDATA_USER = MAX_DIVISIONDATASET_POSITION;
 	public static readonly int MIN_TACTICALDATA_TIMING = (int)ENUM_TACTICALDATA_TIMING.チャージ後即発動;
 	public static readonly int MAX_TACTICALDATA_TIMING = (int)ENUM_TACTICALDATA_TIMING.ラウンド終了時のみ;
 	public static readonly List<string> STR_TACTICSDATASET_TIMING = new List<string>(){

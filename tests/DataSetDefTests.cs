@@ -44,6 +44,13 @@ public class DataSetDefTests
 	}
 
 	[Fact]
+	public void MinMaxPairs_AreOrdered()
+	{
+		var fields = typeof(DataSetDef).GetFields().Where(f => f.FieldType == typeof(int)).ToDictionary(f => f.Name, f => (int)f.GetValue(null));
+		Assert.Empty(fields.Where(f => f.Key.StartsWith("MIN_") && fields.TryGetValue("MAX_" + f.Key.Substring(4), out int max) && f.Value > max));
+	}
+
+	[Fact]
 	public void Rand100_StaysBelowHundred()
 	{
 		UnityEngine.Random.InitState(5);
