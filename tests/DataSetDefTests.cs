@@ -47,7 +47,7 @@ public class DataSetDefTests
 	public void MinMaxPairs_AreOrdered()
 	{
 		var fields = typeof(DataSetDef).GetFields().Where(f => f.FieldType == typeof(int)).ToDictionary(f => f.Name, f => (int)f.GetValue(null));
-		Assert.Empty(fields.Where(f => f.Key.StartsWith("MIN_") && fields.TryGetValue("MAX_" + f.Key.Substring(4), out int max) && f.Value > max));
+		Assert.DoesNotContain(fields, f => f.Key.StartsWith("MIN_") && fields.TryGetValue("MAX_" + f.Key.Substring(4), out int max) && f.Value > max);
 	}
 
 	[Fact]
