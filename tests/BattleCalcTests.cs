@@ -233,6 +233,7 @@ public class BattleCalcTests
 	public void Drops_SellTheRationsOnce_AndAZeroCrushFoodGivesNone()
 	{
 		var c = Battle( null, 2 );
+		// AutoSale sells rations (equipType 13), which no roll gives: the ingots are made rations here.
 		Save.itemData.FindAll( a => a.id.StartsWith( "ORE" ) ).ForEach( a => { a.equipType.id = 13; a.price = 400; } );
 		P( c ).work.CalcR004[ 0 ] = 10;
 		var funds = Save.forceData.resource[ 3 ];
