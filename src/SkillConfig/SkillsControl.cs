@@ -66,7 +66,7 @@ namespace SkillConfig {
 		// the summed power, [1] the summed value, and sets the CHECK_XXXX flags from the skills
 		// present. Skills of the division kind (師団) are applied by DivisionData.AssistSkillExecCalc.
 		// The opening and continuing phases, the attack and the tactics, which call back into
-		// BattleCalc, are in BattleSystem/SkillsControl.Battle.cs.
+		// BattleCalc, are in SkillsControl.Battle.cs.
 
 		/// <summary>The unit these skills belong to.</summary>
 		public UnitData unit { get; set; }
