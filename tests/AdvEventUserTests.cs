@@ -8,7 +8,7 @@ using CoreSystem.RootManager;
 using DataSet;
 using Xunit;
 
-// Jobs 13-18: the adventure commands on a new game's save, set up as the example's engine does.
+// The adventure commands on a new game's save, set up as the example's engine does.
 [Collection( "save" )]
 public class AdvEventUserTests
 {

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static DataSetDef;
 
-// Issue 5: BattleCalc's rules on the data model and the skill engine. A battle is set up with the
+// BattleCalc's rules on the data model and the skill engine. A battle is set up with the
 // calls BattleExec.InitBattleUnit makes (divisions, status, targets, tactics): the new game's
 // division 0 against enemy template 16, on the damage check's scene (Damage.Load: BattleCalc on
 // the object named STR_BATTLECALC, where the skill engine finds it).

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static DataSetDef;
 
-// Issue 8: the damage check on its scene object (BattleCalc, BattleExec, BattleCheckDamage) on a
+// The damage check on its scene object (BattleCalc, BattleExec, BattleCheckDamage) on a
 // new game's save; CreateDivisionData points the battle at division 0 of each side.
 [Collection( "save" )]
 public class BattleCheckDamageTests : System.IDisposable

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 using static DataSetDef;
 
-// Issue 7: the player's commands and screens in the battle scene as the example loads it
+// The player's commands and screens in the battle scene as the example loads it
 // (example/BattleScene.cs): buttons pressed through their onClick, the panels' pointer handlers on
 // the real panels, clicks on the screen through CoreModalControl.
 [Collection( "save" )]

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static DataSetDef;
 
-// Issue 6: a main battle plays in the battle scene as the example loads it (example/BattleScene.cs),
+// A main battle plays in the battle scene as the example loads it (example/BattleScene.cs),
 // and BattleView plays the tags it is handed.
 [Collection( "save" )]
 public class BattleSceneTests

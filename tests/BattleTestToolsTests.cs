@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 8, part 2: the battle scene's effect and tag tests, in the scene as the example loads it
+// The battle scene's effect and tag tests, in the scene as the example loads it
 // (example/BattleScene.cs), its battle started directly and waiting at the first command input.
 [Collection( "save" )]
 public class BattleTestToolsTests

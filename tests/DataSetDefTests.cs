@@ -6,7 +6,7 @@ using static DataSetDef;
 // The engine, its random numbers and the save are static: the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Job 20: DataSetDef's list and number helpers that the battle rests on.
+// DataSetDef's list and number helpers that the battle rests on.
 public class DataSetDefTests
 {
 	class Box { public int v; }

@@ -5,7 +5,7 @@ using CoreSystem.RootManager;
 using DataSet;
 using Xunit;
 
-// Job 19: which rows of the mission table the mission screen offers.
+// Which rows of the mission table the mission screen offers.
 [Collection( "save" )]
 public class MissionConditionsTests
 {
