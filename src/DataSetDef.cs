@@ -1132,7 +1132,7 @@ public class DataSetDef {
     /// <summary>
     /// Three divisions per side, six in total.
     /// </summary>
-    public static readonly int BATTLECALC_BATTLEDIVISION_COUNT = BATTLECALC_BATTLEDIVISION_COUNT_ONESIDE * 2;	// プレイヤー、敵の最大師団数。
+    public static readonly int BATTLECALC_BATTLEDIVISION_COUNT = BATTLECALC_BATTLEDIVISION_COUNT_ONESIDE * BATTLECALC_BATTLESIDE;	// プレイヤー、敵の最大師団数。
     public static readonly int MAX_CHECKTARGETSKILL = 10;
     public static readonly List<string> STR_CHECKTARGET_DEF = new List<string>(){
 		"標的後逸"
