@@ -1680,9 +1680,8 @@ public class DataSetDef {
     /// </summary>
     public static T[] SetInitializeArray<T>(int cnt, T n) {
         T[] dat = new T[cnt];
-        T n2 = n == null ? default(T) : n;
         for (int i = 0; i < cnt; i++) {
-            dat[i] = n2;
+            dat[i] = n;
         }
         return dat;
     }
