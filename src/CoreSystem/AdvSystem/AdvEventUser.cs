@@ -1110,8 +1110,8 @@ namespace CoreSystem.AdvSystem
 				else
 				{
 					// 情報のスワップ
-					UnitData original = _userData.unitData.player.Find( a => a.index == duidx );
-					original.SetSwitch( fud );
+					UnitData dud = _userData.unitData.player.Find( a => a.index == duidx );
+					dud.SetSwitch( fud );
 				}
 			}
 		}
@@ -1167,7 +1167,7 @@ namespace CoreSystem.AdvSystem
 				List<HeroineDataSet> originUnitDatas = LDHeroineDataSet.Instance.FindAll( a => a.origin == hds.origin );
 				// 対象となるorigin持ちのユーザーデータが一つでもあれば
 				UnitData typeUnitData = new UnitData();
-				int beforeUnitIndex = -1; // 現在獲得中のタイトル
+				int beforeTitleIndex = -1; // 現在獲得中のタイトル
 				foreach ( HeroineDataSet hdsNow in originUnitDatas )
 				{
 					typeUnitData = _userData.unitData.player.Find(x => x.id == hdsNow.unitId);
@@ -1176,7 +1176,7 @@ namespace CoreSystem.AdvSystem
 					{
 						// The current title is read from the first released unit of the same
 						// origin; -1 means none, which matches no title.
-						beforeUnitIndex = typeUnitData.titles[0].index;
+						beforeTitleIndex = typeUnitData.titles[0].index;
 						break;
 					}
 				}
@@ -1325,7 +1325,7 @@ namespace CoreSystem.AdvSystem
 					pTds = tds.Find( a => a.id == pTitleList[ j ] );
 					sTds = tds.Find( a => a.id == sTitleList[ j ] );
 					vsd.text = numArray[ k + 1 ] + "．" + pTds.name + sTds.name;
-					if ( pTds.index == beforeUnitIndex ) // 今装備中のタイトルだった場合はわかるように文字足す
+					if ( pTds.index == beforeTitleIndex ) // 今装備中のタイトルだった場合はわかるように文字足す
 					{
 						vsd.text = vsd.text + "【会得中】";
 					}
@@ -1473,7 +1473,7 @@ namespace CoreSystem.AdvSystem
 			HeroineDataSet hds = LDHeroineDataSet.Instance.Find( a => a.unitId == slgUnitId );
 			var originUnitDatas = LDHeroineDataSet.Instance.FindAll( a => a.origin == hds.origin );
 
-			bool isDuplicate = true;
+			bool canAppear = true;
 			// もし同じorigin持ちのキャラが既に解放されていたら出現させない
 			if ( 0 < originUnitDatas.Count )
 			{
@@ -1483,17 +1483,17 @@ namespace CoreSystem.AdvSystem
 					{
 						if ( _userData.unitData.player.Find(x => x.id == hdsNow.unitId).release != (int)UnitAvailability.Null)
 						{
-							isDuplicate = false;
+							canAppear = false;
 							break;
 						}
 					}
 				}
 				else
 				{
-					isDuplicate = ud.standby == (int)UnitStandbyStatus.Null || ud.release == (int)UnitAvailability.OtherUnit;
+					canAppear = ud.standby == (int)UnitStandbyStatus.Null || ud.release == (int)UnitAvailability.OtherUnit;
 				}
 			}
-			if ( isDuplicate )
+			if ( canAppear )
 			{
 				// 入手した時に呼び出し、経験値以外一度にすんなりSETできる
 				if ( ud.release == (int)UnitAvailability.Null )
