@@ -1167,7 +1167,7 @@ namespace CoreSystem.AdvSystem
 				List<HeroineDataSet> originUnitDatas = LDHeroineDataSet.Instance.FindAll( a => a.origin == hds.origin );
 				// 対象となるorigin持ちのユーザーデータが一つでもあれば
 				UnitData typeUnitData = new UnitData();
-				int beforeTitleIndex = -1; // 現在獲得中のタイトル
+				int beforeTitleIndex = DataSetDef.NONINDEX; // 現在獲得中のタイトル
 				foreach ( HeroineDataSet hdsNow in originUnitDatas )
 				{
 					typeUnitData = _userData.unitData.player.Find(x => x.id == hdsNow.unitId);
@@ -1379,7 +1379,7 @@ namespace CoreSystem.AdvSystem
 					// it is; valor is set to 100 and stats are refreshed.
 					typeUnitData.SetSkillTitleSkill( 0, pTds.index, pTds );
 					typeUnitData.SetSkillTitleSkill( 1, sTds.index, sTds );
-					typeUnitData.SetValor( 100 );
+					typeUnitData.SetValor( DataSetDef.MAX_UNITDATA_VALOR );
 					typeUnitData.GetStatusRefresh(typeUnitData.dominion);
 					break;
 				}
@@ -1413,9 +1413,9 @@ namespace CoreSystem.AdvSystem
 				}
 
 				// Valor「１００」に
-				if ( 100 != ud.valor )
+				if ( DataSetDef.MAX_UNITDATA_VALOR != ud.valor )
 				{
-					ud.SetValor( 100 );
+					ud.SetValor( DataSetDef.MAX_UNITDATA_VALOR );
 					ud.GetStatusRefresh(ud.dominion);
 				}
 				pTds = tds.Find(a => a.id == hd.titleLists.prefix[0]);
