@@ -221,7 +221,6 @@ namespace CoreSystem.Conditions
                     if (!checkSceneLog(openScenario))
                         return false;
                 }
-                var data = new DataSet.HeroineData();
                 if (cnst == "x" || cnst == "z")
                 {
                     // The per-heroine preScenario rule also applies while individual scenarios are
