@@ -247,7 +247,7 @@ namespace BattleSystem {
 			if( gamedata.battleData.mode ) { gamedata.battleRound = 5; } else { gamedata.battleRound = 3; }
 			#endregion
 			DataSetDef.ENUM_RESULT command = DataSetDef.ENUM_RESULT.戦闘中;
-			var battleEventDivison = 3;
+			var battleEventDivision = 3;
 			selector=gamedata.selecter;
 			battleProc = BattleProc.初期設定;
 
@@ -319,7 +319,7 @@ namespace BattleSystem {
 							loop_time = Time.realtimeSinceStartup;
 							procPhaseLoopCount = 0;
 							tagCode = exec.InitBattleUnit();
-							battleEventDivison = SetEventScript();
+							battleEventDivision = SetEventScript();
 							SetDummyData();
 							_views.InitializeEnd = true;
 							Debug.Log($"タグコード：<color=#4169e1>{battleProc}</color>-tagCode.Count={tagCode.Count}");
@@ -394,8 +394,8 @@ namespace BattleSystem {
 							// talk. It is put back at command input.
 							skipBakUp = battleView.isClick;
 							battleView.isClick = true;
-							if( calc.battleDivision[battleEventDivison].enemyDivision.script > -1 && gamedata.battleData.mode ) {
-								tagCode.AddRange( exec.PreScriptEvent( calc.battleDivision[battleEventDivison].enemyDivision.script ) );
+							if( calc.battleDivision[battleEventDivision].enemyDivision.script > -1 && gamedata.battleData.mode ) {
+								tagCode.AddRange( exec.PreScriptEvent( calc.battleDivision[battleEventDivision].enemyDivision.script ) );
 								procScript = true;
 								isBattling = true;
 							}
@@ -715,7 +715,7 @@ namespace BattleSystem {
 							if( procScript ) {
 								// The second argument is true for result -1 or -3. A win skip
 								// stores -3.
-								tagCode = exec.PostScriptEvent( calc.battleDivision[battleEventDivison].enemyDivision.script , gamedata.battleData.result == -1 || gamedata.battleData.result == -3 );
+								tagCode = exec.PostScriptEvent( calc.battleDivision[battleEventDivision].enemyDivision.script , gamedata.battleData.result == -1 || gamedata.battleData.result == -3 );
 								isBattling = true;
 							}
 							Debug.Log($"タグコード：<color=#4169e1>{battleProc}</color>-tagCode.Count={tagCode.Count}");
@@ -1230,7 +1230,7 @@ namespace BattleSystem {
 			}
 		}
 
-		private void SetUnit(List<DataSet.DivisionData> div,List<int> legon) {
+		private void SetUnit(List<DataSet.DivisionData> div,List<int> legion) {
 
 			for( int i = 0 ; i < div.Count ; i++ ) {
 				div[i].index = i;
@@ -1238,8 +1238,8 @@ namespace BattleSystem {
 				for( int k = 0 ; k < div[i].divs.Count ; k++ ) {
 					// Only slots with a unit id are linked, by looking up the player unit index
 					// for that id.
-					if( !UserDataSet.enemyDivisions[legon[i]].divs[k].id.IsEmpty() ) {
-						var ud = unitdata.player.Find( a => a.id == UserDataSet.enemyDivisions[legon[i]].divs[k].id );
+					if( !UserDataSet.enemyDivisions[legion[i]].divs[k].id.IsEmpty() ) {
+						var ud = unitdata.player.Find( a => a.id == UserDataSet.enemyDivisions[legion[i]].divs[k].id );
 						Debug.Log( unitdata.player );
 						div[i].divs[k] = unitdata.player.FindIndex( a => a.id == ud.id );
 						Debug.Log($"{i.ToString("00")}師団 [{div[i].unit[k].id}]({div[i].unit[k].unitDatas.id})SetUnit.end = {div[i].unit[k].id} /Division No={div[i].unit[k].division} /Location={div[i].unit[k].location} [{div[i].unit[k].unique}]");
@@ -1313,7 +1313,7 @@ namespace BattleSystem {
 			int divi1 = UnityEngine.Random.Range( 0 , divisions.player.Count );
 			// Enemy divisions are indexed from 3, after the player divisions.
 			int divi2 = UnityEngine.Random.Range( 3 , 3 + divisions.enemy.Count );
-			bool isCuttin = false;
+			bool isCutin = false;
 			bool friendlyFire = true;
 			bool dawn = false;
 			var target = GetTargetTest( range , protect );
@@ -1322,7 +1322,7 @@ namespace BattleSystem {
 			Debug.Log("アクションタグテスト開始");
 			List<string> tags = new List<string>();
 			if( mode == 1 ) {
-				if( isCuttin ) {
+				if( isCutin ) {
 					tags.Add( UnitCutinTagTest() );
 				} else {
 					tags.Add( GrapCutinTagTest() );
@@ -1342,8 +1342,8 @@ namespace BattleSystem {
 				vs_code.units.Add( info );
 			}
 			tags.Add( vs_code.Encode() );
-			tags.AddRange( TastAttacker( mode , side1 , particle[0] , sound[0] , divi1 , target , friendlyFire , protect ) );
-			tags.AddRange( TastDefender( mode , side1 , particle[1] , sound[1] , divi2 , target , friendlyFire , protect , displayType , dawn , true , false ) );
+			tags.AddRange( TestAttacker( mode , side1 , particle[0] , sound[0] , divi1 , target , friendlyFire , protect ) );
+			tags.AddRange( TestDefender( mode , side1 , particle[1] , sound[1] , divi2 , target , friendlyFire , protect , displayType , dawn , true , false ) );
 			return tags;
 		}
 
@@ -1397,7 +1397,7 @@ namespace BattleSystem {
 			return target;
 		}
 
-		private List<string> TastAttacker(int mode , int side , string particle , string sound , int divi , List<int> target , bool isCounter , bool isProtect,bool nonDeath=false) {
+		private List<string> TestAttacker(int mode , int side , string particle , string sound , int divi , List<int> target , bool isCounter , bool isProtect,bool nonDeath=false) {
 			var com = new List<string>();
 			var action = new ActionCode();
 			action.type = 0;
@@ -1460,7 +1460,7 @@ namespace BattleSystem {
 			return com;
 		}
 
-		private List<string> TastDefender(int mode , int side , string particle , string sound , int divi , List<int> target , bool isCounter , bool isProtect , int displayType , bool ff , bool nonDeath , bool dawn) {
+		private List<string> TestDefender(int mode , int side , string particle , string sound , int divi , List<int> target , bool isCounter , bool isProtect , int displayType , bool ff , bool nonDeath , bool dawn) {
 			var defTags = DataSetDef.SetInitialize<string> (6,"");
 			var defHp = DataSetDef.SetInitialize<int>(6,-1);
 			List<string> com = new List<string>();
