@@ -200,12 +200,12 @@ namespace BattleSystem {
 		/// read division 3 unless another one qualifies.
 		/// </summary>
 		private int SetEventScript() {
-			for( int i = 3 ; i < calc.battleDivision.Count ; i++ ) {
+			for( int i = DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY ; i < calc.battleDivision.Count ; i++ ) {
 				if( calc.battleDivision[i].ENABLE && calc.battleDivision[i].enemyDivision.script > -1 ) {
 					return i;
 				}
 			}
-			return 3;
+			return DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY;
 		}
 
 		private float loop_time;
@@ -225,8 +225,8 @@ namespace BattleSystem {
 			src = gamedata.battleData.player;
 			enemy = gamedata.battleData.enemy;
 
-			src.RemoveAll(a => a == -1);
-			enemy.RemoveAll(a => a == -1);
+			src.RemoveAll(a => a == DataSetDef.NONINDEX);
+			enemy.RemoveAll(a => a == DataSetDef.NONINDEX);
 
 			// Scope is taken after the -1 slots are removed. Player [5,-1,7] against enemy [2]
 			// gives min 1 and max 2. The max count drives how often the effect and tactics phases
@@ -237,7 +237,7 @@ namespace BattleSystem {
 			calc.unLockFlag = true;
 			var loopEndFlg = false;
 
-			if(!selector&&gamedata.battleData.player[0]==-1) {
+			if(!selector&&gamedata.battleData.player[0]==DataSetDef.NONINDEX) {
 				Debug.Log("直起動のため強制メインバトル");
 				gamedata.battleData.mode=true;
 			}
@@ -247,7 +247,7 @@ namespace BattleSystem {
 			if( gamedata.battleData.mode ) { gamedata.battleRound = 5; } else { gamedata.battleRound = 3; }
 			#endregion
 			DataSetDef.ENUM_RESULT command = DataSetDef.ENUM_RESULT.戦闘中;
-			var battleEventDivision = 3;
+			var battleEventDivision = DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY;
 			selector=gamedata.selecter;
 			battleProc = BattleProc.初期設定;
 
@@ -268,7 +268,7 @@ namespace BattleSystem {
 			Debug.Log("最小レギオン数："+legionScope[0] + "　最大レギオン数："+ legionScope[1]);
 			}
 
-			if(!selector&&gamedata.battleData.player[0]==-1) {
+			if(!selector&&gamedata.battleData.player[0]==DataSetDef.NONINDEX) {
 			#region gamedata
 				gamedata.battleData.enemy = new List<int>{0};
 				gamedata.battleData.player = new List<int>{0};
@@ -347,7 +347,7 @@ namespace BattleSystem {
 						case BattleProc.開幕効果計算 : root.Add("開幕効果計算");
 							#region 開幕時効果計算
 							loop_time = Time.realtimeSinceStartup;
-							calc.barrierAbsorption = DataSetDef.SetInitialize<int>( 6 , 0 );
+							calc.barrierAbsorption = DataSetDef.SetInitialize<int>( DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT , 0 );
 
 							if( procPhaseLoopCount == 0 ) {
 								for( int i = 0 ; i < calc.battleDivision.Count ; i++ ) { calc.battleDivision[i].BattleDamagesInit(); }
@@ -609,7 +609,7 @@ namespace BattleSystem {
 						case BattleProc.継続効果計算 : root.Add("継続効果計算");
 							#region 継続効果計算処理
 							loop_time = Time.realtimeSinceStartup;
-							calc.barrierAbsorption = DataSetDef.SetInitialize<int>( 6 , 0 );
+							calc.barrierAbsorption = DataSetDef.SetInitialize<int>( DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT , 0 );
 							// Damage records are reset only on the first pass of the continuation
 							// loop, so later passes accumulate.
 							if( procPhaseLoopCount == 0 ) { for( int i = 0 ; i < calc.battleDivision.Count ; i++ ) { calc.battleDivision[i].BattleDamagesInit(); } }
@@ -1082,7 +1082,7 @@ namespace BattleSystem {
 				if( divi.CheckUnit() != 0 ) {
 					Debug.Log("自軍 リーダーチェック："+divi.CheckUnit( divi.leader ).ToString());
 					Debug.Log($"自軍師団：{divi.unique} [Leader{divi.leader}:{divi.unit[divi.leader].unique}]");
-					var member = DataSetDef.SetInitialize<string>( 6 , "" );
+					var member = DataSetDef.SetInitialize<string>( DataSetDef.DIVISIONDATASET_DIVS , "" );
 					for( int i = 0 ; i < divi.unit.Count ; i++ ) {
 						if( divi.CheckUnit( i ) ) {
 							member[i] = divi.unit[i].unique;
@@ -1098,7 +1098,7 @@ namespace BattleSystem {
 				if( divi.CheckUnit() != 0 ) {
 					Debug.Log($"敵軍 リーダーチェック（{divi.leader}）：{divi.CheckUnit( divi.leader )}");
 					Debug.Log($"敵軍師団：{divi.unique} [Leader{divi.leader}:{divi.unit[divi.leader].unique}]");
-					var member = DataSetDef.SetInitialize<string>( 6 , "" );
+					var member = DataSetDef.SetInitialize<string>( DataSetDef.DIVISIONDATASET_DIVS , "" );
 					for( int i = 0 ; i < divi.unit.Count ; i++ ) {
 						if( divi.CheckUnit( i ) ) {
 							member[i] = divi.unit[i].unique;
@@ -1312,7 +1312,7 @@ namespace BattleSystem {
 			int side1 = 0;
 			int divi1 = UnityEngine.Random.Range( 0 , divisions.player.Count );
 			// Enemy divisions are indexed from 3, after the player divisions.
-			int divi2 = UnityEngine.Random.Range( 3 , 3 + divisions.enemy.Count );
+			int divi2 = UnityEngine.Random.Range( DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY , DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY + divisions.enemy.Count );
 			bool isCutin = false;
 			bool friendlyFire = true;
 			bool dawn = false;
