@@ -139,17 +139,13 @@ namespace BattleSystem
 
 		public List<DataSet.DivisionData> BTL_Player{		// 戦場：プレイヤーサイド
 			get{
-				List<DataSet.DivisionData> ret = new List<DataSet.DivisionData>();
-				ret = battleDivision.GetRange( DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_PLAYER, DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT_ONESIDE);
-				return ret;
+				return battleDivision.GetRange( DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_PLAYER, DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT_ONESIDE);
 			}
 		}
 
 		public List<DataSet.DivisionData> BTL_Enemy{		// 戦場：エネミーサイド
 			get{
-				List<DataSet.DivisionData> ret = new List<DataSet.DivisionData>();
-				ret = battleDivision.GetRange( DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY, DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT_ONESIDE);
-				return ret;
+				return battleDivision.GetRange( DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY, DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT_ONESIDE);
 			}
 		}
 
