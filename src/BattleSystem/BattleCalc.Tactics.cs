@@ -98,11 +98,11 @@ namespace BattleSystem
                                     // Merges the division chance with the unit's own J027+J017
                                     // (capped at 100) the same way. Division 65 and own 20 give
                                     // (10000 - 35*80)/100 = 72.
-                                    battleDivision[d].unit[i].work.CalcJ027_2[0] = (int)(10000 - ((100 - (int)(double)mitri2) * (100 - j027j017))) / 100;
+                                    battleDivision[d].unit[i].work.CalcJ027_2[0] = (10000 - ((100 - (int)(double)mitri2) * (100 - j027j017))) / 100;
                                 }
                                 else
                                 {
-                                    battleDivision[d].unit[i].work.CalcJ027_2[0] = (int)j027j017;
+                                    battleDivision[d].unit[i].work.CalcJ027_2[0] = j027j017;
                                 }
                             }
                             else
@@ -154,7 +154,7 @@ namespace BattleSystem
                             {
                                 // Merges the same way: division 65 and own O003 20 give 72. Unlike
                                 // CalcJ027028, the unit value is not capped at 100 first.
-                                defdd.unit[i].work.CalcO003_2[0] = (int)(10000 - ((100 - (int)(double)mitri) * (100 - defdd.unit[i].work.CalcO003[0]))) / 100;
+                                defdd.unit[i].work.CalcO003_2[0] = (10000 - ((100 - (int)(double)mitri) * (100 - defdd.unit[i].work.CalcO003[0]))) / 100;
                             }
                             else
                             {

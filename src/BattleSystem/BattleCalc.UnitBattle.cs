@@ -587,7 +587,7 @@ namespace BattleSystem
                     // Combined percentage = 100 - mul / wdv. Example: 20 and 30 give mul = 80 * 70
                     // = 5600 and wdv = 100, so 100 * 100 - 5600 = 4400, and 4400 / 100 = 44, not
                     // 50. With no contributor the result is 0.
-                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)((ulong)wdv * 100 - mul) / (DOUBLE)(float)wdv;
+                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)(wdv * 100 - mul) / (DOUBLE)(float)wdv;
 
                     for (int j = 0; j < battleDivision[i].divs.Count; j++)
                     {
@@ -669,7 +669,7 @@ namespace BattleSystem
                             wdv = wdv == 0 ? 1 : wdv * 100;
                         }
                     }
-                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)((ulong)wdv * 100 - mul) / (DOUBLE)(float)wdv;
+                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)(wdv * 100 - mul) / (DOUBLE)(float)wdv;
 
                     for (int j = 0; j < battleDivision[i].divs.Count; j++)
                     {
@@ -728,7 +728,7 @@ namespace BattleSystem
                             wdv = wdv == 0 ? 1 : wdv * 100;
                         }
                     }
-                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)((ulong)wdv * 100 - mul) / (DOUBLE)(float)wdv;
+                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)(wdv * 100 - mul) / (DOUBLE)(float)wdv;
 
                     for (int j = 0; j < battleDivision[i].divs.Count; j++)
                     {
@@ -790,7 +790,7 @@ namespace BattleSystem
                             wdv = wdv == 0 ? 1 : wdv * 100;
                         }
                     }
-                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)((ulong)wdv * 100 - mul) / (DOUBLE)(float)wdv;
+                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)(wdv * 100 - mul) / (DOUBLE)(float)wdv;
 
 
                     for (int j = 0; j < battleDivision[i].divs.Count; j++)
@@ -849,7 +849,7 @@ namespace BattleSystem
                             wdv = wdv == 0 ? 1 : wdv * 100;
                         }
                     }
-                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)((ulong)wdv * 100 - mul) / (DOUBLE)(float)wdv;
+                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)(wdv * 100 - mul) / (DOUBLE)(float)wdv;
 
                     for (int j = 0; j < battleDivision[i].divs.Count; j++)
                     {
@@ -909,7 +909,7 @@ namespace BattleSystem
                             wdv = wdv == 0 ? 1 : wdv * 100;
                         }
                     }
-                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)((ulong)wdv * 100 - mul) / (DOUBLE)(float)wdv;
+                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)(wdv * 100 - mul) / (DOUBLE)(float)wdv;
 
                     for (int j = 0; j < battleDivision[i].divs.Count; j++)
                     {
@@ -970,7 +970,7 @@ namespace BattleSystem
                             wdv = wdv == 0 ? 1 : wdv * 100;
                         }
                     }
-                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)((ulong)wdv * 100 - mul) / (DOUBLE)(float)wdv;
+                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)(wdv * 100 - mul) / (DOUBLE)(float)wdv;
 
                     for (int j = 0; j < battleDivision[i].divs.Count; j++)
                     {

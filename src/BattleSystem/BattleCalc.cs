@@ -429,7 +429,7 @@ namespace BattleSystem
 			for(int ii=0;ii<initiativeList.Count;ii++){
 				// パッシブスキル：I013による追加攻撃
 				initiativeList[ii].unit.work.ClearI013();
-				initiativeList[ii].unit.skills.skills.BattleSkillExecCalc("I013", initiativeList[ii].div, (List<DataSet.DivisionData>)null, initiativeList[ii].unit, (List<DataSet.UnitData>)null);
+				initiativeList[ii].unit.skills.skills.BattleSkillExecCalc("I013", initiativeList[ii].div, null, initiativeList[ii].unit, null);
 				// パッシブスキル：I030所持時は追加しない
 				if(initiativeList[ii].unit.skills.skills.CheckI030()){
 					continue;
@@ -447,7 +447,7 @@ namespace BattleSystem
 					continue;
 				}
 
-				int cnt = (int)initiativeList[ii].unit.work.CalcI013[0];
+				int cnt = initiativeList[ii].unit.work.CalcI013[0];
 				// The value is read as a percentage: the hundreds give whole extra attacks and the
 				// remainder is a chance for one more. For example, 250 gives 2 extra attacks, plus
 				// a third when 50 > Rand100(). A value of zero or less gives none.
@@ -467,10 +467,10 @@ namespace BattleSystem
 			for(int ii=0;ii<initiativeList.Count;ii++){
 				// パッシブスキル：I005による連続攻撃
 				initiativeList[ii].unit.work.ClearI005();
-				initiativeList[ii].unit.skills.skills.BattleSkillExecCalc("I005", (DataSet.DivisionData)null, (List<DataSet.DivisionData>)null, (DataSet.UnitData)null, (List<DataSet.UnitData>)null);
+				initiativeList[ii].unit.skills.skills.BattleSkillExecCalc("I005", null, null, null, null);
 				// The total is capped at 3 and then reduced by 1, because the unit's own entry
 				// already counts as one attack. So at most 2 copies are inserted.
-				int cnt = (int)(initiativeList[ii].unit.work.CalcI005[0] + initiativeList[ii].unit.work.CalcI013[1]);
+				int cnt = initiativeList[ii].unit.work.CalcI005[0] + initiativeList[ii].unit.work.CalcI013[1];
 				cnt = (cnt>3)?3:cnt;	// 最大３回まで
 				// 一回攻撃の場合は追加しない
 				cnt = cnt - 1;
