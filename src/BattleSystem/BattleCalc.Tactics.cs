@@ -313,7 +313,7 @@ namespace BattleSystem
                     {
                         // Assumes dominion-0 divisions sit at indices 0-2 and face BTL_Enemy at
                         // the same index. The others sit at 3-5 and face BTL_Player[d - 3].
-                        battleDivision[d].unit[i].skills.skills.BattleO001004SkillExecCalc(battleDivision[d], battleDivision[d].DOMINIONS == 0 ? BTL_Enemy[d] : BTL_Player[d - 3]);
+                        battleDivision[d].unit[i].skills.skills.BattleO001004SkillExecCalc(battleDivision[d], battleDivision[d].DOMINIONS == 0 ? BTL_Enemy[d] : BTL_Player[d - DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY]);
                     }
                 }
 
@@ -324,12 +324,12 @@ namespace BattleSystem
         {
             // There are six slots, one per battle division. A division with no matching tactic, or
             // with user -1, keeps the initial slot and a cost of 0.
-            tacticsUD = DataSetDef.SetInitialize<DataSet.UnitData>(6);
-            tacticsCost = DataSetDef.SetInitialize<int>(6, 0);
+            tacticsUD = DataSetDef.SetInitialize<DataSet.UnitData>(DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT);
+            tacticsCost = DataSetDef.SetInitialize<int>(DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT, 0);
             for (int i = 0; i < battleDivision.Count; i ++ )
             {
                 var tactic = tactics.Find(a => a.id == battleDivision[i].tactics.id);
-                if (tactic != null && battleDivision[i].tactics.user > -1)
+                if (tactic != null && battleDivision[i].tactics.user > DataSetDef.NONINDEX)
                 {
                     // The overload taking att and def runs its skills from this UnitData, built
                     // here, rather than from battleDivision.
@@ -473,13 +473,13 @@ namespace BattleSystem
         /// <returns></returns>
         public List<string> SkillBattleTacticsExec(int divi, DataSetDef.ENUM_TACTICALDATA_TIMING tm)
         {
-            tacDivision = DataSetDef.SetInitialize(2, -1);
+            tacDivision = DataSetDef.SetInitialize(2, DataSetDef.NONINDEX);
             tacTarget = false;
             List<string> ret = new List<string>();
             int tf = 0;
 
             int targetfix;
-            if(divi < 3)
+            if(divi < DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY)
             {
                 // Divisions 0-2 take their target from Player2EnemyTargetList, and 3-5 from
                 // Enemy2PlayerTargetList[divi - 3]. Only the first converted coordinate is used.
@@ -487,7 +487,7 @@ namespace BattleSystem
             }
             else
             {
-                targetfix = ConvertLocalLocation(Enemy2PlayerTargetList[divi - 3], false)[0];
+                targetfix = ConvertLocalLocation(Enemy2PlayerTargetList[divi - DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY], false)[0];
             }
 
             // The affordability test uses the same net cost (tactic cost + O001 - O002) that the
@@ -556,7 +556,7 @@ namespace BattleSystem
                 // recorded is used.
                 tacDivision[1] = (targetDivision.Count == 0 | doubleTargetCheck || decDomin||addDomin || setIRS) ? targetfix : targetDivision[0];
                 tf = tacDivision[1];
-                if (restag.FindIndex(a => a == "陣営") != -1)
+                if (restag.FindIndex(a => a == "陣営") != DataSetDef.NONINDEX)
                 {
                     tacTarget = true;
                 }
@@ -582,7 +582,7 @@ namespace BattleSystem
 
                 AllBattleCalcTimingSkillExecCalc();
 
-                barrierAbsorption = DataSetDef.SetInitialize(6, 0);
+                barrierAbsorption = DataSetDef.SetInitialize(DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT, 0);
                 for (int i = 0; i < battleDivision.Count; i++)
                 {
 
@@ -649,11 +649,11 @@ namespace BattleSystem
                     // checks keep each id once per side.
                     if (battleDivision[divi].work.divTacticsForce > 0 && battleDivision[tf].work.divTacticsForce < 0)
                     {
-                        if (panelLists[dominationPair[0]].FindIndex(a => a == "TCS052") == -1)
+                        if (panelLists[dominationPair[0]].FindIndex(a => a == "TCS052") == DataSetDef.NONINDEX)
                         {
                             panelLists[dominationPair[0]].Add("TCS052");
                         }
-                        if (panelLists[dominationPair[1]].FindIndex(a => a == "TCS051") == -1)
+                        if (panelLists[dominationPair[1]].FindIndex(a => a == "TCS051") == DataSetDef.NONINDEX)
                         {
                             panelLists[dominationPair[1]].Add("TCS051");
                         }
@@ -662,40 +662,40 @@ namespace BattleSystem
                     {
                         if (battleDivision[divi].work.divTacticsForce > 0)
                         {
-                            if (panelLists[dominationPair[0]].FindIndex(a => a == "TCS050") == -1)
+                            if (panelLists[dominationPair[0]].FindIndex(a => a == "TCS050") == DataSetDef.NONINDEX)
                             {
                                 panelLists[dominationPair[0]].Add("TCS050");
                             }
                         }
                         if (battleDivision[tf].work.divTacticsForce < 0)
                         {
-                            if (panelLists[dominationPair[1]].FindIndex(a => a == "TCS051") == -1)
+                            if (panelLists[dominationPair[1]].FindIndex(a => a == "TCS051") == DataSetDef.NONINDEX)
                             {
                                 panelLists[dominationPair[1]].Add("TCS051");
                             }
                         }
                     }
-                    if (panelLists[dominationPair[0]].FindIndex(a => a == "D001") == -1)
+                    if (panelLists[dominationPair[0]].FindIndex(a => a == "D001") == DataSetDef.NONINDEX)
                     {
                         panelLists[dominationPair[0]].Add(battleDivision[divi].work.divTacticsD001);
                     }
-                    if (panelLists[dominationPair[1]].FindIndex(a => a == "D001") == -1)
+                    if (panelLists[dominationPair[1]].FindIndex(a => a == "D001") == DataSetDef.NONINDEX)
                     {
                         panelLists[dominationPair[1]].Add(battleDivision[tf].work.divTacticsD001);
                     }
-                    if (panelLists[dominationPair[0]].FindIndex(a => a == "D002") == -1)
+                    if (panelLists[dominationPair[0]].FindIndex(a => a == "D002") == DataSetDef.NONINDEX)
                     {
                         panelLists[dominationPair[0]].Add(battleDivision[divi].work.divTacticsD002);
                     }
-                    if (panelLists[dominationPair[1]].FindIndex(a => a == "D002") == -1)
+                    if (panelLists[dominationPair[1]].FindIndex(a => a == "D002") == DataSetDef.NONINDEX)
                     {
                         panelLists[dominationPair[1]].Add(battleDivision[tf].work.divTacticsD002);
                     }
-                    if (panelLists[dominationPair[0]].FindIndex(a => a == "D003") == -1)
+                    if (panelLists[dominationPair[0]].FindIndex(a => a == "D003") == DataSetDef.NONINDEX)
                     {
                         panelLists[dominationPair[0]].Add(battleDivision[divi].work.divTacticsD003);
                     }
-                    if (panelLists[dominationPair[1]].FindIndex(a => a == "D003") == -1)
+                    if (panelLists[dominationPair[1]].FindIndex(a => a == "D003") == DataSetDef.NONINDEX)
                     {
                         panelLists[dominationPair[1]].Add(battleDivision[tf].work.divTacticsD003);
                     }
@@ -770,7 +770,7 @@ namespace BattleSystem
                 }
                 ret.Add(cutin.Encode());
                 // The full-width "Ｒ終了" tag from the run adds theWorld.
-                if (restag.FindIndex(a => a == "Ｒ終了") != -1)
+                if (restag.FindIndex(a => a == "Ｒ終了") != DataSetDef.NONINDEX)
                 {
                     ret.Add("theWorld");
                 }
@@ -834,13 +834,13 @@ namespace BattleSystem
             // Advances each index to the next division on its side, with wrap-around. Slot 0
             // cycles through 0-2 and slot 1 through 3-5, so [2, 5] becomes [0, 3] and [1, 4]
             // becomes [2, 5]. The list is changed in place, so tacDivision itself is advanced.
-            int[] max = new int[]{ 2 ,5 };
+            int[] max = new int[]{ DataSetDef.MAX_BATTLECALC_BATTLEDIVISION_PLAYER ,DataSetDef.MAX_BATTLECALC_BATTLEDIVISION_ENEMY };
             for(int i = 0; i < inDiv.Count; i ++)
             {
                 inDiv[i] += 1;
                 if(inDiv[i] > max[i])
                 {
-                    inDiv[i] -= 3;
+                    inDiv[i] -= DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT_ONESIDE;
                 }
             }
 

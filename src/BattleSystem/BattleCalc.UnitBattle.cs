@@ -48,7 +48,7 @@ namespace BattleSystem
                         // Barrier absorption is tallied per squad slot. Player squads use slots 0
                         // to 2 and enemy squads use 3 to 5, matching the six-entry array reset in
                         // SkillBattleUnitProc.
-                        barrierAbsorption[d.DOMINIONS == 0 ? GetDivisionLocation(d) : GetDivisionLocation(d) + 3] += sub;
+                        barrierAbsorption[d.DOMINIONS == 0 ? GetDivisionLocation(d) : GetDivisionLocation(d) + MIN_BATTLECALC_BATTLEDIVISION_ENEMY] += sub;
 
                         d.unit[j].work.BattleDamages -= sub;
                         if (d.unit[j].work.BattleDamages > 0)
@@ -61,7 +61,7 @@ namespace BattleSystem
                     else
                     {
                         int sub = d.SubHP(d.unit[j].location, d.unit[j].work.BattleDamages, vd1);
-                        barrierAbsorption[d.DOMINIONS == 0 ? GetDivisionLocation(d) : GetDivisionLocation(d) + 3] += sub;
+                        barrierAbsorption[d.DOMINIONS == 0 ? GetDivisionLocation(d) : GetDivisionLocation(d) + MIN_BATTLECALC_BATTLEDIVISION_ENEMY] += sub;
 
                         d.unit[j].work.BattleDamages -= sub;
                         d.unit[j].work.Death = d.unit[j].DEATH;
@@ -165,7 +165,7 @@ namespace BattleSystem
         {
             var sw = Time.realtimeSinceStartup;//時間計測用
             List<string> resultdisp = new List<string>();
-            List<int> Battle2BTL_Target = new List<int>() { -1, -1 };
+            List<int> Battle2BTL_Target = new List<int>() { NONINDEX, NONINDEX };
 
             flgContinue = true;
 
@@ -187,7 +187,7 @@ namespace BattleSystem
                 {//H104 計略、1回分減算
                     inidat.unit.work.ClearH104();
                     inidat.unit.skills.skills.Del("H104");
-                    resultdisp.AddRange(exec.TagUpdate(inidat.side == 0 ? inidat.dIdx : inidat.dIdx + 3, inidat.unit, false));
+                    resultdisp.AddRange(exec.TagUpdate(inidat.side == 0 ? inidat.dIdx : inidat.dIdx + MIN_BATTLECALC_BATTLEDIVISION_ENEMY, inidat.unit, false));
                     // H104 with more than one remaining use cancels this action and removes the
                     // skill. The unit's turn is consumed.
                     return resultdisp; //処理を進めず、次の人の実行へ進む
@@ -370,7 +370,7 @@ namespace BattleSystem
 
             // Barrier tallies are reset for each action, with one slot per squad position on both
             // sides.
-            this.barrierAbsorption = SetInitialize<int>(6, 0);
+            this.barrierAbsorption = SetInitialize<int>(BATTLECALC_BATTLEDIVISION_COUNT, 0);
 
             //I018 吸収 / I022 HP吸収 の掃除
             inidat.unit.work.ClearI018I022();
@@ -381,7 +381,7 @@ namespace BattleSystem
 
             //攻撃前処理
 
-            List<int> nowEnemyUnit = SetInitialize<int>(2, -1);
+            List<int> nowEnemyUnit = SetInitialize<int>(2, NONINDEX);
             if (battleDivision[inidat.gIdx].DOMINIONS == 0)
             {
                 nowEnemyUnit[0] = inidat.gIdx;
