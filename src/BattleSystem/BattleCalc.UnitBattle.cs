@@ -111,7 +111,7 @@ namespace BattleSystem
             }
         }
 
-        private bool CheckLongRanegAttack(UnitData att, DivisionData def)
+        private bool CheckLongRangeAttack(UnitData att, DivisionData def)
         {
             if (att.skills.skills.GetSkillIdActiveCount("I011") > 0 || att.skills.skills.GetSkillIdActiveCount("I012") > 0)
             {
@@ -229,7 +229,7 @@ namespace BattleSystem
             //2020/09/18 夜になると効かなくなる機能とか
             //J030:除外スキルに 長距離攻撃無効 追加
             //新砲兵&長距離攻撃無効でスキル効かない
-            if (inidat.unit.work.CalcJ014[0] > 0 && inidat.unit.skills.skills.GetSkillIdActiveCount("I016") == 0 && CheckLongRanegAttack(inidat.unit, battleDivision[pickupBattleDivision[0]]))
+            if (inidat.unit.work.CalcJ014[0] > 0 && inidat.unit.skills.skills.GetSkillIdActiveCount("I016") == 0 && CheckLongRangeAttack(inidat.unit, battleDivision[pickupBattleDivision[0]]))
             {
                 //2020/09/18 遠隔攻撃可能のユニットは行動順が回ってきてもすぐには行動をせず、
                 //1つ前の自軍ユニットの1つ後ろに同居しているならば行動する仕様 

@@ -528,13 +528,13 @@ namespace BattleSystem
 			preAttackIndex = DataSetDef.NONINDEX;
 		}
 		public void ViewInitiative(){
-			List<string> hexColot = new List<string>(){
+			List<string> hexColor = new List<string>(){
 				"#006633","#006699","#660033"
 			};
 			for(int ii=0;ii<initiativeList.Count;ii++){
 				InitiativeData dataSet = initiativeList[ii];
 				if(battleDivision[dataSet.dIdx].CheckUnit()!=0){
-					string sideHexCodeTxt = ( dataSet.side == (int)DataSetDef.ENUM_BATTLE_SIDE.PLAYER_SIDE )?hexColot[(int)DataSetDef.ENUM_BATTLE_SIDE.PLAYER_SIDE]:( dataSet.side == (int)DataSetDef.ENUM_BATTLE_SIDE.ENEMY_SIDE )?hexColot[(int)DataSetDef.ENUM_BATTLE_SIDE.ENEMY_SIDE]:hexColot[2];
+					string sideHexCodeTxt = ( dataSet.side == (int)DataSetDef.ENUM_BATTLE_SIDE.PLAYER_SIDE )?hexColor[(int)DataSetDef.ENUM_BATTLE_SIDE.PLAYER_SIDE]:( dataSet.side == (int)DataSetDef.ENUM_BATTLE_SIDE.ENEMY_SIDE )?hexColor[(int)DataSetDef.ENUM_BATTLE_SIDE.ENEMY_SIDE]:hexColor[2];
 					string passiveSkills = string.Join("/",dataSet.unit.skills.skills.GetPassiveSkill().ConvertAll<string>(m => m.name).ToArray());
 				}
 			}
