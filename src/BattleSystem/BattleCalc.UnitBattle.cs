@@ -48,7 +48,7 @@ namespace BattleSystem
                         // Barrier absorption is tallied per squad slot. Player squads use slots 0
                         // to 2 and enemy squads use 3 to 5, matching the six-entry array reset in
                         // SkillBattleUnitProc.
-                        barrierAbsorption[d.DOMINIONS == 0 ? GetDivisionLocation(d) : GetDivisionLocation(d) + 3] += sub;
+                        barrierAbsorption[d.DOMINIONS == 0 ? GetDivisionLocation(d) : GetDivisionLocation(d) + MIN_BATTLECALC_BATTLEDIVISION_ENEMY] += sub;
 
                         d.unit[j].work.BattleDamages -= sub;
                         if (d.unit[j].work.BattleDamages > 0)
@@ -61,7 +61,7 @@ namespace BattleSystem
                     else
                     {
                         int sub = d.SubHP(d.unit[j].location, d.unit[j].work.BattleDamages, vd1);
-                        barrierAbsorption[d.DOMINIONS == 0 ? GetDivisionLocation(d) : GetDivisionLocation(d) + 3] += sub;
+                        barrierAbsorption[d.DOMINIONS == 0 ? GetDivisionLocation(d) : GetDivisionLocation(d) + MIN_BATTLECALC_BATTLEDIVISION_ENEMY] += sub;
 
                         d.unit[j].work.BattleDamages -= sub;
                         d.unit[j].work.Death = d.unit[j].DEATH;
@@ -111,7 +111,7 @@ namespace BattleSystem
             }
         }
 
-        private bool CheckLongRanegAttack(UnitData att, DivisionData def)
+        private bool CheckLongRangeAttack(UnitData att, DivisionData def)
         {
             if (att.skills.skills.GetSkillIdActiveCount("I011") > 0 || att.skills.skills.GetSkillIdActiveCount("I012") > 0)
             {
@@ -165,7 +165,7 @@ namespace BattleSystem
         {
             var sw = Time.realtimeSinceStartup;//時間計測用
             List<string> resultdisp = new List<string>();
-            List<int> Battle2BTL_Target = new List<int>() { -1, -1 };
+            List<int> Battle2BTL_Target = new List<int>() { NONINDEX, NONINDEX };
 
             flgContinue = true;
 
@@ -187,7 +187,7 @@ namespace BattleSystem
                 {//H104 計略、1回分減算
                     inidat.unit.work.ClearH104();
                     inidat.unit.skills.skills.Del("H104");
-                    resultdisp.AddRange(exec.TagUpdate(inidat.side == 0 ? inidat.dIdx : inidat.dIdx + 3, inidat.unit, false));
+                    resultdisp.AddRange(exec.TagUpdate(inidat.side == 0 ? inidat.dIdx : inidat.dIdx + MIN_BATTLECALC_BATTLEDIVISION_ENEMY, inidat.unit, false));
                     // H104 with more than one remaining use cancels this action and removes the
                     // skill. The unit's turn is consumed.
                     return resultdisp; //処理を進めず、次の人の実行へ進む
@@ -229,7 +229,7 @@ namespace BattleSystem
             //2020/09/18 夜になると効かなくなる機能とか
             //J030:除外スキルに 長距離攻撃無効 追加
             //新砲兵&長距離攻撃無効でスキル効かない
-            if (inidat.unit.work.CalcJ014[0] > 0 && inidat.unit.skills.skills.GetSkillIdActiveCount("I016") == 0 && CheckLongRanegAttack(inidat.unit, battleDivision[pickupBattleDivision[0]]))
+            if (inidat.unit.work.CalcJ014[0] > 0 && inidat.unit.skills.skills.GetSkillIdActiveCount("I016") == 0 && CheckLongRangeAttack(inidat.unit, battleDivision[pickupBattleDivision[0]]))
             {
                 //2020/09/18 遠隔攻撃可能のユニットは行動順が回ってきてもすぐには行動をせず、
                 //1つ前の自軍ユニットの1つ後ろに同居しているならば行動する仕様 
@@ -370,7 +370,7 @@ namespace BattleSystem
 
             // Barrier tallies are reset for each action, with one slot per squad position on both
             // sides.
-            this.barrierAbsorption = SetInitialize<int>(6, 0);
+            this.barrierAbsorption = SetInitialize<int>(BATTLECALC_BATTLEDIVISION_COUNT, 0);
 
             //I018 吸収 / I022 HP吸収 の掃除
             inidat.unit.work.ClearI018I022();
@@ -381,7 +381,7 @@ namespace BattleSystem
 
             //攻撃前処理
 
-            List<int> nowEnemyUnit = SetInitialize<int>(2, -1);
+            List<int> nowEnemyUnit = SetInitialize<int>(2, NONINDEX);
             if (battleDivision[inidat.gIdx].DOMINIONS == 0)
             {
                 nowEnemyUnit[0] = inidat.gIdx;
@@ -587,7 +587,7 @@ namespace BattleSystem
                     // Combined percentage = 100 - mul / wdv. Example: 20 and 30 give mul = 80 * 70
                     // = 5600 and wdv = 100, so 100 * 100 - 5600 = 4400, and 4400 / 100 = 44, not
                     // 50. With no contributor the result is 0.
-                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)((ulong)wdv * 100 - mul) / (DOUBLE)(float)wdv;
+                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)(wdv * 100 - mul) / (DOUBLE)(float)wdv;
 
                     for (int j = 0; j < battleDivision[i].divs.Count; j++)
                     {
@@ -669,7 +669,7 @@ namespace BattleSystem
                             wdv = wdv == 0 ? 1 : wdv * 100;
                         }
                     }
-                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)((ulong)wdv * 100 - mul) / (DOUBLE)(float)wdv;
+                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)(wdv * 100 - mul) / (DOUBLE)(float)wdv;
 
                     for (int j = 0; j < battleDivision[i].divs.Count; j++)
                     {
@@ -728,7 +728,7 @@ namespace BattleSystem
                             wdv = wdv == 0 ? 1 : wdv * 100;
                         }
                     }
-                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)((ulong)wdv * 100 - mul) / (DOUBLE)(float)wdv;
+                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)(wdv * 100 - mul) / (DOUBLE)(float)wdv;
 
                     for (int j = 0; j < battleDivision[i].divs.Count; j++)
                     {
@@ -790,7 +790,7 @@ namespace BattleSystem
                             wdv = wdv == 0 ? 1 : wdv * 100;
                         }
                     }
-                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)((ulong)wdv * 100 - mul) / (DOUBLE)(float)wdv;
+                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)(wdv * 100 - mul) / (DOUBLE)(float)wdv;
 
 
                     for (int j = 0; j < battleDivision[i].divs.Count; j++)
@@ -849,7 +849,7 @@ namespace BattleSystem
                             wdv = wdv == 0 ? 1 : wdv * 100;
                         }
                     }
-                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)((ulong)wdv * 100 - mul) / (DOUBLE)(float)wdv;
+                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)(wdv * 100 - mul) / (DOUBLE)(float)wdv;
 
                     for (int j = 0; j < battleDivision[i].divs.Count; j++)
                     {
@@ -909,7 +909,7 @@ namespace BattleSystem
                             wdv = wdv == 0 ? 1 : wdv * 100;
                         }
                     }
-                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)((ulong)wdv * 100 - mul) / (DOUBLE)(float)wdv;
+                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)(wdv * 100 - mul) / (DOUBLE)(float)wdv;
 
                     for (int j = 0; j < battleDivision[i].divs.Count; j++)
                     {
@@ -970,7 +970,7 @@ namespace BattleSystem
                             wdv = wdv == 0 ? 1 : wdv * 100;
                         }
                     }
-                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)((ulong)wdv * 100 - mul) / (DOUBLE)(float)wdv;
+                    rw = wdv == 0 ? (DOUBLE)0f : (DOUBLE)(float)(wdv * 100 - mul) / (DOUBLE)(float)wdv;
 
                     for (int j = 0; j < battleDivision[i].divs.Count; j++)
                     {

@@ -139,17 +139,13 @@ namespace BattleSystem
 
 		public List<DataSet.DivisionData> BTL_Player{		// 戦場：プレイヤーサイド
 			get{
-				List<DataSet.DivisionData> ret = new List<DataSet.DivisionData>();
-				ret = battleDivision.GetRange( DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_PLAYER, DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT_ONESIDE);
-				return ret;
+				return battleDivision.GetRange( DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_PLAYER, DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT_ONESIDE);
 			}
 		}
 
 		public List<DataSet.DivisionData> BTL_Enemy{		// 戦場：エネミーサイド
 			get{
-				List<DataSet.DivisionData> ret = new List<DataSet.DivisionData>();
-				ret = battleDivision.GetRange( DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY, DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT_ONESIDE);
-				return ret;
+				return battleDivision.GetRange( DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY, DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT_ONESIDE);
 			}
 		}
 
@@ -433,7 +429,7 @@ namespace BattleSystem
 			for(int ii=0;ii<initiativeList.Count;ii++){
 				// パッシブスキル：I013による追加攻撃
 				initiativeList[ii].unit.work.ClearI013();
-				initiativeList[ii].unit.skills.skills.BattleSkillExecCalc("I013", initiativeList[ii].div, (List<DataSet.DivisionData>)null, initiativeList[ii].unit, (List<DataSet.UnitData>)null);
+				initiativeList[ii].unit.skills.skills.BattleSkillExecCalc("I013", initiativeList[ii].div, null, initiativeList[ii].unit, null);
 				// パッシブスキル：I030所持時は追加しない
 				if(initiativeList[ii].unit.skills.skills.CheckI030()){
 					continue;
@@ -451,7 +447,7 @@ namespace BattleSystem
 					continue;
 				}
 
-				int cnt = (int)initiativeList[ii].unit.work.CalcI013[0];
+				int cnt = initiativeList[ii].unit.work.CalcI013[0];
 				// The value is read as a percentage: the hundreds give whole extra attacks and the
 				// remainder is a chance for one more. For example, 250 gives 2 extra attacks, plus
 				// a third when 50 > Rand100(). A value of zero or less gives none.
@@ -471,10 +467,10 @@ namespace BattleSystem
 			for(int ii=0;ii<initiativeList.Count;ii++){
 				// パッシブスキル：I005による連続攻撃
 				initiativeList[ii].unit.work.ClearI005();
-				initiativeList[ii].unit.skills.skills.BattleSkillExecCalc("I005", (DataSet.DivisionData)null, (List<DataSet.DivisionData>)null, (DataSet.UnitData)null, (List<DataSet.UnitData>)null);
+				initiativeList[ii].unit.skills.skills.BattleSkillExecCalc("I005", null, null, null, null);
 				// The total is capped at 3 and then reduced by 1, because the unit's own entry
 				// already counts as one attack. So at most 2 copies are inserted.
-				int cnt = (int)(initiativeList[ii].unit.work.CalcI005[0] + initiativeList[ii].unit.work.CalcI013[1]);
+				int cnt = initiativeList[ii].unit.work.CalcI005[0] + initiativeList[ii].unit.work.CalcI013[1];
 				cnt = (cnt>3)?3:cnt;	// 最大３回まで
 				// 一回攻撃の場合は追加しない
 				cnt = cnt - 1;
@@ -532,13 +528,13 @@ namespace BattleSystem
 			preAttackIndex = DataSetDef.NONINDEX;
 		}
 		public void ViewInitiative(){
-			List<string> hexColot = new List<string>(){
+			List<string> hexColor = new List<string>(){
 				"#006633","#006699","#660033"
 			};
 			for(int ii=0;ii<initiativeList.Count;ii++){
 				InitiativeData dataSet = initiativeList[ii];
 				if(battleDivision[dataSet.dIdx].CheckUnit()!=0){
-					string sideHexCodeTxt = ( dataSet.side == (int)DataSetDef.ENUM_BATTLE_SIDE.PLAYER_SIDE )?hexColot[(int)DataSetDef.ENUM_BATTLE_SIDE.PLAYER_SIDE]:( dataSet.side == (int)DataSetDef.ENUM_BATTLE_SIDE.ENEMY_SIDE )?hexColot[(int)DataSetDef.ENUM_BATTLE_SIDE.ENEMY_SIDE]:hexColot[2];
+					string sideHexCodeTxt = ( dataSet.side == (int)DataSetDef.ENUM_BATTLE_SIDE.PLAYER_SIDE )?hexColor[(int)DataSetDef.ENUM_BATTLE_SIDE.PLAYER_SIDE]:( dataSet.side == (int)DataSetDef.ENUM_BATTLE_SIDE.ENEMY_SIDE )?hexColor[(int)DataSetDef.ENUM_BATTLE_SIDE.ENEMY_SIDE]:hexColor[2];
 					string passiveSkills = string.Join("/",dataSet.unit.skills.skills.GetPassiveSkill().ConvertAll<string>(m => m.name).ToArray());
 				}
 			}
@@ -575,7 +571,7 @@ namespace BattleSystem
 								delegate(string z)
 								{
 									return z == "J023";
-								}) == -1){
+								}) == DataSetDef.NONINDEX){
 								panelLists[side].Add("J023");
 							}
 						}
@@ -584,7 +580,7 @@ namespace BattleSystem
 								delegate(string z)
 								{
 									return z == "J024";
-								}) == -1){
+								}) == DataSetDef.NONINDEX){
 								panelLists[side].Add("J024");
 							}
 						}
@@ -595,7 +591,7 @@ namespace BattleSystem
 								delegate(string z)
 								{
 									return z == "D002";
-								}) == -1){
+								}) == DataSetDef.NONINDEX){
 								panelLists[side].Add("D002");
 							}
 						}
@@ -606,7 +602,7 @@ namespace BattleSystem
 								delegate(string z)
 								{
 									return z == "D003";
-								}) == -1){
+								}) == DataSetDef.NONINDEX){
 								panelLists[side].Add("D003");
 							}
 						}
@@ -617,7 +613,7 @@ namespace BattleSystem
 								delegate(string z)
 								{
 									return z == "D001";
-								}) == -1){
+								}) == DataSetDef.NONINDEX){
 								panelLists[side].Add("D001");
 							}
 						}
@@ -628,7 +624,7 @@ namespace BattleSystem
 								delegate(string z)
 								{
 									return z == "D004";
-								}) == -1){
+								}) == DataSetDef.NONINDEX){
 								panelLists[side].Add("D004");
 							}
 						}
