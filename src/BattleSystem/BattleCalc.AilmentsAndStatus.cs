@@ -150,7 +150,7 @@ namespace BattleSystem
                 // When the paralysed unit is its division's tactics user, the division is placed
                 // (index above -1) and the H104 power exceeds 1, its plate is removed. The panel
                 // set depends on statusMode.
-                if (unitTo.skills.skills.GetSkillIdPowerValue("H104")[0] > 1 && divTo.index > -1 && divTo.tactics.user == unitTo.location)
+                if (unitTo.skills.skills.GetSkillIdPowerValue("H104")[0] > 1 && divTo.index > DataSetDef.NONINDEX && divTo.tactics.user == unitTo.location)
                 {
                     if (view.statusMode == 0)
                     {
@@ -430,17 +430,17 @@ namespace BattleSystem
             {
                 // Slots 0 to 2 hold player divisions, and -1 marks an empty slot, which leaves
                 // that battleDivision entry as it was.
-                if (gamedata.battleData.player[i] != -1)
+                if (gamedata.battleData.player[i] != DataSetDef.NONINDEX)
                 {
                     battleDivision[i] = divisions.player[gamedata.battleData.player[i]];
                     battleDivision[i].SetBattleHPAll();
                 }
             }
             // enemy
-            for (i = 3, j = 0; i < 3 + gamedata.battleData.enemy.Count; i++, j++)
+            for (i = DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY, j = 0; i < DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY + gamedata.battleData.enemy.Count; i++, j++)
             {
                 // Enemy divisions fill slots from 3 on, while j walks the enemy list from 0.
-                if (gamedata.battleData.enemy[j] != -1)
+                if (gamedata.battleData.enemy[j] != DataSetDef.NONINDEX)
                 {
                     battleDivision[i] = divisions.enemy[gamedata.battleData.enemy[j]];
                     battleDivision[i].SetBattleHPAll();
@@ -711,7 +711,7 @@ namespace BattleSystem
         public void BackUpDivision()
         {
             // Builds six new backups, dropping any earlier ones.
-            battleDivisionBackup = DataSetDef.SetInitialize<UnitBackUp>(6);
+            battleDivisionBackup = DataSetDef.SetInitialize<UnitBackUp>(DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT);
             for (int i = 0; i < battleDivision.Count; i++)
             {
                 for (int j = 0; j < battleDivision[i].divs.Count; j++)
@@ -967,8 +967,8 @@ namespace BattleSystem
                 }
                 // One entry per enabled division on each side, all starting at -1 before
                 // SetTaegrtList resolves them.
-                Player2EnemyTargetList = DataSetDef.SetInitialize<int>(correct[0], -1);
-                Enemy2PlayerTargetList = DataSetDef.SetInitialize<int>(correct[1], -1);
+                Player2EnemyTargetList = DataSetDef.SetInitialize<int>(correct[0], DataSetDef.NONINDEX);
+                Enemy2PlayerTargetList = DataSetDef.SetInitialize<int>(correct[1], DataSetDef.NONINDEX);
                 SetTaegrtList();
             }
         }
@@ -980,12 +980,12 @@ namespace BattleSystem
                 if (BTL_Player[i].CheckUnit() > 0)
                 {
                     List<int> bms = ConvertLocalLocation(Player2EnemyTargetList[i], false);
-                    bms[0] -= 3;
+                    bms[0] -= DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY;
                     List<int> bme = BTL_Player[i].CheckTargetDivUnit(BTL_Enemy, i, bms[0], bms[1]);
                     // Targets are stored as global division index * 6 + unit index. Enemy
                     // divisions sit at global 3 to 5, so the offset of 3 is added back. Example:
                     // enemy division 1, unit 2 gives (1 + 3) * 6 + 2 = 26.
-                    Player2EnemyTargetList[i] = (bme[0] + 3) * 6 + bme[1];
+                    Player2EnemyTargetList[i] = (bme[0] + DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY) * DataSetDef.DIVISIONDATASET_DIVS + bme[1];
                 }
             }
             // enemy
@@ -997,7 +997,7 @@ namespace BattleSystem
                     List<int> bme = BTL_Enemy[i].CheckTargetDivUnit(BTL_Player, i, bms[0], bms[1]);
                     // Player divisions sit at global 0 to 2, so no offset applies. Example:
                     // division 2, unit 4 gives 16.
-                    Enemy2PlayerTargetList[i] = bme[0] * 6 + bme[1];
+                    Enemy2PlayerTargetList[i] = bme[0] * DataSetDef.DIVISIONDATASET_DIVS + bme[1];
                 }
             }
         }
@@ -1011,20 +1011,20 @@ namespace BattleSystem
                 // In collective view every player division gets the same target.
                 for (int i = 0; i < Player2EnemyTargetList.Count; i++)
                 {
-                    Player2EnemyTargetList[i] = target * 6 + unit;
+                    Player2EnemyTargetList[i] = target * DataSetDef.DIVISIONDATASET_DIVS + unit;
                 }
             }
             else
             {
                 // target is multiplied by 6 as given, without the +3 that SetTaegrtList adds.
-                Player2EnemyTargetList[current] = target * 6 + unit;
+                Player2EnemyTargetList[current] = target * DataSetDef.DIVISIONDATASET_DIVS + unit;
             }
         }
         public int GetPlayer2EnemyTarget(int d)
         {
             // Subtracts the caller's own slot offset. Example: d 0 with a stored 26 gives 26 - 18
             // = 8.
-            return Player2EnemyTargetList[d] - (d + 3) * 6;
+            return Player2EnemyTargetList[d] - (d + DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY) * DataSetDef.DIVISIONDATASET_DIVS;
         }
         /**
         * @brief <一部隊戦闘スキルの毎ラウンド開始時点での初期化>

@@ -24,7 +24,7 @@ namespace BattleSystem
 		{
 			var aft = new List<bool>();
 		    var eft = new List<bool>();
-		    for (var i = 0; i < 3; i++)
+		    for (var i = 0; i < DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT_ONESIDE; i++)
 		    {
 		        if (!battleDivision[i].IsNull())
 		        {
@@ -32,7 +32,7 @@ namespace BattleSystem
 		            aft.Add(DataList.Count == 0);
 		        }
 		    }
-		    for (var i = 3; i < 6; i++)
+		    for (var i = DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY; i < DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT; i++)
 		    {
 		        if (!battleDivision[i].IsNull())
 		        {
@@ -54,10 +54,10 @@ namespace BattleSystem
 		public List<int> ConvertLocalLocation(int u, bool localDiv = false)
 		{
 			var localLocation = new List<int> {-1, -1};
-			localLocation[0] = u/6;
-			localLocation[1] = u-localLocation[0]*6;
+			localLocation[0] = u/DataSetDef.DIVISIONDATASET_DIVS;
+			localLocation[1] = u-localLocation[0]*DataSetDef.DIVISIONDATASET_DIVS;
 			if (localDiv) {
-				localLocation[0] %= 3;
+				localLocation[0] %= DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT_ONESIDE;
 			}
 
 			return localLocation;
@@ -67,7 +67,7 @@ namespace BattleSystem
 		/// </summary>
 		public int ConvertGlobalLocation(int d, int u)
 		{
-			return (6*d)+u;
+			return (DataSetDef.DIVISIONDATASET_DIVS*d)+u;
 		}
 		/// <summary>
 		/// Counts non-null divisions per side: index 0 for slots 0..2, index 1 for slots 3..5.
@@ -75,11 +75,11 @@ namespace BattleSystem
 		public List<int> GetLegionCount()
 		{
 			var viewCount = DataSetDef.SetInitialize (2, 0);
-			for (var i = 0; i < 6; i++) {
-				if (i < 3 && battleDivision [i] != null) {
+			for (var i = 0; i < DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT; i++) {
+				if (i < DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT_ONESIDE && battleDivision [i] != null) {
 					viewCount [0]++;
 				}
-				if (i > 2 && battleDivision [i] != null) {
+				if (i > DataSetDef.MAX_BATTLECALC_BATTLEDIVISION_PLAYER && battleDivision [i] != null) {
 					viewCount [1]++;
 				}
 			}
@@ -175,7 +175,7 @@ namespace BattleSystem
 		/// </summary>
 		public List<ItemData> CheckMedallionList0()
 		{
-			return itemDC.FindAll (a => a.equipType.id == 17 && a.rare == 0);
+			return itemDC.FindAll (a => a.equipType.id == (int)DataSetDef.ENUM_EQUIPTYPE_ID.メダル && a.rare == 0);
 		}
 
 		/// <summary>
@@ -190,7 +190,7 @@ namespace BattleSystem
 				if (DataSetDef.REM_MEDALLION_LISTRATE [i] > -1) {
 					var dropRate = (battleDivision [0].work.CalcR003 [0] / 2) + DataSetDef.REM_MEDALLION_LISTRATE [i];
 					if (dropRate >= 100 || dropRate > DataSetDef.Rand100 ()) {
-						mList.AddRange (itemDC.FindAll (a => a.equipType.id == 17 && a.rare == i && a.open));
+						mList.AddRange (itemDC.FindAll (a => a.equipType.id == (int)DataSetDef.ENUM_EQUIPTYPE_ID.メダル && a.rare == i && a.open));
 					}
 				}
 			}
@@ -489,22 +489,22 @@ namespace BattleSystem
 		public void SetCurrentDivision(int d)
 		{
 			main.DivisionSelect (d);
-			main.DivisionSelect (d + 3);
+			main.DivisionSelect (d + DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY);
 		}
 
 		#region shift group
-		[HideInInspector] public List<int> shift = DataSetDef.SetInitialize<int> (6, 0);
-		public List<int> barrierAbsorption = DataSetDef.SetInitialize<int> (6, 0);
+		[HideInInspector] public List<int> shift = DataSetDef.SetInitialize<int> (DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT, 0);
+		public List<int> barrierAbsorption = DataSetDef.SetInitialize<int> (DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT, 0);
 		[HideInInspector] public List<Dictionary<string, int>> tacticsEffectPanel = DataSetDef.SetInitialize<Dictionary<string, int>> (2);
 		[HideInInspector] public List<int> Player2EnemyTargetList = new List<int> ();
 		[HideInInspector] public List<int> Enemy2PlayerTargetList = new List<int> ();
         public List<int> currentDivision = new List<int>() { 0, 0 };
-        [HideInInspector] public List<DataSet.DivisionData> battleDivision = DataSetDef.SetInitialize<DataSet.DivisionData> (6, new DataSet.DivisionData ());
+        [HideInInspector] public List<DataSet.DivisionData> battleDivision = DataSetDef.SetInitialize<DataSet.DivisionData> (DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT, new DataSet.DivisionData ());
 		[HideInInspector] public List<string>[] panelLists = {
 			new List<string>(),
 			new List<string>()
 		};
-		public List<BackUpDivLeader> backupDivLeader = DataSetDef.SetInitialize<BackUpDivLeader> (6);
+		public List<BackUpDivLeader> backupDivLeader = DataSetDef.SetInitialize<BackUpDivLeader> (DataSetDef.BATTLECALC_BATTLEDIVISION_COUNT);
 		public List<int> Player2EnemyTarget = DataSetDef.SetInitialize<int> (2, DataSetDef.NONINDEX);
 		public List<int> Enemy2PlayerTarget = DataSetDef.SetInitialize<int> (2, DataSetDef.NONINDEX);
 		public int targetH101 = -1;
@@ -545,7 +545,7 @@ namespace BattleSystem
 				if (dd.tactics.user != DataSetDef.NONINDEX) {
 					// Undoes the rotation by shiftCount within six positions, e.g. user 1 with
 					// shift 3 gives 1 + 6 - 3 = 4.
-					dd.tactics.user = dd.tactics.user >= dd.work.shiftCount ? dd.tactics.user - dd.work.shiftCount : dd.tactics.user + 6 - dd.work.shiftCount;
+					dd.tactics.user = dd.tactics.user >= dd.work.shiftCount ? dd.tactics.user - dd.work.shiftCount : dd.tactics.user + DataSetDef.DIVISIONDATASET_DIVS - dd.work.shiftCount;
 				}
 				dd.work.shiftCount = 0;
 			}
@@ -595,12 +595,12 @@ namespace BattleSystem
 
 			public UnitBackUp()
 			{
-				unit = DataSetDef.SetInitialize<DataSet.UnitData> (6);
+				unit = DataSetDef.SetInitialize<DataSet.UnitData> (DataSetDef.DIVISIONDATASET_DIVS);
 			}
 			public UnitBackUp(DataSet.DivisionData dd)
 			{
-				unit = DataSetDef.SetInitialize<DataSet.UnitData> (6);
-				for (var i = 0; i < 6; i++) {
+				unit = DataSetDef.SetInitialize<DataSet.UnitData> (DataSetDef.DIVISIONDATASET_DIVS);
+				for (var i = 0; i < DataSetDef.DIVISIONDATASET_DIVS; i++) {
 					if (dd.CheckUnit (i)) {
 						Set (i, Save.unitData.player [dd.unit [i].index]);
 					}

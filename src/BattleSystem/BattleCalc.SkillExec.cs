@@ -49,7 +49,7 @@ namespace BattleSystem
                 div_idx2 = Player2EnemyTarget[1];
 
                 // This defaults to {-1, -1} when div_loc0 is past the end of the target list.
-                System.Collections.Generic.List<int> divideIndex = DataSetDef.SetInitialize<int>(2, -1);
+                System.Collections.Generic.List<int> divideIndex = DataSetDef.SetInitialize<int>(2, DataSetDef.NONINDEX);
                 if (div_loc0 < Enemy2PlayerTargetList.Count)
                 {
                     // This method passes true to ConvertLocalLocation, while SkillExecZ1 passes
@@ -65,7 +65,7 @@ namespace BattleSystem
                 div_loc1 = Enemy2PlayerTarget[0];
                 div_idx2 = Enemy2PlayerTarget[1];
 
-                System.Collections.Generic.List<int> divideIndex = DataSetDef.SetInitialize<int>(2, -1);
+                System.Collections.Generic.List<int> divideIndex = DataSetDef.SetInitialize<int>(2, DataSetDef.NONINDEX);
                 if (div_loc0 < Player2EnemyTargetList.Count)
                 {
                     divideIndex = ConvertLocalLocation(Player2EnemyTargetList[div_loc0], true);
@@ -957,7 +957,7 @@ namespace BattleSystem
                 div_loc1 = Player2EnemyTarget[0];
                 div_idx2 = Player2EnemyTarget[1];
 
-                System.Collections.Generic.List<int> divideIndex = DataSetDef.SetInitialize<int>(2, -1);
+                System.Collections.Generic.List<int> divideIndex = DataSetDef.SetInitialize<int>(2, DataSetDef.NONINDEX);
                 if (div_loc0 < Enemy2PlayerTargetList.Count)
                 {
                     divideIndex = ConvertLocalLocation(Enemy2PlayerTargetList[div_loc0], false);
@@ -971,7 +971,7 @@ namespace BattleSystem
                 div_loc1 = Enemy2PlayerTarget[0];
                 div_idx2 = Enemy2PlayerTarget[1];
 
-                System.Collections.Generic.List<int> divideIndex = DataSetDef.SetInitialize<int>(2, -1);
+                System.Collections.Generic.List<int> divideIndex = DataSetDef.SetInitialize<int>(2, DataSetDef.NONINDEX);
                 if (div_loc0 < Player2EnemyTargetList.Count)
                 {
                     divideIndex = ConvertLocalLocation(Player2EnemyTargetList[div_loc0], false);

@@ -258,7 +258,7 @@ namespace BattleSystem
             List<DataSet.DivisionData> enemys = divFrom.DOMINIONS == 0 ? BTL_Enemy : BTL_Player;
             // Target list entries pack row × DIVISIONDATASET_DIVS + column. The row has 3 taken
             // off only when the caster is on the player side.
-            List<DataSet.BattleSelectTarget> targets = divFrom.SetSelectTarget(players, enemys, target, location, index, divFrom.DOMINIONS == 0 ? Player2EnemyTargetList[location] / DataSetDef.DIVISIONDATASET_DIVS -3 : Enemy2PlayerTargetList[location] / DataSetDef.DIVISIONDATASET_DIVS, divFrom.DOMINIONS == 0 ? Player2EnemyTargetList[location] % DataSetDef.DIVISIONDATASET_DIVS : Enemy2PlayerTargetList[location] % DataSetDef.DIVISIONDATASET_DIVS, timing);
+            List<DataSet.BattleSelectTarget> targets = divFrom.SetSelectTarget(players, enemys, target, location, index, divFrom.DOMINIONS == 0 ? Player2EnemyTargetList[location] / DataSetDef.DIVISIONDATASET_DIVS - DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY : Enemy2PlayerTargetList[location] / DataSetDef.DIVISIONDATASET_DIVS, divFrom.DOMINIONS == 0 ? Player2EnemyTargetList[location] % DataSetDef.DIVISIONDATASET_DIVS : Enemy2PlayerTargetList[location] % DataSetDef.DIVISIONDATASET_DIVS, timing);
             for (int i = 0; i < targets.Count; i++)
             {
               List<DataSet.UnitData> unitTo = targets[i].GetTargetUnitData(players, enemys, out DataSet.DivisionData divTo);
@@ -284,7 +284,7 @@ namespace BattleSystem
           {
             List<DataSet.DivisionData> players = divFrom.DOMINIONS == 0 ? BTL_Player : BTL_Enemy;
             List<DataSet.DivisionData> enemys = divFrom.DOMINIONS == 0 ? BTL_Enemy : BTL_Player;
-            List<DataSet.BattleSelectTarget> targets = divFrom.SetSelectTarget(players, enemys, target, location, index, divFrom.DOMINIONS == 0 ? Player2EnemyTargetList[location] / DataSetDef.DIVISIONDATASET_DIVS - 3 : Enemy2PlayerTargetList[location] / DataSetDef.DIVISIONDATASET_DIVS, divFrom.DOMINIONS == 0 ? Player2EnemyTargetList[location] % DataSetDef.DIVISIONDATASET_DIVS : Enemy2PlayerTargetList[location] % DataSetDef.DIVISIONDATASET_DIVS, timing);
+            List<DataSet.BattleSelectTarget> targets = divFrom.SetSelectTarget(players, enemys, target, location, index, divFrom.DOMINIONS == 0 ? Player2EnemyTargetList[location] / DataSetDef.DIVISIONDATASET_DIVS - DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY : Enemy2PlayerTargetList[location] / DataSetDef.DIVISIONDATASET_DIVS, divFrom.DOMINIONS == 0 ? Player2EnemyTargetList[location] % DataSetDef.DIVISIONDATASET_DIVS : Enemy2PlayerTargetList[location] % DataSetDef.DIVISIONDATASET_DIVS, timing);
 
             for (int i = 0; i < targets.Count; i++)
             {
@@ -309,7 +309,7 @@ namespace BattleSystem
           {
             List<DataSet.DivisionData> players = divFrom.DOMINIONS == 0 ? BTL_Player : BTL_Enemy;
             List<DataSet.DivisionData> enemys = divFrom.DOMINIONS == 0 ? BTL_Enemy : BTL_Player;
-            List<DataSet.BattleSelectTarget> targets = divFrom.SetSelectTarget(players, enemys, target, location, index, divFrom.DOMINIONS == 0 ? Player2EnemyTargetList[location] / DataSetDef.DIVISIONDATASET_DIVS - 3 : Enemy2PlayerTargetList[location] / DataSetDef.DIVISIONDATASET_DIVS, divFrom.DOMINIONS == 0 ? Player2EnemyTargetList[location] % DataSetDef.DIVISIONDATASET_DIVS : Enemy2PlayerTargetList[location] % DataSetDef.DIVISIONDATASET_DIVS, timing);
+            List<DataSet.BattleSelectTarget> targets = divFrom.SetSelectTarget(players, enemys, target, location, index, divFrom.DOMINIONS == 0 ? Player2EnemyTargetList[location] / DataSetDef.DIVISIONDATASET_DIVS - DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY : Enemy2PlayerTargetList[location] / DataSetDef.DIVISIONDATASET_DIVS, divFrom.DOMINIONS == 0 ? Player2EnemyTargetList[location] % DataSetDef.DIVISIONDATASET_DIVS : Enemy2PlayerTargetList[location] % DataSetDef.DIVISIONDATASET_DIVS, timing);
 
             for (int i = 0; i < targets.Count; i++)
             {
@@ -411,7 +411,7 @@ namespace BattleSystem
         Set2Target(DataSetDef.ENUM_BATTLE_SIDE.プレイヤー側, location);
         target1 = Player2EnemyTarget[0];
         target2 = Player2EnemyTarget[1];
-        List<int> locationFync = DataSetDef.SetInitialize<int>(2, -1);
+        List<int> locationFync = DataSetDef.SetInitialize<int>(2, DataSetDef.NONINDEX);
         // If this location has no entry in the reverse list, -1 and -1 are kept.
         if (location < Enemy2PlayerTargetList.Count) locationFync = ConvertLocalLocation(Enemy2PlayerTargetList[location]);
         locationDf_ = locationFync[0];
@@ -422,7 +422,7 @@ namespace BattleSystem
         Set2Target(DataSetDef.ENUM_BATTLE_SIDE.敵側, location);
         target1 = Enemy2PlayerTarget[0];
         target2 = Enemy2PlayerTarget[1];
-        List<int> locationFync = DataSetDef.SetInitialize<int>(2, -1);
+        List<int> locationFync = DataSetDef.SetInitialize<int>(2, DataSetDef.NONINDEX);
         if (location < Player2EnemyTargetList.Count) locationFync = ConvertLocalLocation(Player2EnemyTargetList[location]);
         locationDf_ = locationFync[0];
         indexDf_ = locationFync[1];
@@ -536,7 +536,7 @@ namespace BattleSystem
         Set2Target(DataSetDef.ENUM_BATTLE_SIDE.プレイヤー側, location);
         target1 = Player2EnemyTarget[0];
         target2 = Player2EnemyTarget[1];
-        List<int> locationFync = DataSetDef.SetInitialize<int>(2, -1);
+        List<int> locationFync = DataSetDef.SetInitialize<int>(2, DataSetDef.NONINDEX);
         if (location < Enemy2PlayerTargetList.Count) locationFync = ConvertLocalLocation(Enemy2PlayerTargetList[location]);
         locationDf_ = locationFync[0];
         indexDf_ = locationFync[1];
@@ -546,7 +546,7 @@ namespace BattleSystem
         Set2Target(DataSetDef.ENUM_BATTLE_SIDE.敵側, location);
         target1 = Enemy2PlayerTarget[0];
         target2 = Enemy2PlayerTarget[1];
-        List<int> locationFync = DataSetDef.SetInitialize<int>(2, -1);
+        List<int> locationFync = DataSetDef.SetInitialize<int>(2, DataSetDef.NONINDEX);
         if (location < Player2EnemyTargetList.Count) locationFync = ConvertLocalLocation(Player2EnemyTargetList[location]);
         locationDf_ = locationFync[0];
         indexDf_ = locationFync[1];
