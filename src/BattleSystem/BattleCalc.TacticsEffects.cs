@@ -411,21 +411,21 @@ namespace BattleSystem
         Set2Target(DataSetDef.ENUM_BATTLE_SIDE.プレイヤー側, location);
         target1 = Player2EnemyTarget[0];
         target2 = Player2EnemyTarget[1];
-        List<int> locationFync = DataSetDef.SetInitialize<int>(2, DataSetDef.NONINDEX);
+        List<int> localLocation = DataSetDef.SetInitialize<int>(2, DataSetDef.NONINDEX);
         // If this location has no entry in the reverse list, -1 and -1 are kept.
-        if (location < Enemy2PlayerTargetList.Count) locationFync = ConvertLocalLocation(Enemy2PlayerTargetList[location]);
-        locationDf_ = locationFync[0];
-        indexDf_ = locationFync[1];
+        if (location < Enemy2PlayerTargetList.Count) localLocation = ConvertLocalLocation(Enemy2PlayerTargetList[location]);
+        locationDf_ = localLocation[0];
+        indexDf_ = localLocation[1];
       }
       else
       {
         Set2Target(DataSetDef.ENUM_BATTLE_SIDE.敵側, location);
         target1 = Enemy2PlayerTarget[0];
         target2 = Enemy2PlayerTarget[1];
-        List<int> locationFync = DataSetDef.SetInitialize<int>(2, DataSetDef.NONINDEX);
-        if (location < Player2EnemyTargetList.Count) locationFync = ConvertLocalLocation(Player2EnemyTargetList[location]);
-        locationDf_ = locationFync[0];
-        indexDf_ = locationFync[1];
+        List<int> localLocation = DataSetDef.SetInitialize<int>(2, DataSetDef.NONINDEX);
+        if (location < Player2EnemyTargetList.Count) localLocation = ConvertLocalLocation(Player2EnemyTargetList[location]);
+        locationDf_ = localLocation[0];
+        indexDf_ = localLocation[1];
       }
 
 
@@ -536,20 +536,20 @@ namespace BattleSystem
         Set2Target(DataSetDef.ENUM_BATTLE_SIDE.プレイヤー側, location);
         target1 = Player2EnemyTarget[0];
         target2 = Player2EnemyTarget[1];
-        List<int> locationFync = DataSetDef.SetInitialize<int>(2, DataSetDef.NONINDEX);
-        if (location < Enemy2PlayerTargetList.Count) locationFync = ConvertLocalLocation(Enemy2PlayerTargetList[location]);
-        locationDf_ = locationFync[0];
-        indexDf_ = locationFync[1];
+        List<int> localLocation = DataSetDef.SetInitialize<int>(2, DataSetDef.NONINDEX);
+        if (location < Enemy2PlayerTargetList.Count) localLocation = ConvertLocalLocation(Enemy2PlayerTargetList[location]);
+        locationDf_ = localLocation[0];
+        indexDf_ = localLocation[1];
       }
       else
       {
         Set2Target(DataSetDef.ENUM_BATTLE_SIDE.敵側, location);
         target1 = Enemy2PlayerTarget[0];
         target2 = Enemy2PlayerTarget[1];
-        List<int> locationFync = DataSetDef.SetInitialize<int>(2, DataSetDef.NONINDEX);
-        if (location < Player2EnemyTargetList.Count) locationFync = ConvertLocalLocation(Player2EnemyTargetList[location]);
-        locationDf_ = locationFync[0];
-        indexDf_ = locationFync[1];
+        List<int> localLocation = DataSetDef.SetInitialize<int>(2, DataSetDef.NONINDEX);
+        if (location < Player2EnemyTargetList.Count) localLocation = ConvertLocalLocation(Player2EnemyTargetList[location]);
+        locationDf_ = localLocation[0];
+        indexDf_ = localLocation[1];
       }
 
 
