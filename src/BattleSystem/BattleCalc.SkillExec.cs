@@ -1030,20 +1030,20 @@ namespace BattleSystem
                     unitFrom.work.PanelEnv.Add(id);
                 }
                 //算出の補正値
-                int ccc = 0;
+                int statDiff = 0;
                 // The opening uses attacker POW against target DEF, and every other timing uses
                 // WIS against WIS.
                 if (timing == SkillBase.SkillTiming.開幕)
                 {
-                    ccc = unitFrom.POW - tud.DEF;
+                    statDiff = unitFrom.POW - tud.DEF;
                 }
                 else
                 {
-                    ccc = unitFrom.WIS - tud.WIS;
+                    statDiff = unitFrom.WIS - tud.WIS;
                 }
                 // Integer division truncates toward zero, so a difference of 61 adds 30 and -61
                 // subtracts 30 before the clamp to the COEFF_START limits.
-                int coefficient = 100 + (ccc / 2);
+                int coefficient = 100 + (statDiff / 2);
                 coefficient = Math.Min(DataSetDef.MAX_COEFF_START, Math.Max(DataSetDef.MIN_COEFF_START, coefficient));
 
                 // Integer math truncates at each step. HP 1000, power 33 and coefficient 115 give
