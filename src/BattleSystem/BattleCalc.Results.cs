@@ -238,8 +238,8 @@ namespace BattleSystem
 		#region cuLvl
 		public string MakeIngot(int rareNo)
 		{
-			var id = new ItemDrop ();
-			return id.MakeIngotID (rareNo);
+			var itemDrop = new ItemDrop ();
+			return itemDrop.MakeIngotID (rareNo);
 		}
 		/// <summary>
 		/// Each point of a player division's CalcR004 for a rarity is one roll against that
@@ -356,14 +356,14 @@ namespace BattleSystem
 		#region dropItem
 		public void CreateDropItems(ref List<string> material, ref List<string> equip, ref int trehun, ref List<int> rate)
 		{
-			var id = new ItemDrop ();
+			var itemDrop = new ItemDrop ();
 			var dd = TopTreasurehunterSelection ();
 			trehun = dd.work.CalcR003 [0];
 
 			for (var i = 0; i < BTL_Enemy.Count; i++) {
 				if (BTL_Enemy [i].CheckUnit () != 0) {
 					var flg = false;
-					var item = id.GetDrop (dd, BTL_Enemy [i], ref rate, ref flg);
+					var item = itemDrop.GetDrop (dd, BTL_Enemy [i], ref rate, ref flg);
 					ItemOpenAdd (new List<string> { item });
 
 					if (flg) {
@@ -634,8 +634,8 @@ namespace BattleSystem
 
 		public string MakeFoodStuff(int rareNo)
 		{
-			var id = new ItemDrop ();
-			return id.MakeFoodStuffID (rareNo);
+			var itemDrop = new ItemDrop ();
+			return itemDrop.MakeFoodStuffID (rareNo);
 		}
 		public List<string> CheckFoodStuff1()
 		{
