@@ -682,7 +682,7 @@ namespace BattleSystem {
 				tipObject.name = ud.unique;
 
 				tipObject.GetComponent<TooltipControl>().text.text = tipText;
-				tipObject.GetComponent<TooltipControl>().SetPostion(pos);
+				tipObject.GetComponent<TooltipControl>().SetPosition(pos);
 				tipObject.SetActive(true);
 			}
 		}

@@ -60,7 +60,7 @@ namespace BattleSystem
                                             , "破滅勢力師団に優位であり、破滅タイプ師団への与ダメージ+25％"};
         }
 
-        public void SetPositon(int n)
+        public void SetPosition(int n)
         {
             // Only y changes. Casting to Vector2 drops z, so the row's local z becomes 0.
             var ps = (Vector2)this.GetComponent<RectTransform>().localPosition;

@@ -66,12 +66,12 @@ namespace BattleSystem
                         // by 3, so index 4 lands in slot 1. This assumes three divisions per side
                         // in battleDivision order.
                         sss = Instantiate(stancePrefab[0], stanceParent[0].transform);
-                        sss.GetComponent<StanceDivisionControl>().SetPositon(i);
+                        sss.GetComponent<StanceDivisionControl>().SetPosition(i);
                     }
                     else
                     {
                         sss = Instantiate(stancePrefab[1], stanceParent[1].transform);
-                        sss.GetComponent<StanceDivisionControl>().SetPositon(i-3);
+                        sss.GetComponent<StanceDivisionControl>().SetPosition(i-3);
                     }
                     // Six slots, null by default. Empty unit positions hide their icon in
                     // CreateIcons.

@@ -6,7 +6,7 @@ namespace BattleSystem {
 	public class TooltipControl : MonoBehaviour {
 		public TextMeshProUGUI text;
 
-		public void SetPostion(Vector3 pos) {
+		public void SetPosition(Vector3 pos) {
 			GetComponent<RectTransform>().position = pos;
 		}
 	}

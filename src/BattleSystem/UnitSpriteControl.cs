@@ -130,7 +130,7 @@ namespace BattleSystem {
 
         }
 
-        IEnumerator TestAsettBundle() {
+        IEnumerator TestAssetBundle() {
             string test = "unit/bf_0000.png";
             string s = test ?? string.Empty;
             // マウント
