@@ -306,14 +306,14 @@ namespace BattleSystem
             yield break;
         }
 
-        public void AllDiviIconSwitch(bool loc)
+        public void AllDiviIconSwitch(bool interactable)
         {
             for (int i = 0; i < diviIcon.Count; i++)
             {
                 // Only slots that have a sprite are switched, so empty slots stay non-interactive.
                 if (diviIcon[i].GetComponent<Image>().sprite != null)
                 {
-                    diviIcon[i].GetComponent<Button>().interactable = loc;
+                    diviIcon[i].GetComponent<Button>().interactable = interactable;
                 }
             }
         }

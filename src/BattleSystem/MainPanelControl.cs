@@ -531,8 +531,8 @@ namespace BattleSystem {
 
 			// 表示
 			int x = -diviTargetPosX[_calc.Player2EnemyTargetList[playerCurrent] - (targetCurrent * 6)];
-			int cnt = _calc.Player2EnemyTargetList[playerCurrent];
-			int y = cnt < 24 ?  0 : cnt < 30 ? 1 : 2;
+			int target = _calc.Player2EnemyTargetList[playerCurrent];
+			int y = target < 24 ?  0 : target < 30 ? 1 : 2;
 
 			targetCursor[3 + playerCurrent].GetComponent<RectTransform>().localPosition = new Vector3(x , diviTargetPosY[y] , 0);
 

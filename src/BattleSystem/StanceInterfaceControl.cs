@@ -52,7 +52,7 @@ namespace BattleSystem
         {
             //セットされている部隊を参照し、表示を行う。
             divisions = calc.battleDivision;
-            GameObject sss;
+            GameObject panel;
             for (int i= 0; i< divisions.Count; i++)
             {
                 // Disabled divisions are skipped, but their index still fixes the slot of the
@@ -65,13 +65,13 @@ namespace BattleSystem
                         // Side 0 takes division indices 0 to 2 as slots. Any other side is shifted
                         // by 3, so index 4 lands in slot 1. This assumes three divisions per side
                         // in battleDivision order.
-                        sss = Instantiate(stancePrefab[0], stanceParent[0].transform);
-                        sss.GetComponent<StanceDivisionControl>().SetPosition(i);
+                        panel = Instantiate(stancePrefab[0], stanceParent[0].transform);
+                        panel.GetComponent<StanceDivisionControl>().SetPosition(i);
                     }
                     else
                     {
-                        sss = Instantiate(stancePrefab[1], stanceParent[1].transform);
-                        sss.GetComponent<StanceDivisionControl>().SetPosition(i-3);
+                        panel = Instantiate(stancePrefab[1], stanceParent[1].transform);
+                        panel.GetComponent<StanceDivisionControl>().SetPosition(i-3);
                     }
                     // Six slots, null by default. Empty unit positions hide their icon in
                     // CreateIcons.
@@ -86,13 +86,13 @@ namespace BattleSystem
                     }
                     // Must run before CreatePolicy and CreateAlignment, which read the text lists
                     // it builds.
-                    sss.GetComponent<StanceDivisionControl>().SetComment();
-                    sss.GetComponent<StanceDivisionControl>().CreateIcons(ps);
-                    sss.GetComponent<StanceDivisionControl>().CreatePolicy(divisions[i].policy);
-                    sss.GetComponent<StanceDivisionControl>().CreateAlignment(divisions[i].alignment);
-                    sss.name = divisions[i].unique;
+                    panel.GetComponent<StanceDivisionControl>().SetComment();
+                    panel.GetComponent<StanceDivisionControl>().CreateIcons(ps);
+                    panel.GetComponent<StanceDivisionControl>().CreatePolicy(divisions[i].policy);
+                    panel.GetComponent<StanceDivisionControl>().CreateAlignment(divisions[i].alignment);
+                    panel.name = divisions[i].unique;
 
-                    stancePanel.Add(sss);
+                    stancePanel.Add(panel);
                 }
             }
             isCreate = true;

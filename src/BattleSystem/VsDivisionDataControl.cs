@@ -54,19 +54,19 @@ namespace BattleSystem {
                 d.GetComponent<RectTransform>().anchoredPosition = a;
                 battleCount.text = $"第{code.index}戦";
                 battleField.text = $"【{code.field.Replace("＝", "=")}】に『{code.invader.Replace("＝", "=")}』が侵攻！";
-                List<FinalResultBattleCode.Divisions> test = new List<FinalResultBattleCode.Divisions>();
+                List<FinalResultBattleCode.Divisions> pair = new List<FinalResultBattleCode.Divisions>();
                 // The shorter side is padded with null so each row gets a player and enemy pair.
                 if (code.players.Count > i) {
-                    test.Add(code.players[i]);
+                    pair.Add(code.players[i]);
                 } else {
-                    test.Add(null);
+                    pair.Add(null);
                 }
                 if (code.enemys.Count > i) {
-                    test.Add(code.enemys[i]);
+                    pair.Add(code.enemys[i]);
                 } else {
-                    test.Add(null);
+                    pair.Add(null);
                 }
-                StartCoroutine(d.GetComponent<VsDivisionPrefabControl>().Init(test[0], test[1]));
+                StartCoroutine(d.GetComponent<VsDivisionPrefabControl>().Init(pair[0], pair[1]));
             }
             winlose.text = GetResult();
             // A result of 0 or more uses sprite 2, -1 and -3 use sprite 1, and -2 or any other
