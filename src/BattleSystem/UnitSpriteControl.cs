@@ -177,7 +177,7 @@ namespace BattleSystem {
                 // 0.25 s.
                 int[] x = new int[] { 15, -15 };
                 for (int i = 0; i < 2; i++) {
-                    var n = StandbyDrawArea[i].transform.DOMoveX(x[i], (0.25f * view.xWait)).SetEase(Ease.InBack)
+                    StandbyDrawArea[i].transform.DOMoveX(x[i], (0.25f * view.xWait)).SetEase(Ease.InBack)
                         .OnComplete(() => {
                             isStandbyAreaMove = false;
                         });
@@ -187,7 +187,7 @@ namespace BattleSystem {
             } else {
                 CoreSystem.SoundManager.SoundManager5.Instance.PlaySound("", "effectaudio/" + DataSetDef.STR_BATTLE_SOUNDS[0], 0f);
                 for (int i = 0; i < 2; i++) {
-                    var n = StandbyDrawArea[i].transform.DOMoveX(0, 0.25f).SetEase(Ease.OutBack)
+                    StandbyDrawArea[i].transform.DOMoveX(0, 0.25f).SetEase(Ease.OutBack)
                         .OnComplete(() => {
                             isStandbyAreaMove = false;
                         });
