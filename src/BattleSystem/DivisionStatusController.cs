@@ -108,7 +108,7 @@ namespace BattleSystem
 			motion = new List<UnitMotionControl>();
 			// Six null slots so SetMotionControl can assign by unit index without growing the
 			// list.
-			for (int i = 0; i < 6; i++) motion.Add(null);
+			for (int i = 0; i < DataSetDef.DIVISIONDATASET_DIVS; i++) motion.Add(null);
 		}
 
 		/// <summary>

@@ -71,11 +71,11 @@ namespace BattleSystem
                     else
                     {
                         panel = Instantiate(stancePrefab[1], stanceParent[1].transform);
-                        panel.GetComponent<StanceDivisionControl>().SetPosition(i-3);
+                        panel.GetComponent<StanceDivisionControl>().SetPosition(i-DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY);
                     }
                     // Six slots, null by default. Empty unit positions hide their icon in
                     // CreateIcons.
-                    var ps = DataSetDef.SetInitialize(6, (Sprite)null);
+                    var ps = DataSetDef.SetInitialize(DataSetDef.DIVISIONDATASET_DIVS, (Sprite)null);
                     for(int n= 0; n < divisions[i].unit.Count; n++)
                     {
                         if (divisions[i].CheckUnit(n))

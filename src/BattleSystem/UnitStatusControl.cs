@@ -237,7 +237,7 @@ namespace BattleSystem {
             int continuefront = calc.BTL_Position(unitdata);
             // Folds positions 3 to 5 onto 0 to 2, e.g. 4 becomes 1. The result is not used further
             // in this method.
-            continuefront = continuefront > 2 ? continuefront - 3 : continuefront;
+            continuefront = continuefront > DataSetDef.MAX_BATTLECALC_BATTLEDIVISION_PLAYER ? continuefront - DataSetDef.MIN_BATTLECALC_BATTLEDIVISION_ENEMY : continuefront;
             //契約者側のターゲット選択
             calc.Set2Target(DataSetDef.ENUM_BATTLE_SIDE.プレイヤー側, calc.currentDivision[0]);
             //ターゲットシグナルを表示
