@@ -99,12 +99,12 @@ namespace BattleSystem {
 	public class DiviUpdateCode : TagCode {
 		public int division;
 		public List<int> locate = new List<int>();
-		public List<HP> hp = DataSetDef.SetInitialize<HP>(6);
+		public List<HP> hp = DataSetDef.SetInitialize<HP>(DataSetDef.DIVISIONDATASET_DIVS);
 		public List<int> status = DataSetDef.SetInitialize(4, 0);
 		public List<HP> recovery = new List<HP>();
 		public int att = -1;		// attacking slot, -1 none
 		public List<int> def = new List<int>();	// defending slots
-		public List<string> life = DataSetDef.SetInitialize(6, "");
+		public List<string> life = DataSetDef.SetInitialize(DataSetDef.DIVISIONDATASET_DIVS, "");
 		public bool cutin;
 
 		public class HP {

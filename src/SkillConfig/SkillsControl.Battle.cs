@@ -125,7 +125,7 @@ namespace SkillConfig {
 		}
 		static ActionCode Action(int type, DivisionData dd, int g, UnitData ud, string mode, int value, List<int> target, bool range, UnitData att) {
 			return new ActionCode {
-				type = type, locate = dd.DOMINIONS * 6 + ud.location, division = g, num = g * 6 + ud.location, image = ud.unitDatas.image1[0],
+				type = type, locate = dd.DOMINIONS * DataSetDef.DIVISIONDATASET_DIVS + ud.location, division = g, num = g * DataSetDef.DIVISIONDATASET_DIVS + ud.location, image = ud.unitDatas.image1[0],
 				mode = mode, value = mode == "Hit" ? value.ToString() : "", target = target, range = range,
 				particle = att.unitDatas.effects[0], sound = att.unitDatas.effects[1],
 				panels = new PanelsCode { att = new List<string>(ud.work.PanelAtt), def = new List<string>(ud.work.PanelDef), env = new List<string>(ud.work.PanelEnv) },
@@ -133,7 +133,7 @@ namespace SkillConfig {
 			};
 		}
 		static UnitUpdateCode Update(DivisionData dd, int g, UnitData ud) {
-			return new UnitUpdateCode { num = g * 6 + ud.location, locate = dd.DOMINIONS * 6 + ud.location, division = g, hp = new List<int> { ud.HP, ud.MAXHPBATTLE }, status = Status(ud), life = ud.DEATH ? "Death" : "" };
+			return new UnitUpdateCode { num = g * DataSetDef.DIVISIONDATASET_DIVS + ud.location, locate = dd.DOMINIONS * DataSetDef.DIVISIONDATASET_DIVS + ud.location, division = g, hp = new List<int> { ud.HP, ud.MAXHPBATTLE }, status = Status(ud), life = ud.DEATH ? "Death" : "" };
 		}
 		static DiviUpdateCode Divi(DivisionData dd, int g, List<int> locate, int att, List<int> def) {
 			var code = new DiviUpdateCode { division = g, locate = locate, att = att, def = def };
