@@ -53,8 +53,8 @@ namespace DataSet
 	[Serializable]
 	public class BattleData
 	{
-		[UnityEngine.SerializeField] List<int> players = new List<int> { -1 };
-		[UnityEngine.SerializeField] List<int> enemys = new List<int> { -1 };
+		[UnityEngine.SerializeField] List<int> players = new List<int> { DataSetDef.NONINDEX };
+		[UnityEngine.SerializeField] List<int> enemys = new List<int> { DataSetDef.NONINDEX };
 		public List<int> player { get { return new List<int>( players ); } set { players = value; } }
 		public List<int> enemy { get { return new List<int>( enemys ); } set { enemys = value; } }
 		public int attacker;

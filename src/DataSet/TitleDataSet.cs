@@ -13,7 +13,7 @@ namespace DataSet
 	{
 		public string id;
 		public string name = "";
-		public int index = -1;
+		public int index = DataSetDef.NONINDEX;
 		public int pos;
 		public List<int> medal = new List<int> { 0 };
 		public List<int> status = new List<int> { 0, 0, 0, 0 };

@@ -23,7 +23,7 @@ namespace DataSet
 		public int wis = 10;
 		public string tribe = "";
 		public string special = "";
-		public List<int> divine = new List<int> { -1, -1 };
+		public List<int> divine = new List<int> { DataSetDef.NON_DIVINE, DataSetDef.NON_DIVINE };
 		public int pay = -1;
 		public int cost;
 		public int job;
