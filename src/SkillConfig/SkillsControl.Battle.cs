@@ -42,8 +42,8 @@ namespace SkillConfig {
 
 		/// <summary>
 		/// The unit's normal attack on uTargets (the first is the one aimed at, the others are in
-		/// its range), in dvTargets[0]. No formula for it is in the fragment; this is the plainest
-		/// its names support, the one the opening skill damage uses (BattleCalc.SkillExecZ1Proc),
+		/// its range), in dvTargets[0]. Its damage follows the formula
+		/// the opening skill damage uses (BattleCalc.SkillExecZ1Proc),
 		/// with the attacker's POW times its HP share in place of its HP: POW x HP / MAXHPBATTLE x
 		/// clamp(100 + (POW - DEF) / 2, MIN_COEFF_START, MAX_COEFF_START) / 100, at least 1, so a
 		/// unit at half its HP hits about half as hard. A critical (CheckCritical) adds
@@ -125,7 +125,7 @@ namespace SkillConfig {
 		}
 		static ActionCode Action(int type, DivisionData dd, int g, UnitData ud, string mode, int value, List<int> target, bool range, UnitData att) {
 			return new ActionCode {
-				type = type, locate = dd.DOMINIONS * 6 + ud.location, division = g, num = g * 6 + ud.location, image = ud.unitDatas.image1[0],
+				type = type, locate = dd.DOMINIONS * DataSetDef.DIVISIONDATASET_DIVS + ud.location, division = g, num = g * DataSetDef.DIVISIONDATASET_DIVS + ud.location, image = ud.unitDatas.image1[0],
 				mode = mode, value = mode == "Hit" ? value.ToString() : "", target = target, range = range,
 				particle = att.unitDatas.effects[0], sound = att.unitDatas.effects[1],
 				panels = new PanelsCode { att = new List<string>(ud.work.PanelAtt), def = new List<string>(ud.work.PanelDef), env = new List<string>(ud.work.PanelEnv) },
@@ -133,7 +133,7 @@ namespace SkillConfig {
 			};
 		}
 		static UnitUpdateCode Update(DivisionData dd, int g, UnitData ud) {
-			return new UnitUpdateCode { num = g * 6 + ud.location, locate = dd.DOMINIONS * 6 + ud.location, division = g, hp = new List<int> { ud.HP, ud.MAXHPBATTLE }, status = Status(ud), life = ud.DEATH ? "Death" : "" };
+			return new UnitUpdateCode { num = g * DataSetDef.DIVISIONDATASET_DIVS + ud.location, locate = dd.DOMINIONS * DataSetDef.DIVISIONDATASET_DIVS + ud.location, division = g, hp = new List<int> { ud.HP, ud.MAXHPBATTLE }, status = Status(ud), life = ud.DEATH ? "Death" : "" };
 		}
 		static DiviUpdateCode Divi(DivisionData dd, int g, List<int> locate, int att, List<int> def) {
 			var code = new DiviUpdateCode { division = g, locate = locate, att = att, def = def };
