@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using FLOAT = CalcConvert.FLOAT;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
@@ -129,8 +130,8 @@ namespace BattleSystem
 			hpText[1].text = el[4] + "/" + el[5];
 			// If a side's max HP sums to zero, the float division gives NaN or infinity for the
 			// fill.
-			hp[0].fillAmount = (float)pl[4] / (float)pl[5];
-			hp[1].fillAmount = (float)el[4] / (float)el[5];
+			hp[0].fillAmount = (FLOAT)pl[4] / (FLOAT)pl[5];
+			hp[1].fillAmount = (FLOAT)el[4] / (FLOAT)el[5];
 		}
 	}
 }
