@@ -556,7 +556,7 @@ namespace BattleSystem
                 // recorded is used.
                 tacDivision[1] = (targetDivision.Count == 0 | doubleTargetCheck || decDomin||addDomin || setIRS) ? targetfix : targetDivision[0];
                 tf = tacDivision[1];
-                if (restag.FindIndex(a => a == "陣営") != DataSetDef.NONINDEX)
+                if (restag.FindIndex(a => a == "陣営") != -1)
                 {
                     tacTarget = true;
                 }
@@ -649,11 +649,11 @@ namespace BattleSystem
                     // checks keep each id once per side.
                     if (battleDivision[divi].work.divTacticsForce > 0 && battleDivision[tf].work.divTacticsForce < 0)
                     {
-                        if (panelLists[dominationPair[0]].FindIndex(a => a == "TCS052") == DataSetDef.NONINDEX)
+                        if (panelLists[dominationPair[0]].FindIndex(a => a == "TCS052") == -1)
                         {
                             panelLists[dominationPair[0]].Add("TCS052");
                         }
-                        if (panelLists[dominationPair[1]].FindIndex(a => a == "TCS051") == DataSetDef.NONINDEX)
+                        if (panelLists[dominationPair[1]].FindIndex(a => a == "TCS051") == -1)
                         {
                             panelLists[dominationPair[1]].Add("TCS051");
                         }
@@ -662,40 +662,40 @@ namespace BattleSystem
                     {
                         if (battleDivision[divi].work.divTacticsForce > 0)
                         {
-                            if (panelLists[dominationPair[0]].FindIndex(a => a == "TCS050") == DataSetDef.NONINDEX)
+                            if (panelLists[dominationPair[0]].FindIndex(a => a == "TCS050") == -1)
                             {
                                 panelLists[dominationPair[0]].Add("TCS050");
                             }
                         }
                         if (battleDivision[tf].work.divTacticsForce < 0)
                         {
-                            if (panelLists[dominationPair[1]].FindIndex(a => a == "TCS051") == DataSetDef.NONINDEX)
+                            if (panelLists[dominationPair[1]].FindIndex(a => a == "TCS051") == -1)
                             {
                                 panelLists[dominationPair[1]].Add("TCS051");
                             }
                         }
                     }
-                    if (panelLists[dominationPair[0]].FindIndex(a => a == "D001") == DataSetDef.NONINDEX)
+                    if (panelLists[dominationPair[0]].FindIndex(a => a == "D001") == -1)
                     {
                         panelLists[dominationPair[0]].Add(battleDivision[divi].work.divTacticsD001);
                     }
-                    if (panelLists[dominationPair[1]].FindIndex(a => a == "D001") == DataSetDef.NONINDEX)
+                    if (panelLists[dominationPair[1]].FindIndex(a => a == "D001") == -1)
                     {
                         panelLists[dominationPair[1]].Add(battleDivision[tf].work.divTacticsD001);
                     }
-                    if (panelLists[dominationPair[0]].FindIndex(a => a == "D002") == DataSetDef.NONINDEX)
+                    if (panelLists[dominationPair[0]].FindIndex(a => a == "D002") == -1)
                     {
                         panelLists[dominationPair[0]].Add(battleDivision[divi].work.divTacticsD002);
                     }
-                    if (panelLists[dominationPair[1]].FindIndex(a => a == "D002") == DataSetDef.NONINDEX)
+                    if (panelLists[dominationPair[1]].FindIndex(a => a == "D002") == -1)
                     {
                         panelLists[dominationPair[1]].Add(battleDivision[tf].work.divTacticsD002);
                     }
-                    if (panelLists[dominationPair[0]].FindIndex(a => a == "D003") == DataSetDef.NONINDEX)
+                    if (panelLists[dominationPair[0]].FindIndex(a => a == "D003") == -1)
                     {
                         panelLists[dominationPair[0]].Add(battleDivision[divi].work.divTacticsD003);
                     }
-                    if (panelLists[dominationPair[1]].FindIndex(a => a == "D003") == DataSetDef.NONINDEX)
+                    if (panelLists[dominationPair[1]].FindIndex(a => a == "D003") == -1)
                     {
                         panelLists[dominationPair[1]].Add(battleDivision[tf].work.divTacticsD003);
                     }
@@ -770,7 +770,7 @@ namespace BattleSystem
                 }
                 ret.Add(cutin.Encode());
                 // The full-width "Ｒ終了" tag from the run adds theWorld.
-                if (restag.FindIndex(a => a == "Ｒ終了") != DataSetDef.NONINDEX)
+                if (restag.FindIndex(a => a == "Ｒ終了") != -1)
                 {
                     ret.Add("theWorld");
                 }

@@ -571,7 +571,7 @@ namespace BattleSystem
 								delegate(string z)
 								{
 									return z == "J023";
-								}) == DataSetDef.NONINDEX){
+								}) == -1){
 								panelLists[side].Add("J023");
 							}
 						}
@@ -580,7 +580,7 @@ namespace BattleSystem
 								delegate(string z)
 								{
 									return z == "J024";
-								}) == DataSetDef.NONINDEX){
+								}) == -1){
 								panelLists[side].Add("J024");
 							}
 						}
@@ -591,7 +591,7 @@ namespace BattleSystem
 								delegate(string z)
 								{
 									return z == "D002";
-								}) == DataSetDef.NONINDEX){
+								}) == -1){
 								panelLists[side].Add("D002");
 							}
 						}
@@ -602,7 +602,7 @@ namespace BattleSystem
 								delegate(string z)
 								{
 									return z == "D003";
-								}) == DataSetDef.NONINDEX){
+								}) == -1){
 								panelLists[side].Add("D003");
 							}
 						}
@@ -613,7 +613,7 @@ namespace BattleSystem
 								delegate(string z)
 								{
 									return z == "D001";
-								}) == DataSetDef.NONINDEX){
+								}) == -1){
 								panelLists[side].Add("D001");
 							}
 						}
@@ -624,7 +624,7 @@ namespace BattleSystem
 								delegate(string z)
 								{
 									return z == "D004";
-								}) == DataSetDef.NONINDEX){
+								}) == -1){
 								panelLists[side].Add("D004");
 							}
 						}
