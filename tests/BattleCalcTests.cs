@@ -77,7 +77,7 @@ public class BattleCalcTests
 		E( c ).unit[ 0 ].hp.now = 0;
 		c.Set2Target( ENUM_BATTLE_SIDE.プレイヤー側, 0 );
 		Assert.Equal( new List<int> { 0, 1 }, c.Player2EnemyTarget );
-		c.SetTaegrtList();
+		c.SetTargetList();
 		Assert.Equal( 19, c.Player2EnemyTargetList[ 0 ] );
 		c.SetEnemyTarget( 0, 3, 4 );
 		c.Set2Target( ENUM_BATTLE_SIDE.プレイヤー側, 0 );

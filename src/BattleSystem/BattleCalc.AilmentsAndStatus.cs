@@ -966,13 +966,13 @@ namespace BattleSystem
                     }
                 }
                 // One entry per enabled division on each side, all starting at -1 before
-                // SetTaegrtList resolves them.
+                // SetTargetList resolves them.
                 Player2EnemyTargetList = DataSetDef.SetInitialize<int>(correct[0], DataSetDef.NONINDEX);
                 Enemy2PlayerTargetList = DataSetDef.SetInitialize<int>(correct[1], DataSetDef.NONINDEX);
-                SetTaegrtList();
+                SetTargetList();
             }
         }
-        public void SetTaegrtList()
+        public void SetTargetList()
         {
             // player 
             for (int i = 0; i < BTL_Player.Count; i++)
@@ -1016,7 +1016,7 @@ namespace BattleSystem
             }
             else
             {
-                // target is multiplied by 6 as given, without the +3 that SetTaegrtList adds.
+                // target is multiplied by 6 as given, without the +3 that SetTargetList adds.
                 Player2EnemyTargetList[current] = target * DataSetDef.DIVISIONDATASET_DIVS + unit;
             }
         }

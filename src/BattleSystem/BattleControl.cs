@@ -672,7 +672,7 @@ namespace BattleSystem {
 								for( int i = 0 ; i < calc.tacticsEffectPanel.Count ; i++ ) { calc.tacticsEffectPanel[i].Remove( "治" ); }
 								tagCode.Add( exec.CreateTacticsEffectTag( calc.tacticsEffectPanel , false ) );
 								tagCode.AddRange( exec.TagMake( true ) );
-								calc.SetTaegrtList();
+								calc.SetTargetList();
 								main.TargetFullSetter();
 								battleView.ChangeWeather();
 								tagCode.Add( "nextRound" );
