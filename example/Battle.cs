@@ -242,7 +242,7 @@ static class Battle
 			Console.WriteLine( $"stance {row.name}: {row.lavel[0].text} {row.comment[0].text} | {row.lavel[1].text} {row.comment[1].text} | icons {row.icons.Count( i => i.enabled )}" );
 		CoreModalControl.Instance.RightClick();
 		Engine.RunFrames( 30 );
-		Console.WriteLine( $"== right click: shown {stance.IsShow}, input back to {CoreModalControl.Instance.avtiveGameObject.name}" );
+		Console.WriteLine( $"== right click: shown {stance.IsShow}, input back to {CoreModalControl.Instance.activeGameObject.name}" );
 		BattleScene.Press( field.alignment[3] );
 		Engine.RunFrames( 30 );
 		Console.WriteLine( $"== opened again: shown {stance.IsShow}, rows {stance.GetComponentsInChildren<StanceDivisionControl>().Length}" );

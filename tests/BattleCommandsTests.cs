@@ -196,7 +196,7 @@ public class BattleCommandsTests
 		Assert.Equal( "TAC003", UserDataSet.Save.divisions.player[ 0 ].tactics.id );
 		Assert.Equal( "Lv.3 癒しの雨", own.tacticsText.text );
 		Assert.Equal( "Lv.3 癒しの雨", main.divisionNamePanels[ 0 ].GetComponent<DivisionPlateControl>().skillname.text );
-		Assert.Same( scene.ctrl.gameObject, CoreModalControl.Instance.avtiveGameObject );
+		Assert.Same( scene.ctrl.gameObject, CoreModalControl.Instance.activeGameObject );
 		own.OnPushTacticsButton();
 		Assert.False( tactical.window.activeSelf );
 		Assert.Equal( "", UserDataSet.Save.divisions.player[ 0 ].tactics.id );
@@ -266,7 +266,7 @@ public class BattleCommandsTests
 		CoreModalControl.Instance.RightClick();
 		Engine.RunFrames( 30 );
 		Assert.False( stance.IsShow );
-		Assert.Same( scene.ctrl.gameObject, CoreModalControl.Instance.avtiveGameObject );
+		Assert.Same( scene.ctrl.gameObject, CoreModalControl.Instance.activeGameObject );
 		Assert.True( Press( field.alignment[ 3 ] ) );
 		Assert.Equal( 2, stance.stanceParent.Sum( a => a.transform.childCount ) );
 		// Closed by Close, then opened again: a right click while it opens is still ignored.

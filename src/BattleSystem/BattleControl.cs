@@ -442,7 +442,7 @@ namespace BattleSystem {
 								procWaitSwitch = 1;
 								CoreSystem.SoundManager.SoundManager5.Instance.StopAtoms();
 								Debug.Log("コマンド入力待ち");
-								Debug.Log(CoreModalControl.Instance.avtiveGameObject.name);
+								Debug.Log(CoreModalControl.Instance.activeGameObject.name);
 								ui.ButtonsFullSwitch(true);
 								isInput = true;
 							}

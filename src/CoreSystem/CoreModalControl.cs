@@ -16,7 +16,7 @@ namespace CoreSystem {
 		readonly List<GameObject> modals = new List<GameObject>();
 
 		/// <summary>The active modal, null if none.</summary>
-		public GameObject avtiveGameObject {
+		public GameObject activeGameObject {
 			get {
 				modals.RemoveAll(m => m.IsNull());
 				return modals.Count > 0 ? modals[modals.Count - 1] : null;
@@ -24,7 +24,7 @@ namespace CoreSystem {
 		}
 
 		public void ActiveModal(GameObject obj) {
-			GameObject back = avtiveGameObject;
+			GameObject back = activeGameObject;
 			modals.Remove(obj);
 			modals.Add(obj);
 			ControlBase cb = obj.GetComponent<ControlBase>();
@@ -38,11 +38,11 @@ namespace CoreSystem {
 			ControlBase cb = modals[modals.Count - 1].GetComponent<ControlBase>();
 			modals.RemoveAt(modals.Count - 1);
 			if (!cb.IsNull()) cb.StartCoroutine(cb.OnClose());
-			ControlBase back = avtiveGameObject?.GetComponent<ControlBase>();
+			ControlBase back = activeGameObject?.GetComponent<ControlBase>();
 			if (!back.IsNull()) back.StartCoroutine(back.OnOpen());
 		}
 
-		ControlBase Input => avtiveGameObject?.GetComponent<ControlBase>() is ControlBase cb && cb.IsInput ? cb : null;
+		ControlBase Input => activeGameObject?.GetComponent<ControlBase>() is ControlBase cb && cb.IsInput ? cb : null;
 		public void Click() { Input?.OnClick(); }
 		public void RightClick() { Input?.OnRightClick(); }
 	}
