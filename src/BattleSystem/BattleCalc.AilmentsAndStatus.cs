@@ -155,11 +155,11 @@ namespace BattleSystem
                     if (view.statusMode == 0)
                     {
                         main.divisionNamePanels[GetDivisionLocation(divTo, false)].GetComponent<DivisionPlateControl>().SetDiviData(divTo, this);
-                        main.divisionNamePanels[GetDivisionLocation(divTo, false)].GetComponent<DivisionPlateControl>().DivisonPlateDelete();
+                        main.divisionNamePanels[GetDivisionLocation(divTo, false)].GetComponent<DivisionPlateControl>().DivisionPlateDelete();
                     }
                     else
                     {
-                        main.statusDiviPanels[GetDivisionLocation(divTo, false)].GetComponent<DivisionStatusController>().DivisonPlateDelete();
+                        main.statusDiviPanels[GetDivisionLocation(divTo, false)].GetComponent<DivisionStatusController>().DivisionPlateDelete();
                     }
                 }
                 if (panelAtt.FindIndex(a => a == "H004") == -1)

@@ -31,7 +31,7 @@ namespace BattleSystem {
 		}
 
 		/// <summary>Clears the division's tactic, or opens the tactic selection if it has none.</summary>
-		public void DivisonPlateDelete() {
+		public void DivisionPlateDelete() {
 			if( calc.TacticsSkillClear(division) ) {
 				DelSkill();
 			} else {

@@ -292,7 +292,7 @@ namespace BattleSystem
 			Debug.Log("戦術スキル解除");
 		}
 
-		public void DivisonPlateDelete()
+		public void DivisionPlateDelete()
 		{
 			// If clearing the tactic succeeds only the label is reset; otherwise the tactic
 			// selector opens for this division's position.
@@ -313,7 +313,7 @@ namespace BattleSystem
 			// flag is set.
 			if (divisiondata.dominion != 0) return;
 			if (UserDataSet.Save.gameData.atheist) return;
-			DivisonPlateDelete();
+			DivisionPlateDelete();
 		}
 
 		public void OnPushPanel(int n)
