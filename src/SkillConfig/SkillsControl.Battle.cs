@@ -42,9 +42,8 @@ namespace SkillConfig {
 
 		/// <summary>
 		/// The unit's normal attack on uTargets (the first is the one aimed at, the others are in
-		/// its range), in dvTargets[0]. Its damage follows the formula
-		/// the opening skill damage uses (BattleCalc.SkillExecZ1Proc),
-		/// with the attacker's POW times its HP share in place of its HP: POW x HP / MAXHPBATTLE x
+		/// its range), in dvTargets[0]. Its damage follows the formula the opening skill damage uses
+		/// (BattleCalc.SkillExecZ1Proc), with the attacker's POW times its HP share in place of its HP: POW x HP / MAXHPBATTLE x
 		/// clamp(100 + (POW - DEF) / 2, MIN_COEFF_START, MAX_COEFF_START) / 100, at least 1, so a
 		/// unit at half its HP hits about half as hard. A critical (CheckCritical) adds
 		/// its bonus percent, a parry (CheckParring) or an evade (CheckEvade) stops the hit, a block
